@@ -1,0 +1,97 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+using System.IO;
+
+namespace VELRINIX.Xml.Upload
+{
+    /// <summary>
+    /// XmDL出力用ルートクラス
+    /// </summary>
+    [XmlRoot("response")]
+    public class Root : IDisposable
+    {
+        /// <summary>
+        /// ファイルID
+        /// </summary>
+        private string m_strFileId = null;
+
+        /// <summary>
+        /// Xmlデータをロードする
+        /// </summary>
+        /// <param name="strXml">Xml文字列</param>
+        public static Root Load(string strXml)
+        {
+            // Returns null when strXml is null, not XML, or not rooted at "response". Callers must
+            // check for null.
+            Root objResult = null;
+
+            try
+            {
+                StringReader objStream = new StringReader(strXml);
+                objResult = new XmlSerializer(typeof(Root)).Deserialize(objStream) as Root;
+            }
+            catch (Exception objException)
+            {
+                // Logged, written to debug output and swallowed. No exception leaves Load.
+                Bratadex.Utils.BaseLog.WriteErrorLogWithException(
+                    "c:\\users\\developer\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
+                    "VELRINIX::Xml::Upload::Root::Load", 2081, Bratadex.Utils.BaseError.GetErrorMessage(1316), objException);
+
+                System.Diagnostics.Debug.WriteLine(objException);
+                return null;
+            }
+
+            return objResult;
+        }
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public Root()
+        {
+            // A reply lacking file_id loads with FileId empty. Callers should treat empty as "no
+            // id returned".
+            m_strFileId = string.Empty;
+        }
+
+        /// <summary>
+        /// データ初期化
+        /// </summary>
+        public void Clear()
+        {
+            m_strFileId = string.Empty;
+        }
+
+        /// <summary>
+        /// ファイルID
+        /// </summary>
+        [XmlElement("file_id")]
+        public string FileId
+        {
+            // The id is kept as the text sent, with no format check.
+            get { return m_strFileId; }
+            set { m_strFileId = value; }
+        }
+
+        /// <summary>
+        /// 破棄処理
+        /// </summary>
+        /// <param name="disposing">マネージリソースを破棄するときtrue</param>
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_strFileId = string.Empty;
+            }
+        }
+        /// <summary>
+        /// 破棄処理
+        /// </summary>
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}
