@@ -3,10 +3,10 @@ using System;
 using System.Diagnostics;
 
 using Bratadex.Utils;
-using Bratadex.Velrinix.Core;
 
 namespace Bratadex.Velrinix.Data
 {
+    using Debug = System.Diagnostics.Debug;
     /// <summary>
     /// Byte buffer with a separately stored size. Size is not checked against Data.Length anywhere
     /// in this type.

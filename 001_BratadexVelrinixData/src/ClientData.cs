@@ -3,10 +3,10 @@ using System;
 using System.Diagnostics;
 
 using Bratadex.Utils;
-using Bratadex.Velrinix.Core;
 
 namespace Bratadex.Velrinix.Data
 {
+    using Debug = System.Diagnostics.Debug;
     /// <summary>
     /// Client details: application and OS version text and screen resolution. Resolution is
     /// unsigned, so it cannot be negative; Clear sets it to 0 and the versions to empty.

@@ -5,11 +5,10 @@ using System.Security;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
 using Bratadex.Utils;
-using Bratadex.Mbs;
-using Bratadex.Velrinix.Core;
 
 namespace Bratadex.Velrinix.Data
 {
+    using Debug = System.Diagnostics.Debug;
   /// <summary>
   /// Plain value holder with no resources of its own. Clear restores the empty state: empty path,
   /// zero size and times, and false flags.

@@ -5,11 +5,11 @@ using System.IO;
 using System.Diagnostics;
 
 using Bratadex.Utils;
-using Bratadex.Velrinix.Core;
 using DATA = Bratadex.TeltaNix;
 
 namespace Bratadex.Velrinix.Data
 {
+    using Debug = System.Diagnostics.Debug;
     /// <summary>
     /// Record for one file or folder entry, with its tags. Clear sets every string field to empty
     /// rather than null, and every numeric, flag and char field to zero.

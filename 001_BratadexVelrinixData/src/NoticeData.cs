@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 using Bratadex.Utils;
-using Bratadex.Velrinix.Core;
 
 namespace Bratadex.Velrinix.Data
 {
+    using Debug = System.Diagnostics.Debug;
     /// <summary>
     /// Notice record covering plan, capacity use and message content in one type. Capacity values
     /// are kept as text and rates as doubles; Clear resets strings to empty and numbers and flags

@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 
 namespace Bratadex.Velrinix.Data
 {
+	using Debug = System.Diagnostics.Debug;
 	public class NoticeList : IDisposable
 	{
 		/// <summary>

@@ -5,11 +5,10 @@ using System.Security;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
 using Bratadex.Utils;
-using Bratadex.Mbs;
-using Bratadex.Velrinix.Core;
 
 namespace Bratadex.Velrinix.Data
 {
+    using Debug = System.Diagnostics.Debug;
   /// <summary>
   /// Holds a tag name and its use time. Both are kept as strings, and Clear sets both to empty.
   /// </summary>

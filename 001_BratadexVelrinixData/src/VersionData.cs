@@ -4,6 +4,7 @@ using Bratadex.Utils;
 using System.Runtime.InteropServices;
 namespace Bratadex.Velrinix.Data
 {
+	using Debug = System.Diagnostics.Debug;
 	public class VersionData : IDisposable
 	{
 		/// <summary>

@@ -8,9 +8,12 @@ using Bratadex.Velrinix.Status;
 using Bratadex.Utils;
 using System.IO;
 using Path = Bratadex.TeltaNix.Path;
+using String = System.String;
 
 namespace Bratadex.Velrinix.Utils
 {
+    using File = System.IO.File;
+    using Debug = System.Diagnostics.Debug;
     /*****************************************************************//**
     * @brief DATユーティリティのC#側ヘルパー実装クラス。
     * 
@@ -932,10 +935,10 @@ namespace Bratadex.Velrinix.Utils
             strMigrationDatFilePath = System.IO.Path.Combine(strMigrationDirPath, strDatFileBase);
 
             strDatFilePath = String.Empty;
-            // The source is always resolved with DatEncoding.Binary, the old-format file. The
+            // The source is always resolved with DatEncoding.SJIS, the old-format file. The
             // target name comes from strFileBase, so the caller chooses the name used in the
             // migration folder.
-            if (!Path.GetFilePath(strAccountId, String.Empty, typClass, DatEncoding.Binary, ref strDatFilePath))
+            if (!Path.GetFilePath(strAccountId, String.Empty, typClass, DatEncoding.SJIS, ref strDatFilePath))
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MoveDatFile", 1246, BaseError.GetErrorMessage(1001));
                 return 1001;
@@ -1013,7 +1016,7 @@ namespace Bratadex.Velrinix.Utils
 
             strDatFilePath = String.Empty;
             strErrorDatFilePath = String.Empty;
-            if (!Path.GetFilePath(strAccountId, datHistoryData.ClientAutobackupId, typeof(BackupHistoryFileList), DatEncoding.Binary, ref strDatFilePath, ref strErrorDatFilePath))
+            if (!Path.GetFilePath(strAccountId, datHistoryData.ClientAutobackupId, typeof(BackupHistoryFileList), DatEncoding.SJIS, ref strDatFilePath, ref strErrorDatFilePath))
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MoveBackupHistoryFileList", 1324, BaseError.GetErrorMessage(1001));
                 return 1001;
@@ -1091,7 +1094,7 @@ namespace Bratadex.Velrinix.Utils
             strMigrationDatFileListFilePath = System.IO.Path.Combine(strMigrationDirPath, strDatFileBase);
 
             strDatFilePath = String.Empty;
-            if (!Path.GetFilePath(strAccountId, datHistoryData.ClientRestoreId, typeof(RestoreHistoryFileList), DatEncoding.Binary, ref strDatFilePath))
+            if (!Path.GetFilePath(strAccountId, datHistoryData.ClientRestoreId, typeof(RestoreHistoryFileList), DatEncoding.SJIS, ref strDatFilePath))
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MoveRestoreHistoryFileList", 1417, BaseError.GetErrorMessage(1001));
                 return 1001;
@@ -1307,15 +1310,15 @@ namespace Bratadex.Velrinix.Utils
                     String strDatFilePath = String.Empty;
                     // The path is resolved from the schedule's runtime type with the multibyte
                     // encoding, the same pair LoadAutobackupNextSchedule uses with
-                    // DatEncoding.Multibyte.
-                    if (!Path.GetFilePath(datBackupSettings.AccountId, String.Empty, datAutobackupNextSchedule.GetType(), DatEncoding.Multibyte, ref strDatFilePath))
+                    // DatEncoding.UTF8.
+                    if (!Path.GetFilePath(datBackupSettings.AccountId, String.Empty, datAutobackupNextSchedule.GetType(), DatEncoding.UTF8, ref strDatFilePath))
                     {
                         nErrorCode = 9999;
                         BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MakeAutobackupNextSchedule", 1620, BaseError.GetErrorMessage(9999));
                     }
                     else
                     {
-                        if (!datAutobackupNextSchedule.Save(strDatFilePath, DatEncoding.Multibyte, ref nErrorCode))
+                        if (!datAutobackupNextSchedule.Save(strDatFilePath, DatEncoding.UTF8, ref nErrorCode))
                         {
                             BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MakeAutobackupNextSchedule", 1624, BaseError.GetErrorMessage(nErrorCode));
                         }
@@ -1422,7 +1425,7 @@ namespace Bratadex.Velrinix.Utils
             }
 
             // 履歴一覧を取得する。
-            nResult = LoadBackupHistoryList(DatEncoding.Multibyte, strAccountId, datBackupHistoryList);
+            nResult = LoadBackupHistoryList(DatEncoding.UTF8, strAccountId, datBackupHistoryList);
             if (0 == nResult)
             {
                 nCount = datBackupHistoryList.HistoryDataList.Count;
@@ -1447,7 +1450,7 @@ namespace Bratadex.Velrinix.Utils
 
                     // -1 goes in for both offset and limit, as in migration. The loop stops at the
                     // first match even when this load fails, and that code is returned.
-                    nResult = LoadBackupHistoryFileList(DatEncoding.Multibyte, strAccountId, strDetailClientAutobackupId, -1, -1, datBackupHistoryFileList);
+                    nResult = LoadBackupHistoryFileList(DatEncoding.UTF8, strAccountId, strDetailClientAutobackupId, -1, -1, datBackupHistoryFileList);
                     break;
                 }
             }
@@ -1509,7 +1512,7 @@ namespace Bratadex.Velrinix.Utils
                 return 0;
             }
 
-            nResult = Dat.SaveLoginSettings(DatEncoding.Multibyte, datLoginSettings);
+            nResult = Dat.SaveLoginSettings(DatEncoding.UTF8, datLoginSettings);
             if (0 != nResult)
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateLoginSettings", 1862, BaseError.GetErrorMessage(nResult));
@@ -1538,7 +1541,7 @@ namespace Bratadex.Velrinix.Utils
                 return 0;
             }
 
-            nResult = Dat.SaveConnectSettings(DatEncoding.Multibyte, datConnectSettings);
+            nResult = Dat.SaveConnectSettings(DatEncoding.UTF8, datConnectSettings);
             if (0 != nResult)
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateConnectSettings", 1907, BaseError.GetErrorMessage(nResult));
@@ -1568,7 +1571,7 @@ namespace Bratadex.Velrinix.Utils
                 return 0;
             }
 
-            nResult = Dat.SaveAutobackupNextSchedule(DatEncoding.Multibyte, strAccountId, datAutobackupNextSchedule);
+            nResult = Dat.SaveAutobackupNextSchedule(DatEncoding.UTF8, strAccountId, datAutobackupNextSchedule);
             if (0 != nResult)
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateAutobackupNextSchedule", 1953, BaseError.GetErrorMessage(nResult));
@@ -1596,7 +1599,7 @@ namespace Bratadex.Velrinix.Utils
                 return 0;
             }
 
-            nResult = Dat.SaveBackupSettings(DatEncoding.Multibyte, strAccountId, datBackupSettings);
+            nResult = Dat.SaveBackupSettings(DatEncoding.UTF8, strAccountId, datBackupSettings);
             if (0 != nResult)
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateBackupSettings", 1999, BaseError.GetErrorMessage(nResult));
@@ -1625,7 +1628,7 @@ namespace Bratadex.Velrinix.Utils
                 return 0;
             }
 
-            nResult = Dat.SaveWidgetSettings(DatEncoding.Multibyte, strAccountId, datWidgetSettings);
+            nResult = Dat.SaveWidgetSettings(DatEncoding.UTF8, strAccountId, datWidgetSettings);
             if (0 != nResult)
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateWidgetSettings", 2045, BaseError.GetErrorMessage(nResult));
@@ -1654,7 +1657,7 @@ namespace Bratadex.Velrinix.Utils
                 return 0;
             }
 
-            nResult = Dat.SaveNoticeSettings(DatEncoding.Multibyte, strAccountId, datNoticeSettings);
+            nResult = Dat.SaveNoticeSettings(DatEncoding.UTF8, strAccountId, datNoticeSettings);
             if (0 != nResult)
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateNoticeSettings", 2091, BaseError.GetErrorMessage(nResult));
@@ -1684,7 +1687,7 @@ namespace Bratadex.Velrinix.Utils
             }
 
 
-            nResult = Dat.SaveReadNotice(DatEncoding.Multibyte, strAccountId, dataNoticeList);
+            nResult = Dat.SaveReadNotice(DatEncoding.UTF8, strAccountId, dataNoticeList);
             if (0 != nResult)
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateReadNotice", 2137, BaseError.GetErrorMessage(nResult));
@@ -1712,7 +1715,7 @@ namespace Bratadex.Velrinix.Utils
                 return 0;
             }
 
-            nResult = Dat.SaveBackupHistoryList(DatEncoding.Multibyte, strAccountId, datBackupHistoryList);
+            nResult = Dat.SaveBackupHistoryList(DatEncoding.UTF8, strAccountId, datBackupHistoryList);
             if (0 != nResult)
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateBackupHistoryList", 2183, BaseError.GetErrorMessage(nResult));
@@ -1740,7 +1743,7 @@ namespace Bratadex.Velrinix.Utils
                 return 0;
             }
 
-            nResult = Dat.SaveRestoreHistoryList(DatEncoding.Multibyte, strAccountId, datRestoreHistoryList);
+            nResult = Dat.SaveRestoreHistoryList(DatEncoding.UTF8, strAccountId, datRestoreHistoryList);
             if (0 != nResult)
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateRestoreHistoryList", 2229, BaseError.GetErrorMessage(nResult));
@@ -1785,7 +1788,7 @@ namespace Bratadex.Velrinix.Utils
                 strClientAutobackupId = datHistoryData.ClientAutobackupId;
                 // Entries with no binary detail file are skipped, so runs never stored in the old
                 // format need no load or save.
-                if (!Path.Exists(strAccountId, strClientAutobackupId, typeof(BackupHistoryFileList), DatEncoding.Binary))
+                if (!Path.Exists(strAccountId, strClientAutobackupId, typeof(BackupHistoryFileList), DatEncoding.SJIS))
                 {
                     continue;
                 }
@@ -1798,7 +1801,7 @@ namespace Bratadex.Velrinix.Utils
                     continue;
                 }
 
-                nResult = Dat.LoadBackupHistoryFileList(DatEncoding.Binary, strAccountId, strClientAutobackupId, -1, -1, datBackupHistoryFileList);
+                nResult = Dat.LoadBackupHistoryFileList(DatEncoding.SJIS, strAccountId, strClientAutobackupId, -1, -1, datBackupHistoryFileList);
                 if (0 != nResult)
                 {
                     BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateBackupHistoryFileList", 2308, BaseError.GetErrorMessage(nResult));
@@ -1808,7 +1811,7 @@ namespace Bratadex.Velrinix.Utils
                 // The multibyte copy is written before any binary file is moved. When the load or
                 // the save fails, the loop continues before reaching the move, so the old binary
                 // files stay in place and remain the only copy.
-                nResult = Dat.SaveBackupHistoryFileList(DatEncoding.Multibyte, strAccountId, strClientAutobackupId, datBackupHistoryFileList);
+                nResult = Dat.SaveBackupHistoryFileList(DatEncoding.UTF8, strAccountId, strClientAutobackupId, datBackupHistoryFileList);
                 if (0 != nResult)
                 {
                     BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateBackupHistoryFileList", 2322, BaseError.GetErrorMessage(nResult));
@@ -1820,7 +1823,7 @@ namespace Bratadex.Velrinix.Utils
                 // After the two list files are gone, anything else left in the run's binary folder
                 // is moved under the migration history folder. MoveFiles then deletes the emptied
                 // source folder.
-                String strDir = Path.GetDirPath(DatEncoding.Binary, strAccountId, strClientAutobackupId);
+                String strDir = Path.GetDirPath(DatEncoding.SJIS, strAccountId, strClientAutobackupId);
                 String strMigrationHistoryFileListDir = Path.GetMigrationHistoryFileListDirPath(strAccountId, strClientAutobackupId);
 
                 nResult = MoveFiles(strDir, strMigrationHistoryFileListDir);
@@ -1858,7 +1861,7 @@ namespace Bratadex.Velrinix.Utils
                 datHistoryData = datHistoryDataList[nPos];
 
                 strClientRestoreId = datHistoryData.ClientRestoreId;
-                if (!Path.Exists(strAccountId, strClientRestoreId, typeof(RestoreHistoryFileList), DatEncoding.Binary))
+                if (!Path.Exists(strAccountId, strClientRestoreId, typeof(RestoreHistoryFileList), DatEncoding.SJIS))
                 {
                     continue;
                 }
@@ -1871,7 +1874,7 @@ namespace Bratadex.Velrinix.Utils
                     continue;
                 }
 
-                nResult = Dat.LoadRestoreHistoryFileList(DatEncoding.Binary, strAccountId, strClientRestoreId, -1, -1, datRestoreHistoryFileList);
+                nResult = Dat.LoadRestoreHistoryFileList(DatEncoding.SJIS, strAccountId, strClientRestoreId, -1, -1, datRestoreHistoryFileList);
                 if (0 != nResult)
                 {
                     BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateRestoreHistoryFileList", 2411, BaseError.GetErrorMessage(nResult));
@@ -1880,7 +1883,7 @@ namespace Bratadex.Velrinix.Utils
 
                 // Saved in multibyte before the binary file is moved; a failed load or save skips
                 // the move, so the binary file stays where it was.
-                nResult = Dat.SaveRestoreHistoryFileList(DatEncoding.Multibyte, strAccountId, strClientRestoreId, datRestoreHistoryFileList);
+                nResult = Dat.SaveRestoreHistoryFileList(DatEncoding.UTF8, strAccountId, strClientRestoreId, datRestoreHistoryFileList);
                 if (0 != nResult)
                 {
                     BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateRestoreHistoryFileList", 2424, BaseError.GetErrorMessage(nResult));
@@ -1891,7 +1894,7 @@ namespace Bratadex.Velrinix.Utils
 
                 // Whatever remains in the run's binary folder follows the list file into the
                 // migration history folder, and the source folder is removed.
-                String strDir = Path.GetDirPath(DatEncoding.Binary, strAccountId, strClientRestoreId);
+                String strDir = Path.GetDirPath(DatEncoding.SJIS, strAccountId, strClientRestoreId);
                 String strMigrationHistoryFileListDir = Path.GetMigrationHistoryFileListDirPath(strAccountId, strClientRestoreId);
 
                 nResult = MoveFiles(strDir, strMigrationHistoryFileListDir);
@@ -1914,7 +1917,7 @@ namespace Bratadex.Velrinix.Utils
 
             String strFileName = "VELRINIX.log";
 
-            String strSrcDirPath = Path.GetDirPath(DatEncoding.Binary);
+            String strSrcDirPath = Path.GetDirPath(DatEncoding.SJIS);
             String strDstDirPath = Path.GetMigrationDirPath();
 
             strSrcFilePath = System.IO.Path.Combine(strSrcDirPath, strFileName);
@@ -1959,7 +1962,7 @@ namespace Bratadex.Velrinix.Utils
 
             int nResult;
 
-            strSrcDirPath = Path.GetDirPath(DatEncoding.Binary, strAccountId);
+            strSrcDirPath = Path.GetDirPath(DatEncoding.SJIS, strAccountId);
             strDstDirPath = Path.GetMigrationAccountDirPath(strAccountId);
 
             if (!Bratadex.Api.Path.FileExist(strSrcDirPath))

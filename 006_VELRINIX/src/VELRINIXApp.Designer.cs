@@ -311,7 +311,7 @@ namespace VELRINIX
                 return;
             }
 
-            if (Bratadex.TeltaNix.Enum.DatEncoding.Sjis == encLS)
+            if (Bratadex.TeltaNix.Enum.DatEncoding.SJIS == encLS)
             {
                 VELRINIXGlobal.Dat.AddLoadedFromSjis(Bratadex.TeltaNix.Enum.DatFiles.LoginSettings);
             }
@@ -323,7 +323,7 @@ namespace VELRINIX
                 return;
             }
 
-            if (Bratadex.TeltaNix.Enum.DatEncoding.Sjis == encCS)
+            if (Bratadex.TeltaNix.Enum.DatEncoding.SJIS == encCS)
             {
                 VELRINIXGlobal.Dat.AddLoadedFromSjis(Bratadex.TeltaNix.Enum.DatFiles.ConnectSettings);
             }
@@ -749,7 +749,7 @@ namespace VELRINIX
             VELRINIXGlobal.WidgetSettings.WidgetVisible = bWidgetVisible;
 
             var result = Bratadex.Velrinix.Utils.Dat.SaveWidgetSettings(
-                Bratadex.TeltaNix.Enum.DatEncoding.Utf8,
+                Bratadex.TeltaNix.Enum.DatEncoding.UTF8,
                 VELRINIXGlobal.LoginData.AccountId,
                 VELRINIXGlobal.WidgetSettings);
 
@@ -875,7 +875,7 @@ namespace VELRINIX
                     folderData.ClientAutobackupId = clientAutobackupId;
 
                     error = Bratadex.Velrinix.Utils.Dat.SaveBackupSettings(
-                        Bratadex.TeltaNix.Enum.DatEncoding.Utf8,
+                        Bratadex.TeltaNix.Enum.DatEncoding.UTF8,
                         VELRINIXGlobal.LoginData.AccountId,
                         VELRINIXGlobal.BackupSettings);
 
@@ -920,7 +920,7 @@ namespace VELRINIX
                 VELRINIXGlobal.BackupHistoryList.HistoryDataList.Insert(0, historyData);
 
                 error = Bratadex.Velrinix.Utils.Dat.SaveBackupHistoryList(
-                    Bratadex.TeltaNix.Enum.DatEncoding.Utf8,
+                    Bratadex.TeltaNix.Enum.DatEncoding.UTF8,
                     VELRINIXGlobal.LoginData.AccountId,
                     VELRINIXGlobal.BackupHistoryList);
 
@@ -1045,7 +1045,7 @@ namespace VELRINIX
                 VELRINIXGlobal.LoginSettings.UserName = string.Empty;
                 VELRINIXGlobal.LoginSettings.Password = string.Empty;
                 Bratadex.Velrinix.Utils.Dat.SaveLoginSettings(
-                    Bratadex.TeltaNix.Enum.DatEncoding.Utf8,
+                    Bratadex.TeltaNix.Enum.DatEncoding.UTF8,
                     VELRINIXGlobal.LoginSettings);
             }
 
@@ -1113,7 +1113,7 @@ namespace VELRINIX
             }
 
             error = Bratadex.Velrinix.Utils.Dat.LoadAutobackupNextSchedule(
-                Bratadex.TeltaNix.Enum.DatEncoding.Utf8,
+                Bratadex.TeltaNix.Enum.DatEncoding.UTF8,
                 VELRINIXGlobal.LoginData.AccountId,
                 nextBackupSchedule);
             if (0 != error)
@@ -1204,7 +1204,7 @@ namespace VELRINIX
             if (bDispMessage)
             {
                 error = Bratadex.Velrinix.Utils.Dat.SaveBackupHistoryList(
-                    Bratadex.TeltaNix.Enum.DatEncoding.Utf8,
+                    Bratadex.TeltaNix.Enum.DatEncoding.UTF8,
                     VELRINIXGlobal.LoginData.AccountId,
                     VELRINIXGlobal.BackupHistoryList);
                 if (0 != error)

@@ -12,7 +12,7 @@ using Bratadex;
 using Bratadex.Api;
 using Bratadex.TeltaNix;
 using Bratadex.Utils;
-using ST;
+using String = System.String;
 using VELRINIX;
 
 namespace VELRINIX

@@ -252,7 +252,7 @@ namespace VELRINIX
 
 				objBackupFolderData.ClientAutobackupId = string.Empty;
 
-				nErrCode = Dat.SaveBackupSettings(DatEncoding.Xml, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+				nErrCode = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 				if (nErrCode == 0)
 				{
 					m_lstStatusLabel[nIndex].SetStatus(0);
@@ -321,7 +321,7 @@ namespace VELRINIX
 					// After removal the settings are saved, the schedule is rebuilt from the
 					// remaining folders, and the list is redrawn so that button Tags match the
 					// shifted indices.
-					nErrCode = Dat.SaveBackupSettings(DatEncoding.Xml, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+					nErrCode = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 					if (nErrCode == 0)
 					{
 						nErrCode = Dat.MakeAutobackupNextSchedule(VELRINIXGlobal.BackupSettings);
@@ -560,7 +560,7 @@ namespace VELRINIX
 					{
 						VELRINIXGlobal.BackupSettings.BackupFolderDataList[iIndex].ClientAutobackupId = string.Empty;
 
-						nErrCode = Dat.SaveBackupSettings(DatEncoding.Xml, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+						nErrCode = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 						if (0 != nErrCode)
 						{
 							VELRINIXCommon.DisplayError(nErrCode);
@@ -586,7 +586,7 @@ namespace VELRINIX
 			if (VELRINIXGlobal.BackupSettings.AutoBackupFlag != bBackupFlg)
 			{
 				VELRINIXGlobal.BackupSettings.AutoBackupFlag = bBackupFlg;
-				err = Dat.SaveBackupSettings(DatEncoding.Xml, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+				err = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 
 				if (err != 0)
 				{
@@ -623,7 +623,7 @@ namespace VELRINIX
 			if (VELRINIXGlobal.BackupSettings.BackupHiddenFiles != bBackupHiddenFiles)
 			{
 				VELRINIXGlobal.BackupSettings.BackupHiddenFiles = bBackupHiddenFiles;
-				err = Dat.SaveBackupSettings(DatEncoding.Xml, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+				err = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 
 				if (err != 0)
 				{
@@ -893,7 +893,7 @@ namespace VELRINIX
 						// saved. If the save fails, the method returns early and leaves only the
 						// rows built so far.
 						VELRINIXGlobal.BackupSettings.BackupFolderDataList[nIndex2].ClientAutobackupId = string.Empty;
-						nErrCode = Dat.SaveBackupSettings(DatEncoding.Xml, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+						nErrCode = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 						if (0 != nErrCode)
 						{
 							return nErrCode;
@@ -1039,7 +1039,7 @@ namespace VELRINIX
 			// against the backup manager.
 			objBackupFolderData.ClientAutobackupId = strAutobackupId;
 
-			nErrCode = Dat.SaveBackupSettings(DatEncoding.Xml, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+			nErrCode = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 			if (nErrCode != 0)
 			{
 				return nErrCode;
@@ -1067,7 +1067,7 @@ namespace VELRINIX
 			// New history goes to the front, so the list stays newest-first. The entry starts with
 			// zero files, zero size and status '0', and is filled in while the run progresses.
 			VELRINIXGlobal.BackupHistoryList.HistoryDataList.Insert(0, objBackupHistory);
-			nErrCode = Dat.SaveBackupHistoryList(DatEncoding.Xml, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupHistoryList);
+			nErrCode = Dat.SaveBackupHistoryList(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupHistoryList);
 			if (nErrCode != 0)
 			{
 				return nErrCode;

@@ -1232,7 +1232,7 @@ namespace VELRINIX
             //--------------------------------------
             // 送信する履歴情報を保存する
 
-            nRet = Dat.SaveBackupHistoryFileList(DatEncoding.Windows, VELRINIXGlobal.LoginData.AccountId,
+            nRet = Dat.SaveBackupHistoryFileList(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId,
                                                     m_HistoryData.ClientAutobackupId, m_BackupHistoryFileList);
 
         ERROR_LABEL:
@@ -1629,7 +1629,7 @@ namespace VELRINIX
 
             // Only one page of 100 entries, starting at m_nOffset, is loaded.
             // BackupFileDataCountOnLoad still gives the full total.
-            nRet = Dat.LoadBackupHistoryFileList(DatEncoding.Windows, VELRINIXGlobal.LoginData.AccountId,
+            nRet = Dat.LoadBackupHistoryFileList(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId,
                                                     m_HistoryData.ClientAutobackupId, m_nOffset, 100, backupHistoryFileList);
             if (0 != nRet)
             {
@@ -2178,14 +2178,14 @@ namespace VELRINIX
             //
             // 履歴情報を保存する
             //
-            nRet = Dat.SaveBackupHistoryList(DatEncoding.Windows, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupHistoryList);
+            nRet = Dat.SaveBackupHistoryList(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupHistoryList);
 
             //
             // 送信済履歴詳細情報を保存する
             //
             if (0 == nRet && null != m_BackupHistoryFileList)
             {
-                nRet = Dat.SaveBackupHistoryFileList(DatEncoding.Windows, VELRINIXGlobal.LoginData.AccountId,
+                nRet = Dat.SaveBackupHistoryFileList(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId,
                                                         m_HistoryData.ClientAutobackupId,
                                                         m_BackupHistoryFileList);
             }

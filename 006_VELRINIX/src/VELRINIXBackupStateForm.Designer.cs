@@ -388,7 +388,7 @@ namespace VELRINIX
 					return;
 				}
 				
-				result = global::Bratadex.Velrinix.Utils.Dat.SaveBackupHistoryList(global::Bratadex.TeltaNix.Enum.DatEncoding.INST_JSON, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupHistoryList);
+				result = global::Bratadex.Velrinix.Utils.Dat.SaveBackupHistoryList(global::Bratadex.TeltaNix.Enum.DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupHistoryList);
 				if (0 != result)
 				{
 					throw new System.Exception(global::System.Convert.ToString(result));

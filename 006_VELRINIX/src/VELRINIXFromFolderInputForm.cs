@@ -8,6 +8,7 @@ using Bratadex.Velrinix;
 using Bratadex.TeltaNix;
 using Bratadex.TeltaNix.Enum;
 using Bratadex.Velrinix.Utils;
+using String = System.String;
 
 namespace VELRINIX
 {
@@ -483,7 +484,7 @@ namespace VELRINIX
                 VELRINIXGlobal.BackupSettings.BackupFolderDataList.Add(backupFolderData);
 
                 // その場でバックアップ設定を保存してスケジュール登録
-                nRet = Dat.SaveBackupSettings(DatEncoding.UTF_8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+                nRet = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
                 
                 if (0 == nRet)
                 {

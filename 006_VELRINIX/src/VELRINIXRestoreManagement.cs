@@ -12,7 +12,6 @@ using Bratadex;
 using Bratadex.Api;
 using Bratadex.TeltaNix;
 using Bratadex.Utils;
-using ST;
 using VELRINIX;
 
 namespace VELRINIX

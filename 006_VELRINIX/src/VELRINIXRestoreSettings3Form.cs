@@ -307,7 +307,7 @@ namespace VELRINIX
 			VELRINIXGlobal.RestoreHistoryList.HistoryDataList.Insert(0, datHistoryData);
 			// The history is saved with the new entry before the restore starts. If saving fails,
 			// ExecRestore is never called, but the entry stays in the in-memory list.
-			int ret = Bratadex.Velrinix.Utils.Dat.SaveRestoreHistoryList(DatEncoding.BINARY, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.RestoreHistoryList);
+			int ret = Bratadex.Velrinix.Utils.Dat.SaveRestoreHistoryList(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.RestoreHistoryList);
             if (ret == 0)
             {
                 ret = VELRINIXGlobal.RestoreManagement.ExecRestore(VELRINIXGlobal.RestoreHistoryList.HistoryDataList[0], m_datRestoreHistoryFileList, null);

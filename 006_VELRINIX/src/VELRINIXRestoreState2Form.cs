@@ -12,6 +12,8 @@ using Bratadex.Utils;
 using Bratadex.TeltaNix;
 using Bratadex.TeltaNix.Enum;
 using Bratadex.Velrinix.Data;
+using Object = System.Object;
+using Path = Bratadex.Api.Path;
 
 namespace VELRINIX
 {

@@ -336,7 +336,7 @@ namespace VELRINIX
                     return;
                 }
                 // Writes the whole list for the logged-in account with ASCII encoding.
-                Int32 iRet = Bratadex.Velrinix.Utils.Dat.SaveRestoreHistoryList(DatEncoding.ascii, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.RestoreHistoryList);
+                Int32 iRet = Bratadex.Velrinix.Utils.Dat.SaveRestoreHistoryList(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.RestoreHistoryList);
                 if (0 != iRet)
                 {
                     // The error code travels as the exception message. RunWorkerCompleted parses

@@ -315,7 +315,7 @@ namespace VELRINIX
 			VELRINIXGlobal.BackupSettings.BackupTimingMin = now.Minute;
 			VELRINIXGlobal.BackupSettings.ToFolderId = string.Empty;
 			VELRINIXGlobal.BackupSettings.ToFolderPath = string.Empty;
-			num = Dat.SaveBackupSettings(DatEncoding.Unicode, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+			num = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 			// The next automatic run is scheduled only after the settings are saved; either
 			// failure shows its code and keeps the form open.
 			if (num == 0)
@@ -466,7 +466,7 @@ namespace VELRINIX
 					// The remote folder id is stored only after creation succeeds, and then saved
 					// at once so the settings match the remote side.
 					VELRINIXGlobal.BackupSettings.ToFolderId = text;
-					num2 = Dat.SaveBackupSettings(DatEncoding.Unicode, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+					num2 = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 					if (num2 != 0)
 					{
 						throw new Exception(Convert.ToString(num2));

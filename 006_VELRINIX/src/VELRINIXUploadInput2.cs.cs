@@ -4,10 +4,8 @@ using System.ComponentModel;
 using System.Runtime.ExceptionServices;
 
 using Bratadex.Utils;
-using Bratadex.Xml;
 using Bratadex.Velrinix;
 using Bratadex.Velrinix.Data;
-using Bratadex.Velrinix.Struct;
 
 namespace VELRINIX
 {

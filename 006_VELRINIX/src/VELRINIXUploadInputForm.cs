@@ -391,7 +391,7 @@ public class VELRINIXUploadInputForm : VELRINIXExForm
 				VELRINIXGlobal.WidgetSettings.UploadSetting = '2';
 			}
 
-			nRes = Bratadex.Velrinix.Utils.Dat.SaveWidgetSettings(DatEncoding.Plain, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.WidgetSettings);
+			nRes = Bratadex.Velrinix.Utils.Dat.SaveWidgetSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.WidgetSettings);
 			if (0 == nRes)
 			{
 				// The flag is set only after the settings were saved, so GetUploadExec reports
@@ -613,7 +613,7 @@ public class VELRINIXUploadInputForm : VELRINIXExForm
 
 				// The new destination is saved before the path is reloaded; if saving fails, the
 				// method returns and the sub-dialog is neither disposed nor cleared.
-				nRes = Bratadex.Velrinix.Utils.Dat.SaveWidgetSettings(DatEncoding.Plain, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.WidgetSettings);
+				nRes = Bratadex.Velrinix.Utils.Dat.SaveWidgetSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.WidgetSettings);
 				if (0 != nRes)
 				{
 					VELRINIXCommon.DisplayError(nRes);

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 namespace Bratadex.Api
 {
+    using File = System.IO.File;
     /// <summary>
     /// パス操作を集めたクラスです。
     /// 個々のアプリケーション内特有な関数はそちらに記述してください。

@@ -14,6 +14,7 @@ using Exception = System.Exception;
 
 namespace Bratadex.Debug
 {
+	using File = System.IO.File;
 	#region Log
 
 	[Serializable]

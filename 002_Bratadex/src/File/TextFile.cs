@@ -5,6 +5,7 @@ using System.Diagnostics;
 
 namespace Bratadex.File
 {
+    using Debug = System.Diagnostics.Debug;
     public class TextFile
     {        
         /// <summary>

@@ -15,6 +15,7 @@ using System.Data.SqlClient;
 using Microsoft.Win32;
 
 namespace Bratadex.Trace {
+    using Debug = System.Diagnostics.Debug;
   public class Status {
     public static void UpdateLastWriteTime() {
       m_dtLastWrite = DateTime.Now;
@@ -87,6 +88,7 @@ namespace Bratadex.Trace {
 }
 
 namespace Bratadex.Api {
+    using Debug = System.Diagnostics.Debug;
   public class Error {
     public static string GetErrNoMessage(int nErrNo) {
       string str = string.Empty;

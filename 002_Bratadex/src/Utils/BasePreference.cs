@@ -4,6 +4,7 @@ using System.IO;
 
 namespace Bratadex.Utils
 {
+    using File = System.IO.File;
     public partial class BasePreference
     {
         private static PreferenceModel _model;

@@ -11,6 +11,7 @@ using Bratadex.File.Handler;
 
 namespace Bratadex.File
 {
+    using Debug = System.Diagnostics.Debug;
     /// <summary>
     /// 이진 파일 관련 클래스
     /// </summary>

@@ -11,6 +11,7 @@ using Bratadex.TeltaNix.Event;
 
 namespace Bratadex.TeltaNix
 {
+    using Debug = System.Diagnostics.Debug;
   /// <summary>
   /// Schedule for one account's next automatic backup, kept in two on-disk encodings; equality,
   /// copy and clearing go through the op_ methods rather than C# operators.
@@ -256,7 +257,7 @@ namespace Bratadex.TeltaNix
       // An encoding outside these two cases reads nothing yet still returns true.
       switch (enumDatEncoding)
       {
-        case DatEncoding.MultiBytesString:
+        case DatEncoding.SJIS:
           Bratadex.File.Handler.File_OnLoadMultiBytes loadMultiBytesEventHandler = new Bratadex.File.Handler.File_OnLoadMultiBytes(File_OnLoadMultiBytes);
           if (!binaryFile.LoadMultiBytes(strFilePath, loadMultiBytesEventHandler, ref nRC))
           {
@@ -293,7 +294,7 @@ namespace Bratadex.TeltaNix
       // As with Load, an encoding not listed writes nothing and still reports success.
       switch (enumDatEncoding)
       {
-        case DatEncoding.MultiBytesString:
+        case DatEncoding.SJIS:
           Bratadex.File.Handler.File_OnSaveMultiBytes saveMultiBytesEventHandler = new Bratadex.File.Handler.File_OnSaveMultiBytes(File_OnSaveMultiBytes);
           if (!binaryFile.SaveMultiBytes(strFilePath, saveMultiBytesEventHandler, ref nRC))
           {

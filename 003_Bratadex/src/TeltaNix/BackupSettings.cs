@@ -8,7 +8,6 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using Bratadex.File;
 using Bratadex.File.Handler;
-using Bratadex.Velrinix.Core;
 using Bratadex.TeltaNix.Enum;
 using Bratadex.TeltaNix.Event;
 using Bratadex.Utils;
@@ -170,7 +169,7 @@ namespace Bratadex.TeltaNix {
 						return false;
 					}
 					break;
-				case DatEncoding.MultiBytes:
+				case DatEncoding.SJIS:
 					File_OnLoadMultiBytes onLoadMultiBytes = new File_OnLoadMultiBytes(File_OnLoadMultiBytes);
 					if (!file.LoadMultiBytes(strFilePath, onLoadMultiBytes, ref nRC)) {
 						m_bLoading = false;
@@ -204,7 +203,7 @@ namespace Bratadex.TeltaNix {
 						return false;
 					}
 					break;
-				case DatEncoding.MultiBytes:
+				case DatEncoding.SJIS:
 					File_OnSaveMultiBytes onSaveMultiBytes = new File_OnSaveMultiBytes(File_OnSaveMultiBytes);
 					if (!file.SaveMultiBytes(strFilePath, onSaveMultiBytes, ref nRC)) {
 						m_bSaving = false;

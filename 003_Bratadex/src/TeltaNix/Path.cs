@@ -6,6 +6,7 @@ using Bratadex.TeltaNix.Enum;
 
 namespace Bratadex.TeltaNix
 {
+	using File = System.IO.File;
 	/// <summary>
 	/// パス情報格納クラス
 	/// </summary>

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Bratadex;
 
 using VELRINIX;
-using VELRINIX.Utils;
 using VELRINIX.Xml.FileList;
 
 
