@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The program keeps static state (VELRINIXGlobal), so the tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace VELRINIX.Tests
+{
+    /// <summary>
+    /// Points the settings, data and log folders at a fresh temporary folder, once per test run.
+    /// </summary>
+    public static class TestHome
+    {
+        private static string s_strDir;
+
+        public static string Dir { get { Init(); return s_strDir; } }
+
+        public static void Init()
+        {
+            if (null != s_strDir) return;
+            s_strDir = Path.Combine(Path.GetTempPath(), "velrinix-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(s_strDir);
+            Environment.SetEnvironmentVariable("HOME", s_strDir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(s_strDir, ".config"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(s_strDir, ".local", "share"));
+        }
+    }
+}
