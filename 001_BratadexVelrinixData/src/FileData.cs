@@ -289,8 +289,7 @@ namespace Bratadex.Velrinix.Data
         op_Inequality(
             FileData data)
         {
-            op_Equality(data);
-            return false;
+            return !op_Equality(data);
         }
 
         public void

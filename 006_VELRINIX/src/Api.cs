@@ -536,10 +536,15 @@ namespace VELRINIX
             // is rejected with 1001.
             int ad = strUrl.IndexOf("http");
             if (ad == -1) {
-                // A relative URL, such as "/img/a.png", goes to this fixed host over port 443, and
-                // the string is used unchanged as the path.
-                strHostName = "www.storage-service.example";
-                nPort = 443;
+                // A relative URL, such as "/img/a.png", goes to the service's host and port (the
+                // ServiceBaseUrl setting), and the string is used unchanged as the path.
+                Uri objBaseUrl;
+                if (!Uri.TryCreate(Transmission.BaseUrl, UriKind.Absolute, out objBaseUrl)) {
+                    BaseLog.WriteErrorLog("Utils\\Api.cpp", "VELRINIX::Api::GetBinary", 432, BaseError.GetErrorMessage(1001));
+                    return 1001;
+                }
+                strHostName = objBaseUrl.Host;
+                nPort = objBaseUrl.Port;
                 strPath = strUrl;
             } else if (ad == 0) {
                 //
@@ -585,6 +590,13 @@ namespace VELRINIX
                 // Hostにセット
                 //
                 strHostName = tempUrl.Substring(0, keyPath);
+                // A port written in the URL ("http://h:8080/x") replaces the scheme's default.
+                int nColon = strHostName.LastIndexOf(':');
+                int nUrlPort;
+                if (nColon != -1 && int.TryParse(strHostName.Substring(nColon + 1), out nUrlPort)) {
+                    nPort = nUrlPort;
+                    strHostName = strHostName.Substring(0, nColon);
+                }
             } else {
                 //
                 // URLが不正

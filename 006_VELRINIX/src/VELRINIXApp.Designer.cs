@@ -346,11 +346,15 @@ namespace VELRINIX
         /// </summary>
         public void OpenForm(int nFormType)
         {
+            m_bOpeningForm = true;
             CloseLoginForm();
             CloseToFolderInputForm();
+            CloseFromFolderInputForm();
+            CloseBackupTimingInputForm();
             CloseTopForm();
             CloseConnectionSettingsForm();
             CloseWidgetForm();
+            m_bOpeningForm = false;
 
             switch (nFormType)
             {

@@ -350,6 +350,11 @@ namespace VELRINIX
                 tmrStatus.Enabled = true;
 
                 //
+                // 処理中のアイコンに変更 (UIスレッドで)
+                //
+                ChangeIconUpload();
+
+                //
                 // スレッド開始
                 //
                 bwAutobackup.RunWorkerAsync();
@@ -1086,7 +1091,7 @@ namespace VELRINIX
             // 自動バックアップ履歴詳細情報を取得し、自動バックアップで送信する履歴詳細情報リストを作る
             backupHistoryFileList = BackupHistoryFileList.Create();
             // A failed creation is reported with code 1002.
-            if (null == (IDisposable)m_BackupHistoryFileList)
+            if (null == backupHistoryFileList)
             {
                 nRet = 1002;
                 BaseLog.WriteErrorLog("VELRINIXBackupState2Form.cpp", "VELRINIX::VELRINIXBackupState2Form::SearchTargetFile", 2631, BaseError.GetErrorMessage(1002));
@@ -1775,7 +1780,7 @@ namespace VELRINIX
                         // Row controls are reused per page, so the row index is the file index
                         // modulo 100. For example, file 234 on the page with offset 200 is row 34.
                         int index = progressData.FileIndex % 100;
-                        if (null != m_lstSituationValue && m_lstSituation.Count > index)
+                        if (null != m_lstSituation && m_lstSituation.Count > index)
                         {
                             m_lstSituation[index].Value = progressData.ProgressBarValue;
                         }

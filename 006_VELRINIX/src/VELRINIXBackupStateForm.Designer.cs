@@ -171,7 +171,7 @@ namespace VELRINIX
 					panel.Controls.Add(label2);
 					left = label2.Width + left - 1;
 					
-					global::VELRINIX.VELRINIXBackupStatusLabel statusLabel = new global::VELRINIX.VELRINIXBackupStatusLabel(120, panel.Height);
+					global::VELRINIX.VELRINIXStatusLabel statusLabel = new global::VELRINIX.VELRINIXStatusLabel(120, panel.Height);
 					statusLabel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 					statusLabel.Name= "lblStatus" + rowIndex;
 					statusLabel.Location = new System.Drawing.Point(left, 0);

@@ -11,6 +11,23 @@ namespace VELRINIX
     public class VELRINIXForm : System.Windows.Forms.Form
     {
         /// <summary>
+        /// 画面ID（CloseSelf に渡す遷移先）
+        /// </summary>
+        public static class ControlId
+        {
+            /// <summary>バックアップ設定</summary>
+            public const int BACKUP_SETTINGS = 1;
+            /// <summary>バックアップ状況</summary>
+            public const int BACKUP_SETTING_STATUS = 2;
+            /// <summary>復元状況</summary>
+            public const int RESTORE_SETTINGS_STATUS = 4;
+            /// <summary>メインメニュー</summary>
+            public const int MAIN = 6;
+            /// <summary>復元設定 ２ページ（前ページへ戻る）</summary>
+            public const int RESTORE_SETTINGS_STEP_2 = 9;
+        }
+
+        /// <summary>
         /// ロード時処理 結果フラグ
         /// </summary>
         protected int m_nLoadErrorFlg;

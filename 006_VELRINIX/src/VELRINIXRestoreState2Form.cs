@@ -386,9 +386,6 @@ namespace VELRINIX
 			worker = sender as BackgroundWorker;
 			nDataIndex = 0;
 
-			// 処理中のアイコンに変更
-			ChangeIconUpload();
-
 			// The totals are taken from the full list before the run starts. The timer reads them
 			// every second.
 			m_nFileCount = m_datRestoreHistoryFileList.BackupFileDataList.Count;
@@ -1170,6 +1167,9 @@ namespace VELRINIX
 					tmrStatus.Enabled = false;
 				}
 				tmrStatus.Enabled = true;
+
+				// 処理中のアイコンに変更 (UIスレッドで)
+				ChangeIconUpload();
 
 				bwRestore.RunWorkerAsync();
 			}

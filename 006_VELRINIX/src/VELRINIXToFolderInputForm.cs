@@ -196,7 +196,7 @@ namespace VELRINIX
 			base.Controls.Add(this.label2);
 			base.Controls.Add(this.label1);
 			base.Controls.Add(this.pictureBox1);
-			base.Icon = (Icon)componentResourceManager.GetObject("$this.Icon");
+			base.Icon = (System.Drawing.Icon)componentResourceManager.GetObject("$this.Icon");
 			base.Name = "VELRINIXToFolderInputForm";
 			this.ShowIcon = true;
 			base.FormClosed += new FormClosedEventHandler(this.VELRINIXToFolderInput_FormClosed);

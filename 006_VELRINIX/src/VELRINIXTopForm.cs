@@ -79,9 +79,9 @@ namespace VELRINIX
                 //ウィジェット開いてる場合にフォーム不活性の場合は、フォームが表示されたらウィジェットを開くようにフラグ立てる
                 if(VELRINIXGlobal.WidgetSettings != null)
                 {
-                    // The widget-open request is stored in m_nOpenFormId. When the menu is shown
-                    // again, the widget opens again instead of being lost with this form.
-                    if(VELRINIXGlobal.WidgetSettings.WidgetVisible == true)
+                    // The widget-open request is stored in m_nOpenFormId when no other screen (such
+                    // as the logout's SessionMgmtError) was requested, so the widget opens again.
+                    if(VELRINIXGlobal.WidgetSettings.WidgetVisible == true && 0 == m_nOpenFormId)
                     {
                         m_nOpenFormId = (int)FormId.WidgetOpen;
                     }

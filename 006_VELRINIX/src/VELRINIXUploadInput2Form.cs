@@ -130,7 +130,7 @@ namespace VELRINIX
 				// 最近使ったタグを取得
 				nReturn = Api.GetTagList( VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData,
 				  VELRINIXGlobal.LoginSessionId,
-				  "desc","use_time", m_lstRecentUsedTagData );
+				  "use_time","desc", m_lstRecentUsedTagData );
 				if (nReturn != 0)
 				{
 					throw new Exception( Convert.ToString( nReturn ) );

@@ -429,8 +429,8 @@ namespace VELRINIX
             bErrorFlag = false;
             strFbErrorCode = String.Empty;
 
-            // アイコンを転送中にする
-            ChangeIconUpload();
+            // アイコンを転送中にする (UIスレッドで)
+            BeginInvoke(new MethodInvoker(ChangeIconUpload));
 
             // Restarts the animation at frame 1 for each new upload.
             m_nPerformanceFrameNo = 1;

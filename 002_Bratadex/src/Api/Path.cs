@@ -735,5 +735,48 @@ namespace Bratadex.Api
             strFileSize = string.Format("{0}B", nFileSize);
             return true;
         }
+
+        /// <summary>
+        /// ファイルまたはディレクトリの存在チェック (C の _access 相当) です。IsExists と同じです。
+        /// </summary>
+        public static bool FileExist(string strPath) => IsExists(strPath);
+
+        /// <summary>
+        /// ファイルを 1 つ削除します (C の _unlink 相当)。DeleteFile と同じです。
+        /// </summary>
+        public static bool Unlink(string strFilePath) => DeleteFile(strFilePath);
+
+        /// <summary>
+        /// ディレクトリを作成します。失敗した場合は false を返します。
+        /// </summary>
+        public static bool MkDir(string strDir)
+        {
+            if (string.IsNullOrEmpty(strDir)) return false;
+            try { Directory.CreateDirectory(strDir); }
+            catch (Exception ex) {
+                System.Diagnostics.Debug.WriteLine(ex);
+                BaseLog.WriteFileErrorLogWithException("BratadexApi.cpp", "Bratadex::Api::Path::MkDir", 2390, BaseError.GetErrorMessage(9999), ex, strDir);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// ファイルまたはディレクトリの名前を変更 (移動) します (C の rename 相当)。失敗した場合は false を返します。
+        /// </summary>
+        public static bool Rename(string strFrom, string strTo)
+        {
+            if (string.IsNullOrEmpty(strFrom) || string.IsNullOrEmpty(strTo)) return false;
+            try {
+                if (Directory.Exists(strFrom)) Directory.Move(strFrom, strTo);
+                else File.Move(strFrom, strTo);
+            }
+            catch (Exception ex) {
+                System.Diagnostics.Debug.WriteLine(ex);
+                BaseLog.WriteFileErrorLogWithException("BratadexApi.cpp", "Bratadex::Api::Path::Rename", 2410, BaseError.GetErrorMessage(9999), ex, "src: " + strFrom + " dest: " + strTo);
+                return false;
+            }
+            return true;
+        }
     }
 }

@@ -251,6 +251,13 @@ namespace Bratadex.Debug
             return strErrMsg;
         }
         /// <summary>
+        /// GetLastError のエラーコードに対応するシステムのメッセージ文字列を返すメソッドです。
+        /// </summary>
+        public static string GetLastErrorMessage(int nErrorCode)
+        {
+            return new System.ComponentModel.Win32Exception(nErrorCode).Message;
+        }
+        /// <summary>
         /// デバグメッセージを合成するメソッドです
         /// </summary>
         /// <returns></returns>

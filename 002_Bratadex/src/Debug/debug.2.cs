@@ -21,7 +21,7 @@ namespace Bratadex.Debug
         {
             String strFormat = "Start,End,Term,{0},ThreadId,{1},SourceFile,SourceLine,Function,FuncSig";
             String strResourceInfo = "MeasurementTime,WorkingSet,ProcessorTime";
-            String strCallerHistory = CallerHistory.TraceHeader(6);
+            String strCallerHistory = Bratadex.Debug.CallerHistory.TraceHeader(6);
             return String.Format(strFormat, strResourceInfo, strCallerHistory);
         }
 

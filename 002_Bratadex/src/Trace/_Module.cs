@@ -288,6 +288,23 @@ namespace Bratadex.Api {
       return lRet;
     }
     /// <summary>
+    /// The current time as seconds since 1970-01-01 UTC, like C time(NULL).
+    /// </summary>
+    public static int GetTime32() {
+      return GetTime32(DateTime.Now);
+    }
+    /// <summary>
+    /// Parses local time text in the yyyyMMddHHmmss form (history StartAt) into a boxed DateTime;
+    /// empty or malformed text gives null.
+    /// </summary>
+    public static ValueType GetDateTime(string strDateTime) {
+      DateTime dt;
+      if (DateTime.TryParseExact(strDateTime, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dt)) {
+        return dt;
+      }
+      return null;
+    }
+    /// <summary>
     /// The result is -1 when dtStandard is later, 1 when dtTarget is later, and 0 when they are
     /// equal. This is the reverse of DateTime.Compare. Fields are compared one by one and Kind is
     /// ignored.
@@ -607,10 +624,9 @@ namespace Bratadex.Api {
       }
       try {
         if (objProcess.HasExited == false) {
-          IntPtr hProcess = objProcess.Handle;
-          // Exit code 1 marks the process as killed. A failure here returns false without writing
-          // to the error log.
-          MapperActiveXDLL.TerminateProcess((void*)hProcess, 1);
+          // Process.Kill replaces TerminateProcess(handle, 1), which Mono does not provide. A
+          // failure here returns false without writing to the error log.
+          objProcess.Kill();
         }
       } catch (Exception e) {
         Debug.WriteLine(e);
@@ -647,6 +663,13 @@ namespace Bratadex.Api {
     }
     private static System.Threading.Timer m_Timer = null;
     private static ProcessState m_ProcessState = null;
+    /// <summary>
+    /// Timer callback of StartNetworkDriveErrorWatcher. Finding and closing the explorer windows
+    /// that report an unreachable network drive needs the Windows shell and user32, so this port
+    /// (which runs under Mono on Linux) does nothing here.
+    /// </summary>
+    private static void TerminateFailedExplorer(object state) {
+    }
     public static ProcessState ProcessState {
       get { return m_ProcessState; }
       set { m_ProcessState = value; }

@@ -3,6 +3,28 @@ namespace Bratadex.Utils
     public class BaseError
     {
         /// <summary>
+        /// Codes named for the catch blocks that report them; ALLOC is the out-of-memory code.
+        /// </summary>
+        public enum Error
+        {
+            ALLOC = 1002
+        }
+
+        /// <summary>
+        /// Named codes passed to GetErrorMessage as int; a reply that cannot be parsed as XML is
+        /// reported as a communication error.
+        /// </summary>
+        public static class ErrorCode
+        {
+            public const int Flets_XmlParse = 1316;
+        }
+
+        public static string GetErrorMessage(ErrorType enumErrorType)
+        {
+            return GetErrorMessage((int)enumErrorType);
+        }
+
+        /// <summary>
         /// Maps a numeric error code to the Japanese message shown to the user. Any code not listed
         /// here, including gaps such as 1224 or 8024, returns an empty string rather than null, so
         /// callers must test for empty text to detect an unknown code.

@@ -154,6 +154,52 @@ namespace Bratadex.Utils
 
             return 0;
         }
+
+        /// <summary>
+        /// Both log types write to one daily file, FBSU_yyyyMMdd.log (today's local date); any
+        /// other type returns 1001 and leaves the name unchanged.
+        /// </summary>
+        public static int GetFileName(ref String strFileName, int nLogType)
+        {
+            if (strFileName == null || (nLogType != 1 && nLogType != 2))
+            {
+                return 1001;
+            }
+
+            strFileName = "FBSU_" + DateTime.Now.ToString("yyyyMMdd") + ".log";
+            return 0;
+        }
+
+        /// <summary>
+        /// Deletes the daily log files whose date is more than LogRotateTerm days (preference,
+        /// default 90) before today. BaseLog and BaseLog2 call this before the first entry of a new
+        /// daily file, so it logs nothing through them and never throws; it always returns 0.
+        /// </summary>
+        public static int execRotation()
+        {
+            try
+            {
+                if (!System.IO.Directory.Exists(DirPath)) return 0;
+                ValueType objTerm = BasePreference.GetPreference().LogRotateTerm;
+                int nTerm = (objTerm is int) ? (int)objTerm : int.Parse(BasePreference.DefaultValues[0]);
+                DateTime dtLimit = DateTime.Today.AddDays(-nTerm);
+
+                foreach (String strPath in System.IO.Directory.GetFiles(DirPath, "FBSU_*.log"))
+                {
+                    DateTime dtLog;
+                    String strDate = System.IO.Path.GetFileNameWithoutExtension(strPath).Substring(5);
+                    if (DateTime.TryParseExact(strDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dtLog) && dtLog < dtLimit)
+                    {
+                        System.IO.File.Delete(strPath);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
+            return 0;
+        }
     }
 
 	/// <summary>

@@ -179,6 +179,20 @@ namespace Bratadex.Utils
         }
 
         /// <summary>
+        /// Item names and values given in turn (up to 9 pairs); each one is turned into text with
+        /// "{0}", so long values and strings can be mixed.
+        /// </summary>
+        public static int WriteErrorLog(string strFile, string strFunction, int nLine, string strMessage, string strLoginId, params object[] arrItemValue)
+        {
+            string[] s = new string[18];
+            for (int i = 0; arrItemValue != null && i < arrItemValue.Length && i < s.Length; i++)
+            {
+                s[i] = string.Format("{0}", arrItemValue[i]);
+            }
+            return WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, s[0], s[1], s[2], s[3], s[4], s[5], s[6], s[7], s[8], s[9], s[10], s[11], s[12], s[13], s[14], s[15], s[16], s[17]);
+        }
+
+        /// <summary>
         /// Logs a file-related failure with the path, size, exception message and stack trace as
         /// four named fields; exception must not be null because its members are read directly.
         /// </summary>

@@ -51,11 +51,12 @@ namespace Bratadex.Utils
         }
 
         /// <summary>
-        /// Overwrites any existing file with the default key:value lines; the parent folder must
-        /// already exist or creation throws.
+        /// Overwrites any existing file with the default key:value lines, creating the parent
+        /// folder first if it is missing.
         /// </summary>
         public static void CreatePreferenceFile()
         {
+            Directory.CreateDirectory(ParentPath);
             //CREATE
             TextWriter fw = File.CreateText(FilePath);
             foreach (var pref in DefaultPreferences)
@@ -94,6 +95,16 @@ namespace Bratadex.Utils
             fr.Close();
             _model = model;
             return _model;
+        }
+
+        /// <summary>
+        /// Sets one key:value line on the model; unknown keys and values that are not numbers are
+        /// ignored.
+        /// </summary>
+        private static void SetPreference(ref PreferenceModel model, string strKey, string strValue)
+        {
+            int nValue;
+            if (strKey == DefaultKeys[0] && int.TryParse(strValue, out nValue)) model.LogRotateTerm = nValue;
         }
     }
 }

@@ -170,9 +170,7 @@ namespace Bratadex.TeltaNix
     				return false;
     		}
     		
-    		// Reference comparison of the timing objects, so two schedules with equal but separate
-    		// timing instances are unequal here.
-    		if (m_BackupTimingDateTime != data.m_BackupTimingDateTime)
+    		if (!m_BackupTimingDateTime.op_Equality(data.m_BackupTimingDateTime))
     			return false;
     		if (m_strSaveDirPath != data.m_strSaveDirPath)
     			return false;
@@ -238,6 +236,24 @@ namespace Bratadex.TeltaNix
 	  backupTimingDateTime.Dispose();
 	}	
 	#endregion Operations
+
+    /// <summary>
+    /// The scheduled instant as a boxed DateTime. A schedule that was never set (the Clear values,
+    /// e.g. when no schedule file exists yet) or holds no valid date gives DateTime.MaxValue, so
+    /// the caller's cast always succeeds and "now >= schedule" is false.
+    /// </summary>
+    public ValueType GetScheduleTime()
+    {
+      BackupTimingDateTime t = m_BackupTimingDateTime;
+      try
+      {
+        return new DateTime(t.Year, t.Month, t.Day, t.Hour, t.Min, 0);
+      }
+      catch (ArgumentOutOfRangeException)
+      {
+        return DateTime.MaxValue;
+      }
+    }
 
     #region Load Save
 

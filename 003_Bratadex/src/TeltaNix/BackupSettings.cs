@@ -258,6 +258,42 @@ namespace Bratadex.TeltaNix {
 			return false;
 		}
 
+		/// <summary>
+		/// The first backup instant strictly after dtNow: a day that EnableDate accepts, at
+		/// BackupTimingHour:BackupTimingMin. False, with dtNext unchanged, when ValidSettings fails.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool NextTiming(DateTime dtNow, ref DateTime dtNext) {
+			if (!ValidSettings()) return false;
+			// A monthly day recurs within 31 days and a weekday within 7, so 62 days always find one.
+			for (int i = 0; i <= 62; i++) {
+				DateTime dtDay = dtNow.Date.AddDays(i);
+				DateTime dtTiming = dtDay.AddHours(m_nBackupTimingHour).AddMinutes(m_nBackupTimingMin);
+				if (EnableDate(dtDay) && dtTiming > dtNow) {
+					dtNext = dtTiming;
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// The latest backup instant at or before dtNow, by the same rule as NextTiming.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool PrevTiming(DateTime dtNow, ref DateTime dtPrev) {
+			if (!ValidSettings()) return false;
+			for (int i = 0; i <= 62; i++) {
+				DateTime dtDay = dtNow.Date.AddDays(-i);
+				DateTime dtTiming = dtDay.AddHours(m_nBackupTimingHour).AddMinutes(m_nBackupTimingMin);
+				if (EnableDate(dtDay) && dtTiming <= dtNow) {
+					dtPrev = dtTiming;
+					return true;
+				}
+			}
+			return false;
+		}
+
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool CheckInitializeCompleted() {
 			switch((int)m_cBackupTiming) {

@@ -18,6 +18,7 @@ namespace VELRINIX.Xml.Login
         private string m_strRegistration;       // 登録日
         private string m_strAuthority;          // 権限
         private string m_strUserStatus;         // ユーザーステータス
+        private string m_strSessionId;          // セッションID
 
         /// <summary>
         /// ロード
@@ -101,6 +102,7 @@ namespace VELRINIX.Xml.Login
             m_strRegistration = string.Empty;       // 登録日
             m_strAuthority = string.Empty;          // 権限
             m_strUserStatus = string.Empty;         // ユーザーステータス
+            m_strSessionId = string.Empty;          // セッションID
         }
 
         /// <summary>
@@ -154,6 +156,16 @@ namespace VELRINIX.Xml.Login
         {
             get { return m_strUserStatus; }
             set { m_strUserStatus = value; }
+        }
+
+        /// <summary>
+        /// 以降の要求でヘッダに載せるセッションID
+        /// </summary>
+        [XmlElement("session_id")]
+        public string SessionId
+        {
+            get { return m_strSessionId; }
+            set { m_strSessionId = value; }
         }
     }
 } // namespace VELRINIX.Xml.Login
