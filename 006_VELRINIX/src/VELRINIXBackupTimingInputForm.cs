@@ -102,7 +102,7 @@ namespace VELRINIX
             for (int i = 1; i <= 31; i++) this.cmbDayOfMonth.Items.Add(i);
             this.lblDay.Font = font;
             this.lblDay.Location = new Point(214, 143);
-            this.lblDay.Size = new Size(20, 16);
+            this.lblDay.AutoSize = true;
             this.lblDay.Text = "日";
             // 
             // rdoWeekly / m_aryChkDayOfWeek（毎週 月～日）
@@ -132,7 +132,7 @@ namespace VELRINIX
             // 
             this.lblTime.Font = font;
             this.lblTime.Location = new Point(94, 223);
-            this.lblTime.Size = new Size(60, 16);
+            this.lblTime.AutoSize = true;
             this.lblTime.Text = "時刻";
             this.cmbHour.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbHour.Font = font;
@@ -143,7 +143,7 @@ namespace VELRINIX
             for (int i = 0; i < 24; i++) this.cmbHour.Items.Add(i);
             this.lblHour.Font = font;
             this.lblHour.Location = new Point(214, 223);
-            this.lblHour.Size = new Size(20, 16);
+            this.lblHour.AutoSize = true;
             this.lblHour.Text = "時";
             this.cmbMin.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbMin.Font = font;
@@ -154,7 +154,7 @@ namespace VELRINIX
             for (int i = 0; i < 60; i++) this.cmbMin.Items.Add(i.ToString("D2"));
             this.lblMin.Font = font;
             this.lblMin.Location = new Point(294, 223);
-            this.lblMin.Size = new Size(20, 16);
+            this.lblMin.AutoSize = true;
             this.lblMin.Text = "分";
             // 
             // btnNext

@@ -124,7 +124,7 @@ namespace VELRINIX.Tests
                 Assert.Equal('2', datRead.WidgetPos);
                 Assert.Equal('2', datRead.UploadSetting);
                 Assert.Equal(datMyFolder.FileId, datRead.ToFolderId);
-                Assert.Equal(1, ui.Messages.Count);
+                Assert.Single(ui.Messages);
             }
         }
 
