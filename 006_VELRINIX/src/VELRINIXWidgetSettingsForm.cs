@@ -224,7 +224,7 @@ namespace VELRINIX
             this.BackColor = Color.White;
             this.ClientSize = new Size(678, 420);
             this.Name = "VELRINIXWidgetSettingsForm";
-            this.Text = "フレッツ・あずけ～る 簡単アップローダー";
+            this.Text = "簡単アップローダー";
             this.Load += new EventHandler(this.VELRINIXWidgetSettingsForm_Load);
             this.FormClosed += new FormClosedEventHandler(this.VELRINIXWidgetSettingsForm_FormClosed);
             this.ResumeLayout(false);
