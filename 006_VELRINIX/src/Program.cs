@@ -1,5 +1,5 @@
 using System;
-using System.Threading;
+using System.IO;
 using System.Windows.Forms;
 
 namespace VELRINIX
@@ -15,10 +15,17 @@ namespace VELRINIX
         [STAThread]
         static void Main()
         {
-            bool bCreatedNew;
-            using (Mutex mtxSingleInstance = new Mutex(true, "VELRINIX-" + Environment.UserName, out bCreatedNew))
+            // 多重起動の確認：ユーザーのデータフォルダのロックファイルを排他ロックする
+            // （名前付き Mutex は Mono ではプロセス間で共有されない）
+            string strDirPath = Bratadex.TeltaNix.Path.GetAppDataDirPath();
+            Directory.CreateDirectory(strDirPath);
+            using (FileStream fsInstanceLock = new FileStream(System.IO.Path.Combine(strDirPath, "VELRINIX.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
             {
-                if (!bCreatedNew)
+                try
+                {
+                    fsInstanceLock.Lock(0, 1);
+                }
+                catch (IOException)
                 {
                     // 既に起動されている
                     VELRINIXCommon.DisplayError(9007);
@@ -35,7 +42,6 @@ namespace VELRINIX
                     Application.Run(app);
                 }
                 app.Dispose();
-                mtxSingleInstance.ReleaseMutex();
             }
         }
     }
