@@ -374,18 +374,18 @@ namespace VELRINIX
 
 			if (!string.IsNullOrEmpty(VELRINIXRestoreState2Remove.GetClientRestoreId()))
 			{
-				nVELRINIXRestoreState2Index = SearchDispIndex(VELRINIXRestoreState2Remove.GetClientRestoreId());
+				nVELRINIXRestoreState2Index = (null != m_lstRestoreState2) ? m_lstRestoreState2.IndexOf(VELRINIXRestoreState2Remove) : -1;
 
 				if (nVELRINIXRestoreState2Index >= 0)
 				{
 					if (m_lstRestoreState2[nVELRINIXRestoreState2Index] != null)
 					{
 						System.IDisposable tDisp = m_lstRestoreState2[nVELRINIXRestoreState2Index] as System.IDisposable;
+						m_lstRestoreState2[nVELRINIXRestoreState2Index] = null;
 						if (null != tDisp)
 						{
 							tDisp.Dispose();
 						}
-						m_lstRestoreState2[nVELRINIXRestoreState2Index] = null;
 					}
 
 					m_lstRestoreState2.RemoveAt(nVELRINIXRestoreState2Index);
