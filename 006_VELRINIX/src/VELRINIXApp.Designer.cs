@@ -605,6 +605,7 @@ namespace VELRINIX
         {
             if (VELRINIXGlobal.NoticeForm != null)
             {
+                VELRINIXGlobal.DisplayNoticeIndex = -1;
                 VELRINIXGlobal.NoticeForm.CloseSelf();
                 if (VELRINIXGlobal.NoticeForm != null)
                 {
@@ -819,7 +820,7 @@ namespace VELRINIX
                     }
                     while (VELRINIXGlobal.DisplayNoticeIndex < VELRINIXGlobal.NoticeList.NoticeDataList.Count);
 
-                    if (bCheckRead)
+                    if (VELRINIXGlobal.NoticeList.NoticeDataList.Count <= VELRINIXGlobal.DisplayNoticeIndex)
                     {
                         VELRINIXGlobal.DisplayNoticeIndex = -1;
                     }
@@ -1405,7 +1406,15 @@ namespace VELRINIX
         /// </summary>
         private void tsmWeb_Click(object sender, System.EventArgs e)
         {
-            System.Diagnostics.Process.Start("http://portal.example/login/download/");
+            try
+            {
+                System.Diagnostics.Process.Start("http://portal.example/login/download/");
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // ブラウザを起動できない環境（記録のみ。未処理のままだとアプリが終了する）
+                Bratadex.Utils.BaseLog.WriteErrorLog("VELRINIXApp.cpp", "VELRINIX::VELRINIXApp::tsmWeb_Click", 1404, ex.Message);
+            }
         }
 
         /// <summary>
@@ -1645,7 +1654,8 @@ namespace VELRINIX
                 VELRINIXGlobal.NoticeForm = null;
             }
 
-            Bratadex.Velrinix.Data.NoticeData noticeData = VELRINIXGlobal.NoticeList.NoticeDataList[VELRINIXGlobal.DisplayNoticeIndex];
+            Bratadex.Velrinix.Data.NoticeData noticeData = (0 <= VELRINIXGlobal.DisplayNoticeIndex && VELRINIXGlobal.DisplayNoticeIndex < VELRINIXGlobal.NoticeList.NoticeDataList.Count)
+                ? VELRINIXGlobal.NoticeList.NoticeDataList[VELRINIXGlobal.DisplayNoticeIndex] : null;
             if (null != noticeData)
             {
                 if (noticeData.NoticeRead && false == string.IsNullOrEmpty(noticeData.NoticeId))
