@@ -36,6 +36,9 @@ namespace VELRINIX
             // 経過時間の起点
             m_t32StartTime = Bratadex.Api.Time.GetTime32();
 
+            // The list is made first: a status screen opened during the scan draws from it.
+            m_BackupHistoryFileList = BackupHistoryFileList.Create();
+
             nRet = AutobackupFiles(worker, lstErrors, ref nFileIndex);
             if (0 == nRet)
             {
@@ -97,7 +100,6 @@ namespace VELRINIX
 
             ei = ErrorInfo.Create();
             fileData = FileData.Create();
-            m_BackupHistoryFileList = BackupHistoryFileList.Create();
             if (null == ei || null == fileData || null == m_BackupHistoryFileList)
             {
                 BaseLog.WriteErrorLog("VELRINIXBackupState2Form.cpp", "VELRINIX::VELRINIXBackupState2Form::bwAutobackup_DoWork", 1470, BaseError.GetErrorMessage(1002));
@@ -170,8 +172,14 @@ namespace VELRINIX
 
             m_HistoryData.FileCount = nCount;
             m_HistoryData.FileSize = m_nFileSize;
+            strText = string.Empty;
+            Bratadex.Api.Path.ComposeFileSizeText(m_nFileSize, ref strText);
+            m_HistoryData.FileSizeText = strText;
             param = NewProgressParam(-5, -1);
             param.BackupFileCount = String.Format("{0}ファイル", nCount);
+            worker.ReportProgress(0, param);
+            param = NewProgressParam(-6, -1);
+            param.BackupFileSizeText = strText;
             worker.ReportProgress(0, param);
             worker.ReportProgress(0, NewProgressParam(-8, -1));
 
