@@ -17,11 +17,6 @@ namespace VELRINIX.Tests
         public HistoryDataTests()
         {
             TestHome.Init();
-            // As in SettingsDataTests: the VirtualStore mirror puts the old (SJIS) files in the
-            // test folder.
-            string strModuleDir = Bratadex.TeltaNix.Path.GetModuleDirPath();
-            Directory.CreateDirectory(System.IO.Path.Combine(Bratadex.TeltaNix.Path.GetVirtualStoreDirPath(),
-                strModuleDir.Substring(System.IO.Path.GetPathRoot(strModuleDir).Length)));
             Assert.StartsWith(TestHome.Dir, Bratadex.TeltaNix.Path.GetDirPath(DatEncoding.SJIS));
         }
 

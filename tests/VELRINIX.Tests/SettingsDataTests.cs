@@ -16,12 +16,6 @@ namespace VELRINIX.Tests
         public SettingsDataTests()
         {
             TestHome.Init();
-            // The old (SJIS) files live beside the program unless its VirtualStore mirror exists;
-            // create the mirror so that they land in the test folder too.
-            string strModuleDir = Bratadex.TeltaNix.Path.GetModuleDirPath();
-            string strMirror = System.IO.Path.Combine(Bratadex.TeltaNix.Path.GetVirtualStoreDirPath(),
-                strModuleDir.Substring(System.IO.Path.GetPathRoot(strModuleDir).Length));
-            Directory.CreateDirectory(strMirror);
             Assert.StartsWith(TestHome.Dir, Bratadex.TeltaNix.Path.GetDirPath(DatEncoding.SJIS));
         }
 

@@ -8,7 +8,8 @@ using Xunit;
 namespace VELRINIX.Tests
 {
     /// <summary>
-    /// Points the settings, data and log folders at a fresh temporary folder, once per test run.
+    /// Points the settings, data and log folders (old-format files too) at a fresh temporary folder,
+    /// once per test run.
     /// </summary>
     public static class TestHome
     {
@@ -24,6 +25,11 @@ namespace VELRINIX.Tests
             Environment.SetEnvironmentVariable("HOME", s_strDir);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(s_strDir, ".config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(s_strDir, ".local", "share"));
+            // The old (SJIS) files live beside the program unless its VirtualStore mirror exists;
+            // the mirror puts them in the test folder too.
+            string strModuleDir = Bratadex.TeltaNix.Path.GetModuleDirPath();
+            Directory.CreateDirectory(Path.Combine(Bratadex.TeltaNix.Path.GetVirtualStoreDirPath(),
+                strModuleDir.Substring(Path.GetPathRoot(strModuleDir).Length)));
         }
     }
 }
