@@ -135,6 +135,12 @@ namespace VELRINIX
 				{
 					throw new Exception( Convert.ToString( nReturn ) );
 				}
+
+				// 表示するのはチェックボタンの数まで
+				if (m_lstRecentUsedTagData.Count > m_aryTagCheckBox.Length)
+				{
+					m_lstRecentUsedTagData.RemoveRange( m_aryTagCheckBox.Length, m_lstRecentUsedTagData.Count - m_aryTagCheckBox.Length );
+				}
 			}
 			return;
 		}
@@ -221,8 +227,6 @@ namespace VELRINIX
 
 				// チェックボタンを追加
 				cCheckBox = new CheckBox();
-				// The array has 20 slots, so a list of more than 20 tags throws
-				// IndexOutOfRangeException here.
 				m_aryTagCheckBox[i] = cCheckBox;
 				cCheckBox.AutoSize = true;
 				cCheckBox.Font = new System.Drawing.Font( "MS UI Gothic", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)) );

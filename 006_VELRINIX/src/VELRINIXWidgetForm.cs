@@ -146,7 +146,7 @@ namespace VELRINIX
                 }
 
                 // ファイル名を取得
-                Int32 nIndex = m_aryPath[nPathIndex].LastIndexOf("\\");
+                Int32 nIndex = m_aryPath[nPathIndex].LastIndexOfAny(new char[] { '\\', System.IO.Path.DirectorySeparatorChar });
                 if (0 <= nIndex)
                 {
                     strFilePath = m_aryPath[nPathIndex].Substring(nIndex + 1);
@@ -315,7 +315,15 @@ namespace VELRINIX
 
         private void tsmWeb_Click(object sender, EventArgs e)
         {
-            Process.Start("http://service.example/login/download/");
+            try
+            {
+                Process.Start("http://portal.example/login/download/");
+            }
+            catch (Win32Exception ex)
+            {
+                // ブラウザを起動できない環境（記録のみ。未処理のままだとアプリが終了する）
+                BaseLog.WriteErrorLog("VELRINIXWidgetForm.cpp", "VELRINIX::VELRINIXWidgetForm::tsmWeb_Click", 318, ex.Message);
+            }
         }
 
         private void tsmWidget_Click(object sender, EventArgs e)

@@ -329,6 +329,7 @@ namespace VELRINIX
             this.tvFileList.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.tvFileList.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
             this.tvFileList.FullRowSelect = true;
+            this.tvFileList.ImageList = this.ilIconList;
             this.tvFileList.Location = new System.Drawing.Point(94, 90);
             this.tvFileList.Name = "tvFileList";
             this.tvFileList.ShowLines = false;
