@@ -423,7 +423,8 @@ namespace VELRINIX.Stubs
             {
                 dt = dt.AddSeconds(1);
             }
-            Run r = new Run { Id = Guid.NewGuid().ToString("N"), ClientId = a["client_autobackup_id"], FromFolder = a["from_folder"], ToFolderId = a["to_folder_id"], Date = dt.ToString("yyyyMMddHHmmss"), Open = true };
+            Run r = new Run { Id = Guid.NewGuid().ToString("N"), ClientId = a["client_autobackup_id"], FromFolder = a["from_folder"], ToFolderId = a["to_folder_id"], Date = dt.ToString("yyyyMMddHHmmss"), Open = true,
+                FileCount = Long(a["backup_file_count"]), FileSize = Long(a["backup_file_size"]) };
             acc.Tree.Runs.Add(r);
             return Response(E("autobackup_id", r.Id));
         }
@@ -455,17 +456,17 @@ namespace VELRINIX.Stubs
             return Response(E("file_id", n.Id));
         }
 
-        /// <summary>Closes the run and returns its history: the files and bytes its generation holds.</summary>
+        /// <summary>Closes the run and returns its history: the files and bytes the client counted at its start
+        /// (the unchanged files it does not send included).</summary>
         private static XElement AutobackupEnd(Account acc, Run r, string strErrorStatus)
         {
             r.Open = false;
             r.EndAt = Account.Now();
             r.ErrorStatus = strErrorStatus ?? string.Empty;
-            List<Copy> lst = acc.Tree.Nodes.SelectMany(n => n.Copies).Where(c => c.Date == r.Date).ToList();
             Node to = acc.Find(r.ToFolderId);
             return Response(new XElement("history", E("autobackup_id", r.Id), E("client_autobackup_id", r.ClientId), E("backup_start_at", r.Date),
                 E("backup_end_at", r.EndAt), E("from_folder", r.FromFolder), E("to_folder", to == null ? string.Empty : acc.PathOf(to)),
-                E("backup_file_count", lst.Count), E("backup_file_size", lst.Sum(c => c.Size)), E("backup_file_size_text", SizeText(lst.Sum(c => c.Size))),
+                E("backup_file_count", r.FileCount), E("backup_file_size", r.FileSize), E("backup_file_size_text", SizeText(r.FileSize)),
                 E("status", r.ErrorStatus == "" ? "1" : "2"), E("error_status", r.ErrorStatus)));
         }
 
@@ -486,7 +487,7 @@ namespace VELRINIX.Stubs
             long nSize = 0;
             foreach (Node n in r == null ? new Node[0] : acc.Subtree(item))
             {
-                Copy c = n.Copies.FirstOrDefault(x => x.Date == strDate);
+                Copy c = CopyAsOf(n, strDate);
                 if (c == null && !n.Dates.Contains(strDate))
                 {
                     continue;
@@ -508,14 +509,22 @@ namespace VELRINIX.Stubs
                 new XElement("backup_files", new XAttribute("count", lstPage.Count), lstPage));
         }
 
+        /// <summary>A run sends only the files changed since the folder's last run, so a generation holds
+        /// each file's latest copy at or before its date.</summary>
+        private static Copy CopyAsOf(Node n, string strDate)
+        {
+            return n.Copies.Where(c => string.CompareOrdinal(c.Date, strDate) <= 0).OrderBy(c => c.Date, StringComparer.Ordinal).LastOrDefault();
+        }
+
         /// <summary>Bytes [offset, offset + part) of the file as generation target_date holds it.</summary>
         private static byte[] Download(Account acc, Node n, string strDate, long nOffset, long nPart)
         {
-            if (!n.Copies.Any(c => c.Date == strDate))
+            Copy c = CopyAsOf(n, strDate);
+            if (c == null)
             {
                 throw new ServiceError(404, 1004, "no copy of " + n.Id + " in " + strDate);
             }
-            using (FileStream fs = File.OpenRead(acc.BlobPath(n, strDate)))
+            using (FileStream fs = File.OpenRead(acc.BlobPath(n, c.Date)))
             {
                 long nStart = Math.Min(Math.Max(0, nOffset), fs.Length);
                 byte[] ary = new byte[Math.Min(nPart < 0 ? fs.Length : nPart, fs.Length - nStart)];

@@ -44,6 +44,7 @@ namespace VELRINIX.Stubs
     {
         public string Id, ClientId, FromFolder, ToFolderId, Date, EndAt, ErrorStatus;
         public bool Open;
+        public long FileCount, FileSize;
     }
 
     public class Tree

@@ -27,18 +27,27 @@ namespace VELRINIX.Tests
         {
             TestHome.Init();
             m_srv = new LocalServer();
+            m_app = StartLoggedIn();
+            m_strWork = IOPath.Combine(TestHome.Dir, "run-" + Guid.NewGuid().ToString("N"));
+        }
+
+        /// <summary>
+        /// The program started as after a login of user1: a session, the account's data and a backup
+        /// destination "backup" on the local server (shared by the backup job tests).
+        /// </summary>
+        internal static VELRINIXApp StartLoggedIn()
+        {
             VELRINIXGlobal.ExitDoing = false;
-            m_app = new VELRINIXApp();
-            VELRINIXGlobal.AppContext = m_app;
-            m_app.Execute();
-            // As after a login: a session, the account's data and a backup destination.
+            VELRINIXApp app = new VELRINIXApp();
+            VELRINIXGlobal.AppContext = app;
+            app.Execute();
             Assert.Equal(0, Api.Login(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, "user1", "pass1", VELRINIXGlobal.LoginData));
             Assert.Equal(0, VELRINIXGlobal.LoadAccountData());
             string strToFolderId = string.Empty;
             Assert.Equal(0, Api.CreateToFolder(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId,
                                                "backup", '0', ref strToFolderId, ErrorInfo.Create()));
             VELRINIXGlobal.BackupSettings.ToFolderId = strToFolderId;
-            m_strWork = IOPath.Combine(TestHome.Dir, "run-" + Guid.NewGuid().ToString("N"));
+            return app;
         }
 
         public void Dispose()
@@ -50,7 +59,12 @@ namespace VELRINIX.Tests
         /// <summary>Nested folders, an empty one, a file over 2 MB and a Japanese file name.</summary>
         private string MakeSource()
         {
-            string strSrc = IOPath.Combine(m_strWork, "src");
+            return MakeSource(m_strWork);
+        }
+
+        internal static string MakeSource(string strWork)
+        {
+            string strSrc = IOPath.Combine(strWork, "src");
             Directory.CreateDirectory(IOPath.Combine(strSrc, "sub", "deep"));
             Directory.CreateDirectory(IOPath.Combine(strSrc, "empty"));
             File.WriteAllText(IOPath.Combine(strSrc, "a.txt"), "hello");
@@ -61,8 +75,14 @@ namespace VELRINIX.Tests
             return strSrc;
         }
 
-        /// <summary>Starts a manual run of the folder the way the settings screen's "run now" does.</summary>
         private HistoryData StartBackup(string strFolder)
+        {
+            m_bBackupDone = false;
+            return StartBackup(strFolder, (s, e) => m_bBackupDone = true);
+        }
+
+        /// <summary>Adds the folder to the backup settings (in memory) as the folder input screen does.</summary>
+        internal static BackupFolderData AddFolder(string strFolder)
         {
             BackupFolderData folder = BackupFolderData.Create();
             folder.FolderPath = strFolder;
@@ -70,6 +90,14 @@ namespace VELRINIX.Tests
             Common.GetNowDate(ref strNow);
             folder.AddDate = strNow;
             VELRINIXGlobal.BackupSettings.BackupFolderDataList.Add(folder);
+            return folder;
+        }
+
+        /// <summary>Starts a manual run of the folder the way the settings screen's "run now" does.</summary>
+        internal static HistoryData StartBackup(string strFolder, EventHandler<VELRINIXBackupState2Form.BackupCompleteEventArgs> completed)
+        {
+            BackupFolderData folder = AddFolder(strFolder);
+            string strNow = folder.AddDate;
             string strId = string.Empty;
             Assert.True(folder.MakeClientAutobackupId(ref strId));
             folder.ClientAutobackupId = strId;
@@ -85,8 +113,7 @@ namespace VELRINIX.Tests
             history.ClientAutobackupId = strId;
             VELRINIXGlobal.BackupHistoryList.HistoryDataList.Insert(0, history);
             Assert.Equal(0, Dat.SaveBackupHistoryList(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupHistoryList));
-            m_bBackupDone = false;
-            VELRINIXGlobal.BackupManagement.ExecBackup(ref history, '2', (s, e) => m_bBackupDone = true);
+            VELRINIXGlobal.BackupManagement.ExecBackup(ref history, '2', completed);
             return history;
         }
 
@@ -98,7 +125,7 @@ namespace VELRINIX.Tests
         }
 
         /// <summary>The server's latest generation of the backup destination.</summary>
-        private string LatestTargetDate()
+        internal static string LatestTargetDate()
         {
             RestorePointDataList points = RestorePointDataList.Create();
             Assert.Equal(0, Api.GetRestorePointList(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId,
@@ -106,7 +133,7 @@ namespace VELRINIX.Tests
             return points.Max(p => p.TargetDate);
         }
 
-        private static RestoreHistoryFileList Generation(string strTargetDate, string strLocalDir)
+        internal static RestoreHistoryFileList Generation(string strTargetDate, string strLocalDir)
         {
             RestoreHistoryFileList list = RestoreHistoryFileList.Create();
             Assert.Equal(0, Api.GetRestoreFileList(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId,
@@ -115,7 +142,7 @@ namespace VELRINIX.Tests
         }
 
         /// <summary>Every folder and file below the folder, as "relative path" or "relative path=bytes".</summary>
-        private static List<string> Tree(string strRoot)
+        internal static List<string> Tree(string strRoot)
         {
             List<string> lst = new List<string>();
             foreach (string strDir in Directory.GetDirectories(strRoot, "*", SearchOption.AllDirectories))
@@ -155,10 +182,16 @@ namespace VELRINIX.Tests
             string strSrc = MakeSource();
             Assert.Equal('1', RunBackup(strSrc).Status);
             string strDest = IOPath.Combine(m_strWork, "restore");
-            Directory.CreateDirectory(strDest);
 
-            // As the restore wizard's last step does it, with "download the missing files" answered yes.
-            string strTargetDate = LatestTargetDate();
+            Assert.Equal('1', Restore(LatestTargetDate(), strDest).Status);
+            Assert.Equal(Tree(strSrc), Tree(IOPath.Combine(strDest, "src")));
+        }
+
+        /// <summary>Restores the generation into the folder as the restore wizard's last step does it,
+        /// with "download the missing files" answered yes; returns once the run has ended.</summary>
+        internal static HistoryData Restore(string strTargetDate, string strDest)
+        {
+            Directory.CreateDirectory(strDest);
             HistoryData history = HistoryData.Create();
             string strNow = string.Empty;
             Common.GetNowDate(ref strNow);
@@ -177,9 +210,7 @@ namespace VELRINIX.Tests
             bool bDone = false;
             Assert.Equal(0, VELRINIXGlobal.RestoreManagement.ExecRestore(history, Generation(strTargetDate, strDest), (s, e) => bDone = true));
             Assert.True(Ui.PumpUntil(() => bDone, 60000));
-
-            Assert.Equal('1', history.Status);
-            Assert.Equal(Tree(strSrc), Tree(IOPath.Combine(strDest, "src")));
+            return history;
         }
 
         [Fact]
