@@ -287,7 +287,7 @@ namespace VELRINIX
                 }
 
                 string sFolderName = string.Empty;
-                int lastIndexPos = folderBrowserDialog.SelectedPath.LastIndexOf("\\");
+                int lastIndexPos = folderBrowserDialog.SelectedPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                 if (lastIndexPos >= 0)
                 {
                     sFolderName = folderBrowserDialog.SelectedPath.Substring(lastIndexPos + 1);
@@ -376,8 +376,9 @@ namespace VELRINIX
                     phProgramFilesx86 = phProgramFiles;
                 }
 
-                // This is only a warning; the user may confirm and keep the folder.
-                if (((folderBrowserDialog.SelectedPath.IndexOf(phProgramFiles) >= 0) || (folderBrowserDialog.SelectedPath.IndexOf(phProgramFilesx86) >= 0)))
+                // This is only a warning; the user may confirm and keep the folder. A system
+                // without a Program Files folder gives "", which must not match every path.
+                if ((0 < phProgramFiles.Length) && ((folderBrowserDialog.SelectedPath.IndexOf(phProgramFiles) >= 0) || (folderBrowserDialog.SelectedPath.IndexOf(phProgramFilesx86) >= 0)))
                 {
                     if (!VELRINIXCommon.DisplayWarningConfirm(BaseError.GetErrorMessage(8015)))
                     {
