@@ -387,17 +387,17 @@ namespace VELRINIX
                 }
 
                 // 指定されたフォルダがユーザープロファイルの上級フォルダかチェックする
-                string selectPath = folderBrowserDialog.SelectedPath + "\\";
-                // Both paths end in "\" so that matching respects whole segments: "C:\Users\ab\"
+                string selectPath = folderBrowserDialog.SelectedPath + System.IO.Path.DirectorySeparatorChar;
+                // Both paths end in the separator ("\" on Windows) so that matching respects whole segments: "C:\Users\ab\"
                 // does not contain "C:\Users\a\".
-                string uprofPath = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "\\";
+                string uprofPath = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + System.IO.Path.DirectorySeparatorChar;
 
                 // Finds the folder holding the profiles by cutting "\<UserName>\" from the profile
                 // path, e.g. "C:\Users\<UserName>\" gives "C:\Users". A selection under it but
                 // outside the own profile gets warning 8016; that covers the profiles folder
                 // itself or another user's folder. If the profile folder name differs from
                 // UserName, pos2 is -1 and no warning is shown.
-                int pos2 = uprofPath.LastIndexOf("\\" + System.Environment.UserName + "\\");
+                int pos2 = uprofPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar + System.Environment.UserName + System.IO.Path.DirectorySeparatorChar);
                 if (pos2 >= 0)
                 {
                     string orgUserPath = uprofPath.Substring(0, pos2);
@@ -418,10 +418,10 @@ namespace VELRINIX
                 {
                     for (int i = 0; (VELRINIXGlobal.BackupSettings.BackupFolderDataList.Count > i); i++)
                     {
-                        // The trailing "\" keeps "C:\data2\" from counting as inside "C:\data\".
+                        // The trailing separator keeps "C:\data2\" from counting as inside "C:\data\".
                         // An equal path gives 8021, and a selection below an existing folder gives
                         // 8020.
-                        String chkFolderPath = VELRINIXGlobal.BackupSettings.BackupFolderDataList[i].FolderPath + "\\";
+                        String chkFolderPath = VELRINIXGlobal.BackupSettings.BackupFolderDataList[i].FolderPath + System.IO.Path.DirectorySeparatorChar;
 
                         if (selectPath.Equals(chkFolderPath))
                         {
