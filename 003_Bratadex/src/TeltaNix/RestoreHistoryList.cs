@@ -1,11 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.IO;
-using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
-using Bratadex.File;
-using Bratadex.File.Handler;
-using Bratadex.TeltaNix.Enum;
 using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix {
@@ -13,9 +7,7 @@ namespace Bratadex.TeltaNix {
 	/// 復元履歴リスト (アカウントごとのファイル、新しい順)
 	/// </summary>
 	[Serializable()]
-	public class RestoreHistoryList : VelrinixData {
-		private HistoryDataList m_lstHistoryData;            // 履歴データリスト
-
+	public class RestoreHistoryList : HistoryListFile {
 		public static string FileBaseMultiBytes {
 			get { return "VELRINIXRestoreHistoryList"; }
 		}
@@ -35,171 +27,13 @@ namespace Bratadex.TeltaNix {
 			return r;
 		}
 
-		public RestoreHistoryList() {
-			m_lstHistoryData = new HistoryDataList();
-			Clear();
-		}
-
-		public void Clear() {
-			m_lstHistoryData.Clear();
-		}
-
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool Load(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath)) {
-				nRC = 1001;   // パラメータが無効です。
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::Load", 15110, BaseError.GetErrorMessage(1001));
-				return false;
-			}
-			m_bLoading = true;
-			BinaryFile file = new BinaryFile();
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					if (!file.LoadUnicode(strFilePath, new File_OnLoadUnicode(File_OnLoadUnicode), ref nRC)) {
-						m_bLoading = false;
-						BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::Load", 15126, BaseError.GetErrorMessage(nRC));
-						return false;
-					}
-					break;
-				case DatEncoding.SJIS:
-					if (!file.LoadMultiBytes(strFilePath, new File_OnLoadMultiBytes(File_OnLoadMultiBytes), ref nRC)) {
-						m_bLoading = false;
-						BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::Load", 15134, BaseError.GetErrorMessage(nRC));
-						return false;
-					}
-					break;
-			}
-			m_bLoading = false;
-			return true;
-		}
-
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool Save(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath)) {
-				nRC = 1001;   // パラメータが無効です。
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::Save", 15160, BaseError.GetErrorMessage(1001));
-				return false;
-			}
-			m_bSaving = true;
-			BinaryFile file = new BinaryFile();
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					if (!file.SaveUnicode(strFilePath, new File_OnSaveUnicode(File_OnSaveUnicode), ref nRC)) {
-						m_bSaving = false;
-						BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::Save", 15176, BaseError.GetErrorMessage(nRC));
-						return false;
-					}
-					break;
-				case DatEncoding.SJIS:
-					if (!file.SaveMultiBytes(strFilePath, new File_OnSaveMultiBytes(File_OnSaveMultiBytes), ref nRC)) {
-						m_bSaving = false;
-						BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::Save", 15184, BaseError.GetErrorMessage(nRC));
-						return false;
-					}
-					break;
-			}
-			m_bSaving = false;
-			return true;
-		}
-
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool File_OnLoadMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			return LoadList(strFilePath, fs, null, "File_OnLoadMultiBytes", ref nRC);
-		}
-
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool File_OnSaveMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			return SaveList(strFilePath, fs, null, "File_OnSaveMultiBytes", ref nRC);
-		}
-
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool File_OnLoadUnicode(string strFilePath, StreamReader sr, ref int nRC) {
-			return LoadList(strFilePath, null, sr, "File_OnLoadUnicode", ref nRC);
-		}
-
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
-			return SaveList(strFilePath, null, sw, "File_OnSaveUnicode", ref nRC);
-		}
-
-		/// <summary>
-		/// Layout: Int32 count, then that many HistoryData records, newest first. The list is
-		/// replaced only when every record was read.
-		/// </summary>
-		private bool LoadList(string strFilePath, FileStream fs, StreamReader sr, string strMethod, ref int nRC) {
-			if (fs == null && sr == null) {
-				nRC = 1001;
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::" + strMethod, 15230, BaseError.GetErrorMessage(1001));
-				return false;
-			}
-			int nCount = 0;
-			if (!DatRecord.ReadInt32(this, strFilePath, fs, sr, ref nCount)) {
-				nRC = 1102;   // 履歴データ数 の読込に失敗。
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::" + strMethod, 15236, BaseError.GetErrorMessage(1102));
-				return false;
-			}
-			HistoryDataList lstHistoryData = new HistoryDataList();
-			for (int i = 0; i < nCount; i++) {
-				HistoryData data = new HistoryData();
-				bool bResult = (fs != null) ? data.File_OnLoadMultiBytes(strFilePath, fs, ref nRC) : data.File_OnLoadUnicode(strFilePath, sr, ref nRC);
-				if (!bResult) {
-					BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::" + strMethod, 15244, BaseError.GetErrorMessage(nRC));
-					return false;
-				}
-				DatRecord.Raise(this, strFilePath, fs, sr);
-				lstHistoryData.Add(data);
-			}
-			m_lstHistoryData.Clear();
-			m_lstHistoryData.AddRange(lstHistoryData);
-			return true;
-		}
-
-		/// <summary>
-		/// Mirror of LoadList.
-		/// </summary>
-		private bool SaveList(string strFilePath, FileStream fs, StreamWriter sw, string strMethod, ref int nRC) {
-			if (fs == null && sw == null) {
-				nRC = 1001;
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::" + strMethod, 15260, BaseError.GetErrorMessage(1001));
-				return false;
-			}
-			int nCount = m_lstHistoryData.Count;
-			if (!DatRecord.WriteInt32(fs, sw, nCount)) {
-				nRC = 1103;   // 履歴データ数 の書込に失敗。
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::" + strMethod, 15266, BaseError.GetErrorMessage(1103));
-				return false;
-			}
-			for (int i = 0; i < nCount; i++) {
-				HistoryData data = m_lstHistoryData[i];
-				bool bResult = (fs != null) ? data.File_OnSaveMultiBytes(strFilePath, fs, ref nRC) : data.File_OnSaveUnicode(strFilePath, sw, ref nRC);
-				if (!bResult) {
-					BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryList::" + strMethod, 15273, BaseError.GetErrorMessage(nRC));
-					return false;
-				}
-			}
-			return true;
+		public RestoreHistoryList() : base("RestoreHistoryList", 15000) {
 		}
 
 		[Category("復元履歴")]
-		[Description("履歴データリスト")]
-		public HistoryDataList HistoryDataList {
-			// The live list: entries inserted through it are saved with the next Save.
-			get { return m_lstHistoryData; }
-			set { m_lstHistoryData = value; }
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing) {
-			if (bDisposing) {
-				try {
-					Clear();
-				}
-				finally {
-					base.Dispose(true);
-				}
-			}
-			else
-				base.Dispose(false);
+		public override HistoryDataList HistoryDataList {
+			get { return base.HistoryDataList; }
+			set { base.HistoryDataList = value; }
 		}
 	}
 }
