@@ -9,6 +9,7 @@ using Bratadex.TeltaNix.Enum;
 using Bratadex.Velrinix.Data;
 using Bratadex.Velrinix.Utils;
 using Xunit;
+using static VELRINIX.Tests.Ui;
 using IOPath = System.IO.Path;
 
 namespace VELRINIX.Tests
@@ -41,20 +42,6 @@ namespace VELRINIX.Tests
             m_app.Dispose();
             Dat.SaveBackupSettings(DatEncoding.UTF8, strAccountId, BackupSettings.Create(strAccountId, null));
             m_srv.Dispose();
-        }
-
-        private static T Ctl<T>(Control parent, string strName) where T : Control
-        {
-            Control[] ary = null;
-            Assert.True(Ui.PumpUntil(() => 0 < (ary = parent.Controls.Find(strName, true)).Length), strName);
-            return (T)ary[0];
-        }
-
-        private static T Shown<T>() where T : Form
-        {
-            T form = null;
-            Assert.True(Ui.PumpUntil(() => null != (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible))), typeof(T).Name);
-            return form;
         }
 
         private static BackupSettings Saved()

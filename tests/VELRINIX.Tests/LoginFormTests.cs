@@ -4,6 +4,7 @@ using Bratadex.TeltaNix;
 using Bratadex.TeltaNix.Enum;
 using Bratadex.Velrinix.Utils;
 using Xunit;
+using static VELRINIX.Tests.Ui;
 
 namespace VELRINIX.Tests
 {
@@ -30,11 +31,6 @@ namespace VELRINIX.Tests
         {
             m_app.Dispose();
             m_srv.Dispose();
-        }
-
-        private static T Ctl<T>(Form form, string strName) where T : Control
-        {
-            return (T)form.Controls[strName];
         }
 
         private static VELRINIXLoginForm LoginAs(string strId, string strPassword)

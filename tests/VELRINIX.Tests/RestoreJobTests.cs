@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Bratadex.TeltaNix;
 using Bratadex.Velrinix.Status;
 using Xunit;
+using static VELRINIX.Tests.Ui;
 using IOPath = System.IO.Path;
 
 namespace VELRINIX.Tests
@@ -37,25 +38,6 @@ namespace VELRINIX.Tests
         {
             m_app.Dispose();
             m_srv.Dispose();
-        }
-
-        private static T Ctl<T>(Control parent, string strName) where T : Control
-        {
-            return (T)parent.Controls.Find(strName, true)[0];
-        }
-
-        private static T Shown<T>() where T : Form
-        {
-            T form = null;
-            Assert.True(Ui.PumpUntil(() => null != (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible))));
-            return form;
-        }
-
-        private static void Click(Control parent, string strName)
-        {
-            Control ctl = Ctl<Control>(parent, strName);
-            Assert.True(Ui.PumpUntil(() => ctl.Enabled));
-            ((Button)ctl).PerformClick();
         }
 
         /// <summary>One generation of a folder "src" (a.txt, sub/b.txt) under the destination "backup".</summary>

@@ -5,6 +5,7 @@ using Bratadex.TeltaNix.Enum;
 using Bratadex.Velrinix.Data;
 using Bratadex.Velrinix.Utils;
 using Xunit;
+using static VELRINIX.Tests.Ui;
 
 namespace VELRINIX.Tests
 {
@@ -21,16 +22,6 @@ namespace VELRINIX.Tests
             Assert.Equal(0, VELRINIXGlobal.MakeConnectSettings(DatEncoding.UTF8));
             Assert.Equal(0, VELRINIXGlobal.MakeClientData());
             VELRINIXGlobal.LoginData.AccountId = "forms2-" + Guid.NewGuid().ToString("N");
-        }
-
-        private static T Ctl<T>(Form form, string strName) where T : Control
-        {
-            return (T)form.Controls.Find(strName, true)[0];
-        }
-
-        private static void Click(Form form, string strName)
-        {
-            Ctl<Button>(form, strName).PerformClick();
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using Bratadex.Velrinix.Data;
 using Bratadex.Velrinix.Status;
 using Bratadex.Velrinix.Utils;
 using Xunit;
+using static VELRINIX.Tests.Ui;
 using IOPath = System.IO.Path;
 
 namespace VELRINIX.Tests
@@ -47,35 +48,11 @@ namespace VELRINIX.Tests
             m_srv.Dispose();
         }
 
-        private static T Ctl<T>(Control parent, string strName) where T : Control
-        {
-            Control[] ary = null;
-            Assert.True(Ui.PumpUntil(() => 0 < (ary = parent.Controls.Find(strName, true)).Length));
-            return (T)ary[0];
-        }
-
-        private static void Click(Control parent, string strName)
-        {
-            Ctl<Button>(parent, strName).PerformClick();
-        }
-
         private static void ClickLink(Control parent, string strName)
         {
             LinkLabel lnk = Ctl<LinkLabel>(parent, strName);
             typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(lnk, new object[] { new LinkLabelLinkClickedEventArgs(lnk.Links[0]) });
-        }
-
-        private static Form Shown(Type typ)
-        {
-            Form form = null;
-            Assert.True(Ui.PumpUntil(() => null != (form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => typ == f.GetType() && f.Visible))), typ.Name);
-            return form;
-        }
-
-        private static T Shown<T>() where T : Form
-        {
-            return (T)Shown(typeof(T));
         }
 
         private static void LoginAs(string strId, string strPassword)
@@ -200,7 +177,10 @@ namespace VELRINIX.Tests
                 VELRINIXTopForm top = Shown<VELRINIXTopForm>();
                 Assert.Equal("ユーザー1さん(user1)", Ctl<Control>(top, "lblNickname").Text);
                 Assert.Equal(strSrc, VELRINIXGlobal.BackupSettings.BackupFolderDataList.Single().FolderPath);
-                Assert.Single(ui.Messages);
+                // Beside 8014 only the 8016 warning (answered Yes) may come: a folder outside the
+                // user's profile but under the folder holding it (for root, /) asks first.
+                Assert.All(ui.Messages.Skip(1), m => Assert.Equal(Bratadex.Utils.BaseError.GetErrorMessage(8016), m));
+                int nMessages = ui.Messages.Count;
 
                 // Logged out and in again, the account goes past the wizard to the widget.
                 ClickLink(top, "lnkLogout");
@@ -208,7 +188,7 @@ namespace VELRINIX.Tests
                 Assert.True(Ui.PumpUntil(() => null != VELRINIXGlobal.WidgetForm && VELRINIXGlobal.WidgetForm.Visible));
                 Assert.Null(VELRINIXGlobal.ToFolderInputForm);
                 Assert.Null(VELRINIXGlobal.TopForm);
-                Assert.Equal(2, ui.Messages.Count);
+                Assert.Equal(nMessages + 1, ui.Messages.Count);
             }
         }
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Xunit;
 
 namespace VELRINIX.Tests
 {
@@ -56,6 +58,35 @@ namespace VELRINIX.Tests
                 System.Threading.Thread.Sleep(10);
             }
             return true;
+        }
+
+        /// <summary>The control of that name on the form, once it exists.</summary>
+        public static T Ctl<T>(Control parent, string strName) where T : Control
+        {
+            Control[] ary = null;
+            Assert.True(PumpUntil(() => 0 < (ary = parent.Controls.Find(strName, true)).Length), strName);
+            return (T)ary[0];
+        }
+
+        /// <summary>Clicks the named button once it is enabled.</summary>
+        public static void Click(Control parent, string strName)
+        {
+            Button btn = Ctl<Button>(parent, strName);
+            Assert.True(PumpUntil(() => btn.Enabled), strName);
+            btn.PerformClick();
+        }
+
+        /// <summary>The visible open form of exactly that type, once it is shown.</summary>
+        public static Form Shown(Type typ)
+        {
+            Form form = null;
+            Assert.True(PumpUntil(() => null != (form = ToList(Application.OpenForms).FirstOrDefault(f => typ == f.GetType() && f.Visible))), typ.Name);
+            return form;
+        }
+
+        public static T Shown<T>() where T : Form
+        {
+            return (T)Shown(typeof(T));
         }
 
         /// <summary>True when a message box with the text of this error code was shown.</summary>

@@ -10,6 +10,7 @@ using Bratadex.Velrinix.Data;
 using Bratadex.Velrinix.Status;
 using Bratadex.Velrinix.Utils;
 using Xunit;
+using static VELRINIX.Tests.Ui;
 using IOPath = System.IO.Path;
 
 namespace VELRINIX.Tests
@@ -50,25 +51,6 @@ namespace VELRINIX.Tests
         private static void NewWidgetSettings()
         {
             Assert.Equal(0, Dat.SaveWidgetSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, WidgetSettings.Create()));
-        }
-
-        private static T Ctl<T>(Control parent, string strName) where T : Control
-        {
-            return (T)parent.Controls.Find(strName, true)[0];
-        }
-
-        private static T Shown<T>() where T : Form
-        {
-            T form = null;
-            Assert.True(Ui.PumpUntil(() => null != (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible))));
-            return form;
-        }
-
-        private static void Click(Control parent, string strName)
-        {
-            Control ctl = Ctl<Control>(parent, strName);
-            Assert.True(Ui.PumpUntil(() => ctl.Enabled));
-            ((Button)ctl).PerformClick();
         }
 
         /// <summary>Waits until the form's worker (a private field) has finished, as a user would.</summary>
