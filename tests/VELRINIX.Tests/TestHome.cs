@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 // The program keeps static state (VELRINIXGlobal), so the tests run one after another.
@@ -19,6 +21,12 @@ namespace VELRINIX.Tests
 
         public static void Init()
         {
+            // Workers' completion handlers run on the test's own thread, through its message
+            // loop, as they do in the program (xunit's context would run them on other threads).
+            if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            }
             if (null != s_strDir) return;
             s_strDir = Path.Combine(Path.GetTempPath(), "velrinix-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(s_strDir);
