@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
-using Bratadex.File;
 using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix {
@@ -66,91 +65,67 @@ namespace Bratadex.TeltaNix {
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadMultiBytes_ForBackupSettings(string strFilePath, FileStream fs, ref int nRC) {
-			string strFolderPath = string.Empty;
-			string strAddDate = string.Empty;
-			string strClientAutobackupId = string.Empty;
-			if (!BinaryFile.ReadString(fs, ref strFolderPath) || !BinaryFile.ReadString(fs, ref strAddDate)
-				|| !BinaryFile.ReadString(fs, ref strClientAutobackupId))
-				return Fail("File_OnLoadMultiBytes_ForBackupSettings", 19210, 1102, ref nRC);
-			m_strFolderPath = strFolderPath;
-			m_strAddDate = strAddDate;
-			m_strClientAutobackupId = strClientAutobackupId;
-			return true;
+			return LoadRecord(strFilePath, fs, null, true, "File_OnLoadMultiBytes_ForBackupSettings", 19210, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveMultiBytes_ForBackupSettings(string strFilePath, FileStream fs, ref int nRC) {
-			if (!BinaryFile.WriteString(fs, m_strFolderPath) || !BinaryFile.WriteString(fs, m_strAddDate)
-				|| !BinaryFile.WriteString(fs, m_strClientAutobackupId))
-				return Fail("File_OnSaveMultiBytes_ForBackupSettings", 19255, 1103, ref nRC);
-			return true;
+			return SaveRecord(fs, null, true, "File_OnSaveMultiBytes_ForBackupSettings", 19255, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadUnicode_ForBackupSettings(string strFilePath, StreamReader sr, ref int nRC) {
-			string strFolderPath = string.Empty;
-			string strAddDate = string.Empty;
-			string strClientAutobackupId = string.Empty;
-			if (!BinaryFile.ReadString(sr, ref strFolderPath) || !BinaryFile.ReadString(sr, ref strAddDate)
-				|| !BinaryFile.ReadString(sr, ref strClientAutobackupId))
-				return Fail("File_OnLoadUnicode_ForBackupSettings", 19310, 1102, ref nRC);
-			m_strFolderPath = strFolderPath;
-			m_strAddDate = strAddDate;
-			m_strClientAutobackupId = strClientAutobackupId;
-			return true;
+			return LoadRecord(strFilePath, null, sr, true, "File_OnLoadUnicode_ForBackupSettings", 19310, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveUnicode_ForBackupSettings(string strFilePath, StreamWriter sw, ref int nRC) {
-			if (!BinaryFile.WriteString(sw, m_strFolderPath) || !BinaryFile.WriteString(sw, m_strAddDate)
-				|| !BinaryFile.WriteString(sw, m_strClientAutobackupId))
-				return Fail("File_OnSaveUnicode_ForBackupSettings", 19355, 1103, ref nRC);
-			return true;
+			return SaveRecord(null, sw, true, "File_OnSaveUnicode_ForBackupSettings", 19355, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadMultiBytes_ForAutobackupNextSchedule(string strFilePath, FileStream fs, ref int nRC) {
-			string strFolderPath = string.Empty;
-			string strAddDate = string.Empty;
-			if (!BinaryFile.ReadString(fs, ref strFolderPath) || !BinaryFile.ReadString(fs, ref strAddDate))
-				return Fail("File_OnLoadMultiBytes_ForAutobackupNextSchedule", 19410, 1102, ref nRC);
-			m_strFolderPath = strFolderPath;
-			m_strAddDate = strAddDate;
-			return true;
+			return LoadRecord(strFilePath, fs, null, false, "File_OnLoadMultiBytes_ForAutobackupNextSchedule", 19410, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveMultiBytes_ForAutobackupNextSchedule(string strFilePath, FileStream fs, ref int nRC) {
-			if (!BinaryFile.WriteString(fs, m_strFolderPath) || !BinaryFile.WriteString(fs, m_strAddDate))
-				return Fail("File_OnSaveMultiBytes_ForAutobackupNextSchedule", 19455, 1103, ref nRC);
-			return true;
+			return SaveRecord(fs, null, false, "File_OnSaveMultiBytes_ForAutobackupNextSchedule", 19455, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadUnicode_ForAutobackupNextSchedule(string strFilePath, StreamReader sr, ref int nRC) {
-			string strFolderPath = string.Empty;
-			string strAddDate = string.Empty;
-			if (!BinaryFile.ReadString(sr, ref strFolderPath) || !BinaryFile.ReadString(sr, ref strAddDate))
-				return Fail("File_OnLoadUnicode_ForAutobackupNextSchedule", 19510, 1102, ref nRC);
-			m_strFolderPath = strFolderPath;
-			m_strAddDate = strAddDate;
-			return true;
+			return LoadRecord(strFilePath, null, sr, false, "File_OnLoadUnicode_ForAutobackupNextSchedule", 19510, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveUnicode_ForAutobackupNextSchedule(string strFilePath, StreamWriter sw, ref int nRC) {
-			if (!BinaryFile.WriteString(sw, m_strFolderPath) || !BinaryFile.WriteString(sw, m_strAddDate))
-				return Fail("File_OnSaveUnicode_ForAutobackupNextSchedule", 19555, 1103, ref nRC);
-			return true;
+			return SaveRecord(null, sw, false, "File_OnSaveUnicode_ForAutobackupNextSchedule", 19555, ref nRC);
 		}
 
 		/// <summary>
-		/// Sets nRC to nCode, logs it and returns false.
+		/// FolderPath, AddDate and, when bWithId, ClientAutobackupId, from fs or sr. The members
+		/// are assigned only when every field was read.
 		/// </summary>
-		private static bool Fail(string strMethod, int nLine, int nCode, ref int nRC) {
-			nRC = nCode;
-			BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupFolderData::" + strMethod, nLine, BaseError.GetErrorMessage(nCode));
-			return false;
+		private bool LoadRecord(string strFilePath, FileStream fs, StreamReader sr, bool bWithId, string strMethod, int nLine, ref int nRC) {
+			string strFolderPath = string.Empty;
+			string strAddDate = string.Empty;
+			string strClientAutobackupId = string.Empty;
+			if (!DatRecord.ReadString(this, strFilePath, fs, sr, ref strFolderPath) || !DatRecord.ReadString(this, strFilePath, fs, sr, ref strAddDate)
+				|| (bWithId && !DatRecord.ReadString(this, strFilePath, fs, sr, ref strClientAutobackupId)))
+				return Fail(strMethod, nLine, 1102, ref nRC);
+			m_strFolderPath = strFolderPath;
+			m_strAddDate = strAddDate;
+			if (bWithId)
+				m_strClientAutobackupId = strClientAutobackupId;
+			return true;
+		}
+
+		private bool SaveRecord(FileStream fs, StreamWriter sw, bool bWithId, string strMethod, int nLine, ref int nRC) {
+			if (!DatRecord.WriteString(fs, sw, m_strFolderPath) || !DatRecord.WriteString(fs, sw, m_strAddDate)
+				|| (bWithId && !DatRecord.WriteString(fs, sw, m_strClientAutobackupId)))
+				return Fail(strMethod, nLine, 1103, ref nRC);
+			return true;
 		}
 
 		#region Public Properties

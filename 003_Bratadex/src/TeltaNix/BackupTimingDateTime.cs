@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
-using Bratadex.File;
-using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix {
 	/// <summary>
@@ -61,56 +59,46 @@ namespace Bratadex.TeltaNix {
 			m_nMin = aryValue[4];
 		}
 
-		/// <summary>
-		/// Reads the five values into a local array and assigns them only when all were read.
-		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			int[] aryValue = new int[5];
-			for (int i = 0; i < aryValue.Length; i++) {
-				if (!BinaryFile.ReadInt32(fs, ref aryValue[i]))
-					return Fail("File_OnLoadMultiBytes", 18210, 1102, ref nRC);
-			}
-			SetValues(aryValue);
-			return true;
+			return LoadRecord(strFilePath, fs, null, "File_OnLoadMultiBytes", 18210, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			foreach (int nValue in GetValues()) {
-				if (!BinaryFile.WriteInt32(fs, nValue))
-					return Fail("File_OnSaveMultiBytes", 18255, 1103, ref nRC);
-			}
-			return true;
+			return SaveRecord(fs, null, "File_OnSaveMultiBytes", 18255, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadUnicode(string strFilePath, StreamReader sr, ref int nRC) {
+			return LoadRecord(strFilePath, null, sr, "File_OnLoadUnicode", 18310, ref nRC);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
+			return SaveRecord(null, sw, "File_OnSaveUnicode", 18355, ref nRC);
+		}
+
+		/// <summary>
+		/// Reads the five values from fs or sr into a local array and assigns them only when all
+		/// were read.
+		/// </summary>
+		private bool LoadRecord(string strFilePath, FileStream fs, StreamReader sr, string strMethod, int nLine, ref int nRC) {
 			int[] aryValue = new int[5];
 			for (int i = 0; i < aryValue.Length; i++) {
-				if (!BinaryFile.ReadInt32(sr, ref aryValue[i]))
-					return Fail("File_OnLoadUnicode", 18310, 1102, ref nRC);
+				if (!DatRecord.ReadInt32(this, strFilePath, fs, sr, ref aryValue[i]))
+					return Fail(strMethod, nLine, 1102, ref nRC);
 			}
 			SetValues(aryValue);
 			return true;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
+		private bool SaveRecord(FileStream fs, StreamWriter sw, string strMethod, int nLine, ref int nRC) {
 			foreach (int nValue in GetValues()) {
-				if (!BinaryFile.WriteInt32(sw, nValue))
-					return Fail("File_OnSaveUnicode", 18355, 1103, ref nRC);
+				if (!DatRecord.WriteInt32(fs, sw, nValue))
+					return Fail(strMethod, nLine, 1103, ref nRC);
 			}
 			return true;
-		}
-
-		/// <summary>
-		/// Sets nRC to nCode, logs it and returns false.
-		/// </summary>
-		private static bool Fail(string strMethod, int nLine, int nCode, ref int nRC) {
-			nRC = nCode;
-			BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupTimingDateTime::" + strMethod, nLine, BaseError.GetErrorMessage(nCode));
-			return false;
 		}
 
 		#region Public Properties

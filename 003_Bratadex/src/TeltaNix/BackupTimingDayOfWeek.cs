@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
-using Bratadex.File;
-using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix {
 	/// <summary>
@@ -57,60 +55,46 @@ namespace Bratadex.TeltaNix {
 			return m_aryDays[((int)dt.DayOfWeek + 6) % 7];
 		}
 
-		/// <summary>
-		/// Reads the seven flags into a local array and copies them only when all were read.
-		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			bool[] aryDays = new bool[7];
-			byte bTemp = 0;
-			for (int i = 0; i < aryDays.Length; i++) {
-				if (!BinaryFile.ReadByte(fs, ref bTemp))
-					return Fail("File_OnLoadMultiBytes", 17210, 1102, ref nRC);
-				aryDays[i] = (bTemp == (byte)'1');
-			}
-			Array.Copy(aryDays, m_aryDays, m_aryDays.Length);
-			return true;
+			return LoadRecord(strFilePath, fs, null, "File_OnLoadMultiBytes", 17210, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			foreach (bool bDay in m_aryDays) {
-				if (!BinaryFile.WriteByte(fs, System.Convert.ToByte(bDay ? '1' : '0')))
-					return Fail("File_OnSaveMultiBytes", 17255, 1103, ref nRC);
-			}
-			return true;
+			return SaveRecord(fs, null, "File_OnSaveMultiBytes", 17255, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadUnicode(string strFilePath, StreamReader sr, ref int nRC) {
+			return LoadRecord(strFilePath, null, sr, "File_OnLoadUnicode", 17310, ref nRC);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
+			return SaveRecord(null, sw, "File_OnSaveUnicode", 17355, ref nRC);
+		}
+
+		/// <summary>
+		/// Reads the seven flags from fs or sr into a local array and copies them only when all
+		/// were read.
+		/// </summary>
+		private bool LoadRecord(string strFilePath, FileStream fs, StreamReader sr, string strMethod, int nLine, ref int nRC) {
 			bool[] aryDays = new bool[7];
-			byte bTemp = 0;
 			for (int i = 0; i < aryDays.Length; i++) {
-				if (!BinaryFile.ReadByte(sr, ref bTemp))
-					return Fail("File_OnLoadUnicode", 17310, 1102, ref nRC);
-				aryDays[i] = (bTemp == (byte)'1');
+				if (!DatRecord.ReadBool(this, strFilePath, fs, sr, ref aryDays[i]))
+					return Fail(strMethod, nLine, 1102, ref nRC);
 			}
 			Array.Copy(aryDays, m_aryDays, m_aryDays.Length);
 			return true;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
+		private bool SaveRecord(FileStream fs, StreamWriter sw, string strMethod, int nLine, ref int nRC) {
 			foreach (bool bDay in m_aryDays) {
-				if (!BinaryFile.WriteByte(sw, System.Convert.ToByte(bDay ? '1' : '0')))
-					return Fail("File_OnSaveUnicode", 17355, 1103, ref nRC);
+				if (!DatRecord.WriteBool(fs, sw, bDay))
+					return Fail(strMethod, nLine, 1103, ref nRC);
 			}
 			return true;
-		}
-
-		/// <summary>
-		/// Sets nRC to nCode, logs it and returns false.
-		/// </summary>
-		private static bool Fail(string strMethod, int nLine, int nCode, ref int nRC) {
-			nRC = nCode;
-			BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupTimingDayOfWeek::" + strMethod, nLine, BaseError.GetErrorMessage(nCode));
-			return false;
 		}
 
 		#region Public Properties

@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
-using Bratadex.File;
-using Bratadex.File.Handler;
 using Bratadex.TeltaNix.Enum;
-using Bratadex.TeltaNix.Event;
 using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix {
@@ -54,156 +51,64 @@ namespace Bratadex.TeltaNix {
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Load(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Load", 13101, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bLoading = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.LoadUnicode(strFilePath, new File_OnLoadUnicode(File_OnLoadUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.LoadMultiBytes(strFilePath, new File_OnLoadMultiBytes(File_OnLoadMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bLoading = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::ConnectSettings::Load", 13133, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return LoadFile(strFilePath, enumDatEncoding, File_OnLoadMultiBytes, File_OnLoadUnicode, 13100, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Save(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Save", 13151, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bSaving = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.SaveUnicode(strFilePath, new File_OnSaveUnicode(File_OnSaveUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.SaveMultiBytes(strFilePath, new File_OnSaveMultiBytes(File_OnSaveMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bSaving = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::ConnectSettings::Save", 13183, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return SaveFile(strFilePath, enumDatEncoding, File_OnSaveMultiBytes, File_OnSaveUnicode, 13150, ref nRC);
 		}
 
-		/// <summary>
-		/// Reads into locals and assigns the members only after the last field, so a failed read
-		/// leaves the current settings as they were.
-		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnLoadMultiBytes", 13201, 1001, ref nRC);
-			byte bUseProxy = 0x00;
-			string strProxyHost = string.Empty;
-			int nProxyPort = 0;
-
-			// プロキシを使用するか
-			if (!BinaryFile.ReadByte(fs, ref bUseProxy))
-				return Fail("File_OnLoadMultiBytes", 13210, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// プロキシホスト
-			if (!BinaryFile.ReadString(fs, ref strProxyHost))
-				return Fail("File_OnLoadMultiBytes", 13218, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// プロキシポート
-			if (!BinaryFile.ReadInt32(fs, ref nProxyPort))
-				return Fail("File_OnLoadMultiBytes", 13226, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// Only the byte '1' gives true.
-			this.m_bUseProxy = (bUseProxy == (byte)'1');
-			this.m_strProxyHost = strProxyHost;
-			this.m_nProxyPort = nProxyPort;
-			return true;
+			return LoadRecord(strFilePath, fs, null, "File_OnLoadMultiBytes", 13200, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnSaveMultiBytes", 13251, 1001, ref nRC);
-			// プロキシを使用するか
-			if (!BinaryFile.WriteByte(fs, System.Convert.ToByte(m_bUseProxy ? '1' : '0')))
-				return Fail("File_OnSaveMultiBytes", 13255, 1103, ref nRC);
-			// プロキシホスト
-			if (!BinaryFile.WriteString(fs, m_strProxyHost))
-				return Fail("File_OnSaveMultiBytes", 13259, 1103, ref nRC);
-			// プロキシポート
-			if (!BinaryFile.WriteInt32(fs, m_nProxyPort))
-				return Fail("File_OnSaveMultiBytes", 13263, 1103, ref nRC);
-			return true;
+			return SaveRecord(fs, null, "File_OnSaveMultiBytes", 13250, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadUnicode(string strFilePath, StreamReader sr, ref int nRC) {
-			if (sr == null)
-				return Fail("File_OnLoadUnicode", 13301, 1001, ref nRC);
-			byte bUseProxy = 0x00;
+			return LoadRecord(strFilePath, null, sr, "File_OnLoadUnicode", 13300, ref nRC);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
+			return SaveRecord(null, sw, "File_OnSaveUnicode", 13350, ref nRC);
+		}
+
+		/// <summary>
+		/// Reads into locals and assigns the members only after the last field, so a failed read
+		/// leaves the current settings as they were. The stream given is fs or sr; nLine is the
+		/// caller's log line base.
+		/// </summary>
+		private bool LoadRecord(string strFilePath, FileStream fs, StreamReader sr, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sr == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
+			bool bUseProxy = false;
 			string strProxyHost = string.Empty;
 			int nProxyPort = 0;
+			if (!DatRecord.ReadBool(this, strFilePath, fs, sr, ref bUseProxy)          // プロキシを使用するか
+				|| !DatRecord.ReadString(this, strFilePath, fs, sr, ref strProxyHost)  // プロキシホスト
+				|| !DatRecord.ReadInt32(this, strFilePath, fs, sr, ref nProxyPort))    // プロキシポート
+				return Fail(strMethod, nLine + 10, 1102, ref nRC);
 
-			// プロキシを使用するか
-			if (!BinaryFile.ReadByte(sr, ref bUseProxy))
-				return Fail("File_OnLoadUnicode", 13310, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			// プロキシホスト
-			if (!BinaryFile.ReadString(sr, ref strProxyHost))
-				return Fail("File_OnLoadUnicode", 13318, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			// プロキシポート
-			if (!BinaryFile.ReadInt32(sr, ref nProxyPort))
-				return Fail("File_OnLoadUnicode", 13326, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			this.m_bUseProxy = (bUseProxy == (byte)'1');
+			this.m_bUseProxy = bUseProxy;
 			this.m_strProxyHost = strProxyHost;
 			this.m_nProxyPort = nProxyPort;
 			return true;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
-			if (sw == null)
-				return Fail("File_OnSaveUnicode", 13351, 1001, ref nRC);
-			// プロキシを使用するか
-			if (!BinaryFile.WriteByte(sw, System.Convert.ToByte(m_bUseProxy ? '1' : '0')))
-				return Fail("File_OnSaveUnicode", 13355, 1103, ref nRC);
-			// プロキシホスト
-			if (!BinaryFile.WriteString(sw, m_strProxyHost))
-				return Fail("File_OnSaveUnicode", 13359, 1103, ref nRC);
-			// プロキシポート
-			if (!BinaryFile.WriteInt32(sw, m_nProxyPort))
-				return Fail("File_OnSaveUnicode", 13363, 1103, ref nRC);
+		private bool SaveRecord(FileStream fs, StreamWriter sw, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sw == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
+			if (!DatRecord.WriteBool(fs, sw, m_bUseProxy)             // プロキシを使用するか
+				|| !DatRecord.WriteString(fs, sw, m_strProxyHost)     // プロキシホスト
+				|| !DatRecord.WriteInt32(fs, sw, m_nProxyPort))       // プロキシポート
+				return Fail(strMethod, nLine + 5, 1103, ref nRC);
 			return true;
-		}
-
-		/// <summary>
-		/// Sets nRC to nCode, logs it and returns false.
-		/// </summary>
-		private static bool Fail(string strMethod, int nLine, int nCode, ref int nRC) {
-			nRC = nCode;
-			BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::ConnectSettings::" + strMethod, nLine, BaseError.GetErrorMessage(nCode));
-			return false;
 		}
 
 		#region Public Properties

@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
-using Bratadex.File;
-using Bratadex.File.Handler;
 using Bratadex.TeltaNix.Enum;
-using Bratadex.TeltaNix.Event;
 using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix {
@@ -52,135 +49,60 @@ namespace Bratadex.TeltaNix {
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Load(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Load", 12101, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bLoading = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.LoadUnicode(strFilePath, new File_OnLoadUnicode(File_OnLoadUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.LoadMultiBytes(strFilePath, new File_OnLoadMultiBytes(File_OnLoadMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bLoading = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::LoginSettings::Load", 12133, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return LoadFile(strFilePath, enumDatEncoding, File_OnLoadMultiBytes, File_OnLoadUnicode, 12100, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Save(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Save", 12151, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bSaving = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.SaveUnicode(strFilePath, new File_OnSaveUnicode(File_OnSaveUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.SaveMultiBytes(strFilePath, new File_OnSaveMultiBytes(File_OnSaveMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bSaving = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::LoginSettings::Save", 12183, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return SaveFile(strFilePath, enumDatEncoding, File_OnSaveMultiBytes, File_OnSaveUnicode, 12150, ref nRC);
 		}
 
-		/// <summary>
-		/// Reads into locals and assigns the members only after the last field, so a failed read
-		/// leaves the current settings as they were.
-		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnLoadMultiBytes", 12201, 1001, ref nRC);
-			string strUserName = string.Empty;
-			string strPassword = string.Empty;
-
-			// ユーザー名
-			if (!BinaryFile.ReadString(fs, ref strUserName))
-				return Fail("File_OnLoadMultiBytes", 12210, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// パスワード
-			if (!BinaryFile.ReadString(fs, ref strPassword))
-				return Fail("File_OnLoadMultiBytes", 12218, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			this.m_strUserName = strUserName;
-			this.m_strPassword = strPassword;
-			return true;
+			return LoadRecord(strFilePath, fs, null, "File_OnLoadMultiBytes", 12200, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnSaveMultiBytes", 12251, 1001, ref nRC);
-			// ユーザー名
-			if (!BinaryFile.WriteString(fs, m_strUserName))
-				return Fail("File_OnSaveMultiBytes", 12255, 1103, ref nRC);
-			// パスワード
-			if (!BinaryFile.WriteString(fs, m_strPassword))
-				return Fail("File_OnSaveMultiBytes", 12259, 1103, ref nRC);
-			return true;
+			return SaveRecord(fs, null, "File_OnSaveMultiBytes", 12250, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadUnicode(string strFilePath, StreamReader sr, ref int nRC) {
-			if (sr == null)
-				return Fail("File_OnLoadUnicode", 12301, 1001, ref nRC);
+			return LoadRecord(strFilePath, null, sr, "File_OnLoadUnicode", 12300, ref nRC);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
+			return SaveRecord(null, sw, "File_OnSaveUnicode", 12350, ref nRC);
+		}
+
+		/// <summary>
+		/// Reads into locals and assigns the members only after the last field, so a failed read
+		/// leaves the current settings as they were. The stream given is fs or sr; nLine is the
+		/// caller's log line base.
+		/// </summary>
+		private bool LoadRecord(string strFilePath, FileStream fs, StreamReader sr, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sr == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
 			string strUserName = string.Empty;
 			string strPassword = string.Empty;
-
-			// ユーザー名
-			if (!BinaryFile.ReadString(sr, ref strUserName))
-				return Fail("File_OnLoadUnicode", 12310, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			// パスワード
-			if (!BinaryFile.ReadString(sr, ref strPassword))
-				return Fail("File_OnLoadUnicode", 12318, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
+			if (!DatRecord.ReadString(this, strFilePath, fs, sr, ref strUserName)       // ユーザー名
+				|| !DatRecord.ReadString(this, strFilePath, fs, sr, ref strPassword))   // パスワード
+				return Fail(strMethod, nLine + 10, 1102, ref nRC);
 
 			this.m_strUserName = strUserName;
 			this.m_strPassword = strPassword;
 			return true;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
-			if (sw == null)
-				return Fail("File_OnSaveUnicode", 12351, 1001, ref nRC);
-			// ユーザー名
-			if (!BinaryFile.WriteString(sw, m_strUserName))
-				return Fail("File_OnSaveUnicode", 12355, 1103, ref nRC);
-			// パスワード
-			if (!BinaryFile.WriteString(sw, m_strPassword))
-				return Fail("File_OnSaveUnicode", 12359, 1103, ref nRC);
+		private bool SaveRecord(FileStream fs, StreamWriter sw, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sw == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
+			if (!DatRecord.WriteString(fs, sw, m_strUserName)       // ユーザー名
+				|| !DatRecord.WriteString(fs, sw, m_strPassword))   // パスワード
+				return Fail(strMethod, nLine + 5, 1103, ref nRC);
 			return true;
-		}
-
-		/// <summary>
-		/// Sets nRC to nCode, logs it and returns false.
-		/// </summary>
-		private static bool Fail(string strMethod, int nLine, int nCode, ref int nRC) {
-			nRC = nCode;
-			BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::LoginSettings::" + strMethod, nLine, BaseError.GetErrorMessage(nCode));
-			return false;
 		}
 
 		#region Public Properties

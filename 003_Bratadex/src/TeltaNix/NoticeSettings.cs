@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
-using Bratadex.File;
-using Bratadex.File.Handler;
 using Bratadex.TeltaNix.Enum;
-using Bratadex.TeltaNix.Event;
 using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix {
@@ -49,116 +46,55 @@ namespace Bratadex.TeltaNix {
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Load(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Load", 15101, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bLoading = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.LoadUnicode(strFilePath, new File_OnLoadUnicode(File_OnLoadUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.LoadMultiBytes(strFilePath, new File_OnLoadMultiBytes(File_OnLoadMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bLoading = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::NoticeSettings::Load", 15133, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return LoadFile(strFilePath, enumDatEncoding, File_OnLoadMultiBytes, File_OnLoadUnicode, 15100, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Save(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Save", 15151, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bSaving = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.SaveUnicode(strFilePath, new File_OnSaveUnicode(File_OnSaveUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.SaveMultiBytes(strFilePath, new File_OnSaveMultiBytes(File_OnSaveMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bSaving = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::NoticeSettings::Save", 15183, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return SaveFile(strFilePath, enumDatEncoding, File_OnSaveMultiBytes, File_OnSaveUnicode, 15150, ref nRC);
 		}
 
-		/// <summary>
-		/// Reads into locals and assigns the members only after the last field, so a failed read
-		/// leaves the current settings as they were.
-		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnLoadMultiBytes", 15201, 1001, ref nRC);
-			byte bNoticeEnable = 0x00;
-
-			// お知らせを表示するか
-			if (!BinaryFile.ReadByte(fs, ref bNoticeEnable))
-				return Fail("File_OnLoadMultiBytes", 15210, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// Only the byte '1' gives true.
-			this.m_bNoticeEnable = (bNoticeEnable == (byte)'1');
-			return true;
+			return LoadRecord(strFilePath, fs, null, "File_OnLoadMultiBytes", 15200, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnSaveMultiBytes", 15251, 1001, ref nRC);
-			// お知らせを表示するか
-			if (!BinaryFile.WriteByte(fs, System.Convert.ToByte(m_bNoticeEnable ? '1' : '0')))
-				return Fail("File_OnSaveMultiBytes", 15255, 1103, ref nRC);
-			return true;
+			return SaveRecord(fs, null, "File_OnSaveMultiBytes", 15250, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadUnicode(string strFilePath, StreamReader sr, ref int nRC) {
-			if (sr == null)
-				return Fail("File_OnLoadUnicode", 15301, 1001, ref nRC);
-			byte bNoticeEnable = 0x00;
-
-			// お知らせを表示するか
-			if (!BinaryFile.ReadByte(sr, ref bNoticeEnable))
-				return Fail("File_OnLoadUnicode", 15310, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			this.m_bNoticeEnable = (bNoticeEnable == (byte)'1');
-			return true;
+			return LoadRecord(strFilePath, null, sr, "File_OnLoadUnicode", 15300, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
-			if (sw == null)
-				return Fail("File_OnSaveUnicode", 15351, 1001, ref nRC);
-			// お知らせを表示するか
-			if (!BinaryFile.WriteByte(sw, System.Convert.ToByte(m_bNoticeEnable ? '1' : '0')))
-				return Fail("File_OnSaveUnicode", 15355, 1103, ref nRC);
-			return true;
+			return SaveRecord(null, sw, "File_OnSaveUnicode", 15350, ref nRC);
 		}
 
 		/// <summary>
-		/// Sets nRC to nCode, logs it and returns false.
+		/// Assigns the member only when the field was read. The stream given is fs or sr; nLine is
+		/// the caller's log line base.
 		/// </summary>
-		private static bool Fail(string strMethod, int nLine, int nCode, ref int nRC) {
-			nRC = nCode;
-			BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::NoticeSettings::" + strMethod, nLine, BaseError.GetErrorMessage(nCode));
-			return false;
+		private bool LoadRecord(string strFilePath, FileStream fs, StreamReader sr, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sr == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
+			bool bNoticeEnable = false;
+			if (!DatRecord.ReadBool(this, strFilePath, fs, sr, ref bNoticeEnable))   // お知らせを表示するか
+				return Fail(strMethod, nLine + 10, 1102, ref nRC);
+
+			this.m_bNoticeEnable = bNoticeEnable;
+			return true;
+		}
+
+		private bool SaveRecord(FileStream fs, StreamWriter sw, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sw == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
+			if (!DatRecord.WriteBool(fs, sw, m_bNoticeEnable))   // お知らせを表示するか
+				return Fail(strMethod, nLine + 5, 1103, ref nRC);
+			return true;
 		}
 
 		#region Public Properties

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
-using Bratadex.File;
-using Bratadex.File.Handler;
 using Bratadex.TeltaNix.Enum;
-using Bratadex.TeltaNix.Event;
 using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix {
@@ -51,117 +48,54 @@ namespace Bratadex.TeltaNix {
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Load(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Load", 16101, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bLoading = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.LoadUnicode(strFilePath, new File_OnLoadUnicode(File_OnLoadUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.LoadMultiBytes(strFilePath, new File_OnLoadMultiBytes(File_OnLoadMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bLoading = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::ReadNotice::Load", 16133, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return LoadFile(strFilePath, enumDatEncoding, File_OnLoadMultiBytes, File_OnLoadUnicode, 16100, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Save(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Save", 16151, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bSaving = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.SaveUnicode(strFilePath, new File_OnSaveUnicode(File_OnSaveUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.SaveMultiBytes(strFilePath, new File_OnSaveMultiBytes(File_OnSaveMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bSaving = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::ReadNotice::Save", 16183, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return SaveFile(strFilePath, enumDatEncoding, File_OnSaveMultiBytes, File_OnSaveUnicode, 16150, ref nRC);
 		}
 
-		/// <summary>
-		/// Reads the whole list first and replaces the members only at the end, so a failed read
-		/// leaves the current list as it was.
-		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnLoadMultiBytes", 16201, 1001, ref nRC);
-			int nCount = 0;
-
-			// 既読お知らせデータ数
-			if (!BinaryFile.ReadInt32(fs, ref nCount))
-				return Fail("File_OnLoadMultiBytes", 16210, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// 既読お知らせデータ
-			List<ReadNoticeData> lstReadNoticeDataTemp = new List<ReadNoticeData>();
-			for (int i = 0; i < nCount; i++) {
-				string strNoticeId = string.Empty;
-				if (!BinaryFile.ReadString(fs, ref strNoticeId))
-					return Fail("File_OnLoadMultiBytes", 16220, 1102, ref nRC);
-				this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-				lstReadNoticeDataTemp.Add(new ReadNoticeData(strNoticeId));
-			}
-
-			this.m_lstReadNoticeData.Clear();
-			this.m_lstReadNoticeData.AddRange(lstReadNoticeDataTemp);
-			return true;
+			return LoadRecord(strFilePath, fs, null, "File_OnLoadMultiBytes", 16200, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnSaveMultiBytes", 16251, 1001, ref nRC);
-			// 既読お知らせデータ数
-			if (!BinaryFile.WriteInt32(fs, m_lstReadNoticeData.Count))
-				return Fail("File_OnSaveMultiBytes", 16255, 1103, ref nRC);
-			// 既読お知らせデータ
-			foreach (ReadNoticeData data in m_lstReadNoticeData) {
-				if (!BinaryFile.WriteString(fs, data.NoticeId))
-					return Fail("File_OnSaveMultiBytes", 16260, 1103, ref nRC);
-			}
-			return true;
+			return SaveRecord(fs, null, "File_OnSaveMultiBytes", 16250, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadUnicode(string strFilePath, StreamReader sr, ref int nRC) {
-			if (sr == null)
-				return Fail("File_OnLoadUnicode", 16301, 1001, ref nRC);
+			return LoadRecord(strFilePath, null, sr, "File_OnLoadUnicode", 16300, ref nRC);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
+			return SaveRecord(null, sw, "File_OnSaveUnicode", 16350, ref nRC);
+		}
+
+		/// <summary>
+		/// Reads the whole list first and replaces the members only at the end, so a failed read
+		/// leaves the current list as it was. The stream given is fs or sr; nLine is the caller's
+		/// log line base.
+		/// </summary>
+		private bool LoadRecord(string strFilePath, FileStream fs, StreamReader sr, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sr == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
 			int nCount = 0;
 
 			// 既読お知らせデータ数
-			if (!BinaryFile.ReadInt32(sr, ref nCount))
-				return Fail("File_OnLoadUnicode", 16310, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
+			if (!DatRecord.ReadInt32(this, strFilePath, fs, sr, ref nCount))
+				return Fail(strMethod, nLine + 10, 1102, ref nRC);
 
 			// 既読お知らせデータ
 			List<ReadNoticeData> lstReadNoticeDataTemp = new List<ReadNoticeData>();
 			for (int i = 0; i < nCount; i++) {
 				string strNoticeId = string.Empty;
-				if (!BinaryFile.ReadString(sr, ref strNoticeId))
-					return Fail("File_OnLoadUnicode", 16320, 1102, ref nRC);
-				this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
+				if (!DatRecord.ReadString(this, strFilePath, fs, sr, ref strNoticeId))
+					return Fail(strMethod, nLine + 20, 1102, ref nRC);
 				lstReadNoticeDataTemp.Add(new ReadNoticeData(strNoticeId));
 			}
 
@@ -170,28 +104,18 @@ namespace Bratadex.TeltaNix {
 			return true;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
-		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
-			if (sw == null)
-				return Fail("File_OnSaveUnicode", 16351, 1001, ref nRC);
+		private bool SaveRecord(FileStream fs, StreamWriter sw, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sw == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
 			// 既読お知らせデータ数
-			if (!BinaryFile.WriteInt32(sw, m_lstReadNoticeData.Count))
-				return Fail("File_OnSaveUnicode", 16355, 1103, ref nRC);
+			if (!DatRecord.WriteInt32(fs, sw, m_lstReadNoticeData.Count))
+				return Fail(strMethod, nLine + 5, 1103, ref nRC);
 			// 既読お知らせデータ
 			foreach (ReadNoticeData data in m_lstReadNoticeData) {
-				if (!BinaryFile.WriteString(sw, data.NoticeId))
-					return Fail("File_OnSaveUnicode", 16360, 1103, ref nRC);
+				if (!DatRecord.WriteString(fs, sw, data.NoticeId))
+					return Fail(strMethod, nLine + 10, 1103, ref nRC);
 			}
 			return true;
-		}
-
-		/// <summary>
-		/// Sets nRC to nCode, logs it and returns false.
-		/// </summary>
-		private static bool Fail(string strMethod, int nLine, int nCode, ref int nRC) {
-			nRC = nCode;
-			BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::ReadNotice::" + strMethod, nLine, BaseError.GetErrorMessage(nCode));
-			return false;
 		}
 
 		#region Public Properties

@@ -2,8 +2,12 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using Bratadex.Api;
+using Bratadex.File;
+using Bratadex.File.Handler;
 using Bratadex.Velrinix;
+using Bratadex.TeltaNix.Enum;
 using Bratadex.TeltaNix.Event;
+using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix
 {
@@ -107,6 +111,73 @@ namespace Bratadex.TeltaNix
             VelrinixDataLoadingEventHandler handler = DataLoading;
             if (handler != null)
                 handler(sender, e);
+        }
+
+        /// <summary>
+        /// 파일 로드 공통: enumDatEncoding의 형식으로 읽고, 실패하면 "&lt;클래스&gt;::Load" 로그를 남긴다
+        /// (빈 경로는 nLine + 1, 읽기 실패는 nLine + 33).
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        protected bool LoadFile(string strFilePath, DatEncoding enumDatEncoding, File_OnLoadMultiBytes onLoadMultiBytes, File_OnLoadUnicode onLoadUnicode, int nLine, ref int nRC)
+        {
+            if (string.IsNullOrEmpty(strFilePath))
+                return Fail("Load", nLine + 1, 1001, ref nRC);   // パラメータが無効です。
+
+            m_bLoading = true;
+            BinaryFile file = new BinaryFile();
+            bool bResult = false;
+            switch (enumDatEncoding)
+            {
+                case DatEncoding.UTF8:
+                    bResult = file.LoadUnicode(strFilePath, onLoadUnicode, ref nRC);
+                    break;
+                case DatEncoding.SJIS:
+                    bResult = file.LoadMultiBytes(strFilePath, onLoadMultiBytes, ref nRC);
+                    break;
+                default:
+                    nRC = 1001;
+                    break;
+            }
+            m_bLoading = false;
+            return bResult || Fail("Load", nLine + 33, nRC, ref nRC);
+        }
+
+        /// <summary>
+        /// 파일 저장 공통: LoadFile 과 같은 방식 ("&lt;클래스&gt;::Save" 로그)
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        protected bool SaveFile(string strFilePath, DatEncoding enumDatEncoding, File_OnSaveMultiBytes onSaveMultiBytes, File_OnSaveUnicode onSaveUnicode, int nLine, ref int nRC)
+        {
+            if (string.IsNullOrEmpty(strFilePath))
+                return Fail("Save", nLine + 1, 1001, ref nRC);   // パラメータが無効です。
+
+            m_bSaving = true;
+            BinaryFile file = new BinaryFile();
+            bool bResult = false;
+            switch (enumDatEncoding)
+            {
+                case DatEncoding.UTF8:
+                    bResult = file.SaveUnicode(strFilePath, onSaveUnicode, ref nRC);
+                    break;
+                case DatEncoding.SJIS:
+                    bResult = file.SaveMultiBytes(strFilePath, onSaveMultiBytes, ref nRC);
+                    break;
+                default:
+                    nRC = 1001;
+                    break;
+            }
+            m_bSaving = false;
+            return bResult || Fail("Save", nLine + 33, nRC, ref nRC);
+        }
+
+        /// <summary>
+        /// nRC에 nCode를 넣고 "Bratadex::Velrinix::Dat::&lt;클래스&gt;::&lt;strMethod&gt;" 로그를 남긴 뒤 false를 반환한다.
+        /// </summary>
+        protected bool Fail(string strMethod, int nLine, int nCode, ref int nRC)
+        {
+            nRC = nCode;
+            BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::" + GetType().Name + "::" + strMethod, nLine, BaseError.GetErrorMessage(nCode));
+            return false;
         }
 
         /// <summary>

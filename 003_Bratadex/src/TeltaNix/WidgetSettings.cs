@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
-using Bratadex.File;
-using Bratadex.File.Handler;
 using Bratadex.TeltaNix.Enum;
-using Bratadex.TeltaNix.Event;
 using Bratadex.Utils;
 
 namespace Bratadex.TeltaNix {
@@ -59,196 +56,72 @@ namespace Bratadex.TeltaNix {
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Load(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Load", 14101, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bLoading = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.LoadUnicode(strFilePath, new File_OnLoadUnicode(File_OnLoadUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.LoadMultiBytes(strFilePath, new File_OnLoadMultiBytes(File_OnLoadMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bLoading = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::WidgetSettings::Load", 14133, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return LoadFile(strFilePath, enumDatEncoding, File_OnLoadMultiBytes, File_OnLoadUnicode, 14100, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Save(string strFilePath, DatEncoding enumDatEncoding, ref int nRC) {
-			if (string.IsNullOrEmpty(strFilePath))
-				return Fail("Save", 14151, 1001, ref nRC);   // パラメータが無効です。
-
-			m_bSaving = true;
-			BinaryFile file = new BinaryFile();
-			bool bResult = false;
-			switch (enumDatEncoding) {
-				case DatEncoding.UTF8:
-					bResult = file.SaveUnicode(strFilePath, new File_OnSaveUnicode(File_OnSaveUnicode), ref nRC);
-					break;
-				case DatEncoding.SJIS:
-					bResult = file.SaveMultiBytes(strFilePath, new File_OnSaveMultiBytes(File_OnSaveMultiBytes), ref nRC);
-					break;
-				default:
-					nRC = 1001;
-					break;
-			}
-			m_bSaving = false;
-			if (!bResult)
-				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::WidgetSettings::Save", 14183, BaseError.GetErrorMessage(nRC));
-			return bResult;
+			return SaveFile(strFilePath, enumDatEncoding, File_OnSaveMultiBytes, File_OnSaveUnicode, 14150, ref nRC);
 		}
 
-		/// <summary>
-		/// Reads into locals and assigns the members only after the last field, so a failed read
-		/// leaves the current settings as they were.
-		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnLoadMultiBytes", 14201, 1001, ref nRC);
-			byte bWidgetVisible = 0x00;
-			byte bWidgetTheme = 0x00;
-			byte bWidgetPos = 0x00;
-			byte bUploadSetting = 0x00;
-			string strToFolderId = string.Empty;
-
-			// ウィジェットを表示するか
-			if (!BinaryFile.ReadByte(fs, ref bWidgetVisible))
-				return Fail("File_OnLoadMultiBytes", 14210, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// ウィジェットテーマ(1/2/3)
-			if (!BinaryFile.ReadByte(fs, ref bWidgetTheme))
-				return Fail("File_OnLoadMultiBytes", 14218, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// ウィジェット位置(1:最前面)
-			if (!BinaryFile.ReadByte(fs, ref bWidgetPos))
-				return Fail("File_OnLoadMultiBytes", 14226, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// 転送設定(1:入力画面を表示/2:表示しない)
-			if (!BinaryFile.ReadByte(fs, ref bUploadSetting))
-				return Fail("File_OnLoadMultiBytes", 14234, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// 転送先フォルダ ID
-			if (!BinaryFile.ReadString(fs, ref strToFolderId))
-				return Fail("File_OnLoadMultiBytes", 14242, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
-
-			// Only the byte '1' gives true.
-			this.m_bWidgetVisible = (bWidgetVisible == (byte)'1');
-			this.m_cWidgetTheme = System.Convert.ToChar(bWidgetTheme);
-			this.m_cWidgetPos = System.Convert.ToChar(bWidgetPos);
-			this.m_cUploadSetting = System.Convert.ToChar(bUploadSetting);
-			this.m_strToFolderId = strToFolderId;
-			return true;
+			return LoadRecord(strFilePath, fs, null, "File_OnLoadMultiBytes", 14200, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveMultiBytes(string strFilePath, FileStream fs, ref int nRC) {
-			if (fs == null)
-				return Fail("File_OnSaveMultiBytes", 14251, 1001, ref nRC);
-			// ウィジェットを表示するか
-			if (!BinaryFile.WriteByte(fs, System.Convert.ToByte(m_bWidgetVisible ? '1' : '0')))
-				return Fail("File_OnSaveMultiBytes", 14255, 1103, ref nRC);
-			// ウィジェットテーマ(1/2/3)
-			if (!BinaryFile.WriteByte(fs, System.Convert.ToByte(m_cWidgetTheme)))
-				return Fail("File_OnSaveMultiBytes", 14259, 1103, ref nRC);
-			// ウィジェット位置(1:最前面)
-			if (!BinaryFile.WriteByte(fs, System.Convert.ToByte(m_cWidgetPos)))
-				return Fail("File_OnSaveMultiBytes", 14263, 1103, ref nRC);
-			// 転送設定(1:入力画面を表示/2:表示しない)
-			if (!BinaryFile.WriteByte(fs, System.Convert.ToByte(m_cUploadSetting)))
-				return Fail("File_OnSaveMultiBytes", 14267, 1103, ref nRC);
-			// 転送先フォルダ ID
-			if (!BinaryFile.WriteString(fs, m_strToFolderId))
-				return Fail("File_OnSaveMultiBytes", 14271, 1103, ref nRC);
-			return true;
+			return SaveRecord(fs, null, "File_OnSaveMultiBytes", 14250, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnLoadUnicode(string strFilePath, StreamReader sr, ref int nRC) {
-			if (sr == null)
-				return Fail("File_OnLoadUnicode", 14301, 1001, ref nRC);
-			byte bWidgetVisible = 0x00;
-			byte bWidgetTheme = 0x00;
-			byte bWidgetPos = 0x00;
-			byte bUploadSetting = 0x00;
-			string strToFolderId = string.Empty;
-
-			// ウィジェットを表示するか
-			if (!BinaryFile.ReadByte(sr, ref bWidgetVisible))
-				return Fail("File_OnLoadUnicode", 14310, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			// ウィジェットテーマ(1/2/3)
-			if (!BinaryFile.ReadByte(sr, ref bWidgetTheme))
-				return Fail("File_OnLoadUnicode", 14318, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			// ウィジェット位置(1:最前面)
-			if (!BinaryFile.ReadByte(sr, ref bWidgetPos))
-				return Fail("File_OnLoadUnicode", 14326, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			// 転送設定(1:入力画面を表示/2:表示しない)
-			if (!BinaryFile.ReadByte(sr, ref bUploadSetting))
-				return Fail("File_OnLoadUnicode", 14334, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			// 転送先フォルダ ID
-			if (!BinaryFile.ReadString(sr, ref strToFolderId))
-				return Fail("File_OnLoadUnicode", 14342, 1102, ref nRC);
-			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
-
-			this.m_bWidgetVisible = (bWidgetVisible == (byte)'1');
-			this.m_cWidgetTheme = System.Convert.ToChar(bWidgetTheme);
-			this.m_cWidgetPos = System.Convert.ToChar(bWidgetPos);
-			this.m_cUploadSetting = System.Convert.ToChar(bUploadSetting);
-			this.m_strToFolderId = strToFolderId;
-			return true;
+			return LoadRecord(strFilePath, null, sr, "File_OnLoadUnicode", 14300, ref nRC);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool File_OnSaveUnicode(string strFilePath, StreamWriter sw, ref int nRC) {
-			if (sw == null)
-				return Fail("File_OnSaveUnicode", 14351, 1001, ref nRC);
-			// ウィジェットを表示するか
-			if (!BinaryFile.WriteByte(sw, System.Convert.ToByte(m_bWidgetVisible ? '1' : '0')))
-				return Fail("File_OnSaveUnicode", 14355, 1103, ref nRC);
-			// ウィジェットテーマ(1/2/3)
-			if (!BinaryFile.WriteByte(sw, System.Convert.ToByte(m_cWidgetTheme)))
-				return Fail("File_OnSaveUnicode", 14359, 1103, ref nRC);
-			// ウィジェット位置(1:最前面)
-			if (!BinaryFile.WriteByte(sw, System.Convert.ToByte(m_cWidgetPos)))
-				return Fail("File_OnSaveUnicode", 14363, 1103, ref nRC);
-			// 転送設定(1:入力画面を表示/2:表示しない)
-			if (!BinaryFile.WriteByte(sw, System.Convert.ToByte(m_cUploadSetting)))
-				return Fail("File_OnSaveUnicode", 14367, 1103, ref nRC);
-			// 転送先フォルダ ID
-			if (!BinaryFile.WriteString(sw, m_strToFolderId))
-				return Fail("File_OnSaveUnicode", 14371, 1103, ref nRC);
-			return true;
+			return SaveRecord(null, sw, "File_OnSaveUnicode", 14350, ref nRC);
 		}
 
 		/// <summary>
-		/// Sets nRC to nCode, logs it and returns false.
+		/// Reads into locals and assigns the members only after the last field, so a failed read
+		/// leaves the current settings as they were. The stream given is fs or sr; nLine is the
+		/// caller's log line base.
 		/// </summary>
-		private static bool Fail(string strMethod, int nLine, int nCode, ref int nRC) {
-			nRC = nCode;
-			BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::WidgetSettings::" + strMethod, nLine, BaseError.GetErrorMessage(nCode));
-			return false;
+		private bool LoadRecord(string strFilePath, FileStream fs, StreamReader sr, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sr == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
+			bool bWidgetVisible = false;
+			char cWidgetTheme = '\0';
+			char cWidgetPos = '\0';
+			char cUploadSetting = '\0';
+			string strToFolderId = string.Empty;
+			if (!DatRecord.ReadBool(this, strFilePath, fs, sr, ref bWidgetVisible)      // ウィジェットを表示するか
+				|| !DatRecord.ReadChar(this, strFilePath, fs, sr, ref cWidgetTheme)     // ウィジェットテーマ(1/2/3)
+				|| !DatRecord.ReadChar(this, strFilePath, fs, sr, ref cWidgetPos)       // ウィジェット位置(1:最前面)
+				|| !DatRecord.ReadChar(this, strFilePath, fs, sr, ref cUploadSetting)   // 転送設定(1:入力画面を表示/2:表示しない)
+				|| !DatRecord.ReadString(this, strFilePath, fs, sr, ref strToFolderId)) // 転送先フォルダ ID
+				return Fail(strMethod, nLine + 10, 1102, ref nRC);
+
+			this.m_bWidgetVisible = bWidgetVisible;
+			this.m_cWidgetTheme = cWidgetTheme;
+			this.m_cWidgetPos = cWidgetPos;
+			this.m_cUploadSetting = cUploadSetting;
+			this.m_strToFolderId = strToFolderId;
+			return true;
+		}
+
+		private bool SaveRecord(FileStream fs, StreamWriter sw, string strMethod, int nLine, ref int nRC) {
+			if (fs == null && sw == null)
+				return Fail(strMethod, nLine + 1, 1001, ref nRC);
+			if (!DatRecord.WriteBool(fs, sw, m_bWidgetVisible)        // ウィジェットを表示するか
+				|| !DatRecord.WriteChar(fs, sw, m_cWidgetTheme)       // ウィジェットテーマ(1/2/3)
+				|| !DatRecord.WriteChar(fs, sw, m_cWidgetPos)         // ウィジェット位置(1:最前面)
+				|| !DatRecord.WriteChar(fs, sw, m_cUploadSetting)     // 転送設定(1:入力画面を表示/2:表示しない)
+				|| !DatRecord.WriteString(fs, sw, m_strToFolderId))   // 転送先フォルダ ID
+				return Fail(strMethod, nLine + 5, 1103, ref nRC);
+			return true;
 		}
 
 		#region Public Properties
