@@ -87,6 +87,8 @@ namespace VELRINIX.Tests
                 VELRINIXRestoreSettings4Form picker = Shown<VELRINIXRestoreSettings4Form>();
                 TreeView tv = Ctl<TreeView>(picker, "tvFileList");
                 TreeNode ndBackup = Node(tv.Nodes, "backup");
+                // The picker drops an expand asked for while it is still loading.
+                Idle(picker, "bwFileList");
                 ndBackup.Expand();
                 tv.SelectedNode = Node(ndBackup.Nodes, "src");
                 Click(picker, "btnNext");

@@ -89,6 +89,13 @@ namespace VELRINIX.Tests
             return (T)Shown(typeof(T));
         }
 
+        /// <summary>Waits until the form's private worker of that name has finished.</summary>
+        public static void Idle(Form form, string strWorker)
+        {
+            System.ComponentModel.BackgroundWorker bw = (System.ComponentModel.BackgroundWorker)form.GetType().GetField(strWorker, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            Assert.True(PumpUntil(() => !bw.IsBusy), strWorker);
+        }
+
         /// <summary>True when a message box with the text of this error code was shown.</summary>
         public bool Showed(int nErrorCode)
         {

@@ -53,12 +53,6 @@ namespace VELRINIX.Tests
             Assert.Equal(0, Dat.SaveWidgetSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, WidgetSettings.Create()));
         }
 
-        /// <summary>Waits until the form's worker (a private field) has finished, as a user would.</summary>
-        private static void Idle(Form form, string strWorker)
-        {
-            BackgroundWorker bw = (BackgroundWorker)form.GetType().GetField(strWorker, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-            Assert.True(Ui.PumpUntil(() => !bw.IsBusy));
-        }
 
         private static TagDataList Tags(params string[] aryName)
         {
