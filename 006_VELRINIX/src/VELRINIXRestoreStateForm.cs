@@ -628,11 +628,11 @@ namespace VELRINIX
                 // A status other than '0', '1' or '2' leaves the status label unset.
                 if (VELRINIXGlobal.RestoreHistoryList.HistoryDataList[i].Status == '0') 
 				{
-                lblFigure.SetStatus((Int32)SYORI_JOUKYOU.TAIKI);		//待機中
+                lblFigure.SetStatus((Int32)SYORI_JOUKYOU.TAIKI);		//実行中
                 }
                 else if (VELRINIXGlobal.RestoreHistoryList.HistoryDataList[i].Status == '1')
                 {
-                    lblFigure.SetStatus((Int32)SYORI_JOUKYOU.CHUUDAN);		//中断
+                    lblFigure.SetStatus((Int32)SYORI_JOUKYOU.CHUUDAN);		//完了
                 }
                 else if (VELRINIXGlobal.RestoreHistoryList.HistoryDataList[i].Status == '2')
                 {
