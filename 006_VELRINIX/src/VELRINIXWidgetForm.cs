@@ -317,7 +317,7 @@ namespace VELRINIX
         {
             try
             {
-                Process.Start("http://portal.example/login/download/");
+                Process.Start("http://service.example/login/download/");
             }
             catch (Win32Exception ex)
             {
