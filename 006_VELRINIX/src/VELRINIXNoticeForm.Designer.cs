@@ -88,7 +88,15 @@ namespace VELRINIX
             System.Uri uri;
             if (System.Uri.TryCreate(strUrl, System.UriKind.Absolute, out uri)
                 && (uri.Scheme == System.Uri.UriSchemeHttp || uri.Scheme == System.Uri.UriSchemeHttps)) {
-                System.Diagnostics.Process.Start(uri.AbsoluteUri);
+                try
+                {
+                    System.Diagnostics.Process.Start(uri.AbsoluteUri);
+                }
+                catch (System.ComponentModel.Win32Exception ex)
+                {
+                    // ブラウザを起動できない環境（記録のみ。未処理のままだとアプリが終了する）
+                    Bratadex.Utils.BaseLog.WriteErrorLog("VELRINIXNoticeForm.cpp", "VELRINIX::VELRINIXNoticeForm::OpenWebPage", 91, ex.Message);
+                }
             }
         }
 
