@@ -236,6 +236,8 @@ namespace VELRINIX.Tests
 
                 Ctl<Button>(detail, "btnBack").PerformClick();
                 Assert.Same(form, Shown<VELRINIXBackupStateForm>());
+                // The list, shown again, reloads; that load ends here, not in a later test.
+                Idle(form, "bwAutobackupHistory");
                 Assert.True(detail.IsDisposed);
                 Assert.Empty(ui.Messages);
                 form.Close();

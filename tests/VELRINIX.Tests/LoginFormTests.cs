@@ -59,6 +59,8 @@ namespace VELRINIX.Tests
                 // AfterLogin: a new account has no finished backup setup, so the wizard opens.
                 Assert.NotNull(VELRINIXGlobal.ToFolderInputForm);
                 Assert.True(SessionKeeper.HasSessionId());
+                // The notice load that the login started ends here, not in a later test.
+                Assert.True(Ui.PumpUntil(() => !m_app.NoticeWorker.IsBusy));
                 Assert.Empty(ui.Messages);
             }
             LoginSettings datSaved = SavedLogin();

@@ -124,6 +124,8 @@ namespace VELRINIX.Tests
                 // Closing the detail leaves no run or detail screen behind in the restore management.
                 Click(detail, "btnBack");
                 Assert.True(Ui.PumpUntil(() => 0 == VELRINIXGlobal.RestoreManagement.RestoreState2List.Count));
+                // The list, shown again, reloads; that load ends here, not in a later test.
+                Idle(list, "bwRestoreHistory");
             }
         }
     }

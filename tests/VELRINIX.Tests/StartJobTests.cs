@@ -188,6 +188,8 @@ namespace VELRINIX.Tests
                 Assert.True(Ui.PumpUntil(() => null != VELRINIXGlobal.WidgetForm && VELRINIXGlobal.WidgetForm.Visible));
                 Assert.Null(VELRINIXGlobal.ToFolderInputForm);
                 Assert.Null(VELRINIXGlobal.TopForm);
+                // The notice load that the login started ends here, not in a later test.
+                Assert.True(Ui.PumpUntil(() => !m_app.NoticeWorker.IsBusy));
                 Assert.Equal(nMessages + 1, ui.Messages.Count);
             }
         }
@@ -219,6 +221,8 @@ namespace VELRINIX.Tests
                     Form prev = shown;
                     Click(prev, step.Item1);
                     shown = Shown(step.Item2);
+                    // The screen's load ends before its tab is left, so none ends in a later test.
+                    Idle(shown);
                     // The menu hides behind its screens; a screen left by its tab is gone.
                     Assert.True(prev is VELRINIXTopForm ? !prev.Visible : prev.IsDisposed, step.Item1);
                     Assert.Equal(1, Application.OpenForms.Cast<Form>().Count(f => f.Visible));

@@ -96,6 +96,15 @@ namespace VELRINIX.Tests
             Assert.True(PumpUntil(() => !bw.IsBusy), strWorker);
         }
 
+        /// <summary>Waits until every worker of the form has finished.</summary>
+        public static void Idle(Form form)
+        {
+            foreach (FieldInfo fi in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (typeof(System.ComponentModel.BackgroundWorker) == fi.FieldType) Idle(form, fi.Name);
+            }
+        }
+
         /// <summary>True when a message box with the text of this error code was shown.</summary>
         public bool Showed(int nErrorCode)
         {
