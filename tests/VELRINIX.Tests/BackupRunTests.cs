@@ -37,10 +37,7 @@ namespace VELRINIX.Tests
         /// </summary>
         internal static VELRINIXApp StartLoggedIn()
         {
-            VELRINIXGlobal.ExitDoing = false;
-            VELRINIXApp app = new VELRINIXApp();
-            VELRINIXGlobal.AppContext = app;
-            app.Execute();
+            VELRINIXApp app = ShellTests.NewApp();
             Assert.Equal(0, Api.Login(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, "user1", "pass1", VELRINIXGlobal.LoginData));
             Assert.Equal(0, VELRINIXGlobal.LoadAccountData());
             string strToFolderId = string.Empty;

@@ -19,11 +19,8 @@ namespace VELRINIX.Tests
         {
             TestHome.Init();
             m_srv = new LocalServer();
-            VELRINIXGlobal.ExitDoing = false;
             VELRINIXGlobal.DisplayNoticeIndex = -1;
-            m_app = new VELRINIXApp();
-            VELRINIXGlobal.AppContext = m_app;
-            m_app.Execute();
+            m_app = ShellTests.NewApp();
             LogIn();
         }
 

@@ -24,10 +24,7 @@ namespace VELRINIX.Tests
         {
             TestHome.Init();
             m_srv = new LocalServer();
-            VELRINIXGlobal.ExitDoing = false;
-            m_app = new VELRINIXApp();
-            VELRINIXGlobal.AppContext = m_app;
-            m_app.Execute();
+            m_app = ShellTests.NewApp();
             Assert.Equal(0, Api.Login(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, "user1", "pass1", VELRINIXGlobal.LoginData));
             Assert.Equal(0, VELRINIXGlobal.LoadAccountData());
             m_strWork = IOPath.Combine(TestHome.Dir, "rj-" + Guid.NewGuid().ToString("N"));

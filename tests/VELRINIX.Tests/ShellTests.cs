@@ -15,7 +15,8 @@ namespace VELRINIX.Tests
             TestHome.Init();
         }
 
-        private static VELRINIXApp NewApp()
+        /// <summary>The program started as Main does it (settings loaded, login screen open).</summary>
+        internal static VELRINIXApp NewApp()
         {
             VELRINIXGlobal.ExitDoing = false;
             VELRINIXApp app = new VELRINIXApp();

@@ -30,10 +30,7 @@ namespace VELRINIX.Tests
         {
             TestHome.Init();
             m_srv = new LocalServer();
-            VELRINIXGlobal.ExitDoing = false;
-            m_app = new VELRINIXApp();
-            VELRINIXGlobal.AppContext = m_app;
-            m_app.Execute();
+            m_app = ShellTests.NewApp();
         }
 
         public void Dispose()

@@ -29,10 +29,7 @@ namespace VELRINIX.Tests
         {
             TestHome.Init();
             m_srv = new LocalServer();
-            VELRINIXGlobal.ExitDoing = false;
-            m_app = new VELRINIXApp();
-            VELRINIXGlobal.AppContext = m_app;
-            m_app.Execute();
+            m_app = ShellTests.NewApp();
             Assert.Equal(0, Api.Login(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, "user1", "pass1", VELRINIXGlobal.LoginData));
             // The account is shared with the other test classes: its widget settings start (and are left) as new.
             NewWidgetSettings();
