@@ -285,7 +285,10 @@ namespace Bratadex.Debug
 				return false;
 			}
 
-			m_qLog.Enqueue(log);
+			lock (m_qLog)
+			{
+				m_qLog.Enqueue(log);
+			}
 
 			return true;
 		}
@@ -381,24 +384,27 @@ namespace Bratadex.Debug
 				string s = string.Empty;
 				// The count is taken before the loop so entries put back at the end are not
 				// visited again in this pass; they wait for the next call.
-				int nLogCount = m_qLog.Count;
-
-				for (int i = 0; i < nLogCount; i++)
+				lock (m_qLog)
 				{
-					// Non-printable entries are put back rather than dropped.
-					l = m_qLog.Dequeue();
+					int nLogCount = m_qLog.Count;
 
-					if (l.IsPrintable())
+					for (int i = 0; i < nLogCount; i++)
 					{
-						// Every entry written in this call shares the same measurement, taken once
-						// per tick.
-						l.Performance = p;
-						s = l.ToString();
-						sw.WriteLine(s);
-					}
-					else
-					{
-						m_qLog.Enqueue(l);
+						// Non-printable entries are put back rather than dropped.
+						l = m_qLog.Dequeue();
+
+						if (l.IsPrintable())
+						{
+							// Every entry written in this call shares the same measurement, taken once
+							// per tick.
+							l.Performance = p;
+							s = l.ToString();
+							sw.WriteLine(s);
+						}
+						else
+						{
+							m_qLog.Enqueue(l);
+						}
 					}
 				}
 
