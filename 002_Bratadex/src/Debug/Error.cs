@@ -16,13 +16,6 @@ namespace Bratadex.Debug
             /// </summary>
             [DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl)]
             public static extern unsafe int* _errno();
-
-            /// <summary>
-            /// Declared without SetLastError, so the value read is whatever the thread holds at
-            /// that moment.
-            /// </summary>
-            [DllImport("kernel32.dll")]
-            public static extern uint GetLastError();
         }
 
         /// <summary>
@@ -277,8 +270,8 @@ namespace Bratadex.Debug
             // right after the failing call; any call in between that sets them replaces what is
             // reported.
             int errno = *NativeMethods._errno();
-            // The cast is unchecked, so codes of 0x80000000 and above show as negative numbers.
-            int uErr = (int)NativeMethods.GetLastError();
+            // The code is a signed int, so codes of 0x80000000 and above show as negative numbers.
+            int uErr = Marshal.GetLastWin32Error();
 
             // Returns an empty string, not a status text, when neither source reports an error.
             if (errno == 0 && uErr == 0) return string.Empty;
