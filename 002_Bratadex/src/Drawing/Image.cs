@@ -19,7 +19,7 @@ namespace Bratadex.Drawing
         public static System.Drawing.Image LoadImg(string strResourceName)
         {
             if (string.IsNullOrEmpty(strResourceName)) return null;
-            return LoadBmp(strResourceName);
+            return new Bitmap(System.Reflection.Assembly.GetCallingAssembly().GetManifestResourceStream(strResourceName));
         }
     }
 }
