@@ -489,14 +489,20 @@ namespace Bratadex.Api {
       return strRet;
     }
     public static unsafe bool MD5(char* lpszSource, char* lpszMD5, uint nMD5Size) {
-      // The ANSI scratch buffer is sized with nMD5Size, which is the same value used as the output
-      // length. A source longer than this makes the conversion fail, and the result of that
-      // conversion is not checked.
-      sbyte* szSource = (sbyte*)MapperActiveXDLL.malloc(nMD5Size);
+      // The ANSI scratch buffer is sized from the byte count the source needs, and a failed
+      // conversion returns false.
+      int nSourceBytes = MapperActiveXDLL.WideCharToMultiByte(MapperActiveXDLL.CP_ACP, 0, lpszSource, -1, null, 0, 0, 0);
+      if (nSourceBytes == 0) {
+        return false;
+      }
+      sbyte* szSource = (sbyte*)MapperActiveXDLL.malloc((uint)nSourceBytes);
       if (szSource == null) {
         return false;
       }
-      MapperActiveXDLL.WideCharToMultiByte(MapperActiveXDLL.CP_ACP, 0, lpszSource, -1, szSource, (int)nMD5Size, 0, 0);
+      if (MapperActiveXDLL.WideCharToMultiByte(MapperActiveXDLL.CP_ACP, 0, lpszSource, -1, szSource, nSourceBytes, 0, 0) == 0) {
+        MapperActiveXDLL.free(szSource);
+        return false;
+      }
       sbyte* szMD5 = MapperActiveXDLL.MD5String(szSource);
       MapperActiveXDLL.MultiByteToWideChar(MapperActiveXDLL.CP_ACP, 0, szMD5, -1, lpszMD5, (int)nMD5Size);
       MapperActiveXDLL.free(szSource);
@@ -515,7 +521,7 @@ namespace Bratadex.Api {
       string strLocalPart = "(?:" + strDotAtomText + "|" + strQuotedString + ")";
       string strLetDig = "[a-zA-Z0-9]";
       string strLDHString = strLetDig + "+(?:-" + strLetDig + "+)*";
-      string strDomain = "(?:" + strLDHString + ")+(?:[.](?:" + strLDHString + ")+)+";
+      string strDomain = strLDHString + "(?:[.]" + strLDHString + ")+";
       string strIPv4 = "";
       // An address matches when the local part is either dot-atom text or a quoted string,
       // followed by a domain of at least two labels joined by dots. Each label is letters and
