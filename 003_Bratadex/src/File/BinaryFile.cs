@@ -65,6 +65,9 @@ namespace Bratadex.File
                 char[] chrValue = new char[1];
 
                 int iIndex = sr.Read(chrValue, 0, 1);
+                if (iIndex < 1)
+                    return false;
+
                 string strHexString = string.Format("{0:X2}", (int) chrValue[0]);
 
                 if (string.IsNullOrEmpty(strHexString))                
@@ -99,6 +102,9 @@ namespace Bratadex.File
                 byte[] bytValue2 = new byte[1];
 
                 int iIndex = fs.Read(bytValue2, 0, 1);
+                if (iIndex < 1)
+                    return false;
+
                 string strHexString = String.Format("{0:X2}", (int) bytValue2[0]);
 
                 if (string.IsNullOrEmpty(strHexString))
@@ -186,6 +192,9 @@ namespace Bratadex.File
                 char[] chrValue = new char[4];
 
                 int iIndex = sr.Read(chrValue, 0, 4);
+                if (iIndex < 4)
+                    return false;
+
                 string strHexString = String.Format("{0:X2}{1:X2}{2:X2}{3:X2}", (int) chrValue[0], (int) chrValue[1], (int) chrValue[2], (int) chrValue[3]);
 
                 if (string.IsNullOrEmpty(strHexString))
@@ -220,6 +229,9 @@ namespace Bratadex.File
                 byte[] bytValue = new byte[4];
 
                 int iIndex = fs.Read(bytValue, 0, 4);
+                if (iIndex < 4)
+                    return false;
+
                 string strHexString = String.Format("{0:X2}{1:X2}{2:X2}{3:X2}", (int) bytValue[0], (int) bytValue[1], (int) bytValue[2], (int) bytValue[3]);
 
                 if (string.IsNullOrEmpty(strHexString))
@@ -321,6 +333,9 @@ namespace Bratadex.File
                 char[] chrValue = new char[8];
 
                 int iIndex = sr.Read(chrValue, 0, 8);
+                if (iIndex < 8)
+                    return false;
+
                 string strHexString = String.Format("{0:X2}{1:X2}{2:X2}{3:X2}{4:X2}{5:X2}{6:X2}{7:X2}"
                                                         , (int) chrValue[0]
                                                         , (int) chrValue[1]
@@ -364,6 +379,9 @@ namespace Bratadex.File
                 byte[] bytValue = new byte[8];
 
                 int iIndex = fs.Read(bytValue, 0, 8);
+                if (iIndex < 8)
+                    return false;
+
                 string strHexString = String.Format("{0:X2}{1:X2}{2:X2}{3:X2}{4:X2}{5:X2}{6:X2}{7:X2}"
                                                        , (int) bytValue[0]
                                                        , (int) bytValue[1]
