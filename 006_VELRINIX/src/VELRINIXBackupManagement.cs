@@ -156,7 +156,7 @@ namespace VELRINIX
 		/// <returns>バックアップ実行（化）中状態</returns>
 		public VELRINIXBackupState2Form DispBackup(HistoryData datHistoryData, Point ptLocation, FormClosedEventHandler closedHandler, EventHandler visibleChangedHandler)
 		{
-			int nVELRINIXBackupState2FormIndex = -1;
+			int nVELRINIXBackupState2FormIndex = SearchDispIndex(datHistoryData.ClientAutobackupId);
 
 			if (!CheckDispBackup(datHistoryData.ClientAutobackupId))
 			{
