@@ -478,7 +478,6 @@ namespace VELRINIX
 				if (0 != dispScreen)
 				{
 					VELRINIXCommon.DisplayError(dispScreen);
-					return;
 				}
 				ShowSelf();
 			}
@@ -504,7 +503,6 @@ namespace VELRINIX
 				if (0 != dispScreen)
 				{
 					VELRINIXCommon.DisplayError(dispScreen);
-					return;
 				}
 				ShowSelf();
 			}
@@ -530,7 +528,6 @@ namespace VELRINIX
 				if (0 != dispScreen)
 				{
 					VELRINIXCommon.DisplayError(dispScreen);
-					return;
 				}
 				ShowSelf();
 			}
@@ -783,6 +780,10 @@ namespace VELRINIX
 				m_lstExecButton = new List<Button>();
 			}
 
+			while (pnlFromFolderList.Controls.Count > 0)
+			{
+				pnlFromFolderList.Controls[0].Dispose();
+			}
 			pnlFromFolderList.Controls.Clear();
 			int nIndex2;
 			int nMargin = 0;
