@@ -460,6 +460,23 @@ namespace VELRINIX
         }
 
         /// <summary>
+        /// 子コントロールと、ラベルに個別に設定したフォントを解放する
+        /// </summary>
+        /// <param name="controls">解放する子コントロールの集合</param>
+        private static void DisposeChildControls(Control.ControlCollection controls)
+        {
+            while (0 < controls.Count)
+            {
+                Control child = controls[0];
+                DisposeChildControls(child.Controls);
+                Drawing.Font font = (child is VELRINIXLabel && null != child.Parent && child.Font != child.Parent.Font) ? child.Font : null;
+                child.Dispose();
+                if (controls.Contains(child)) controls.Remove(child);
+                if (null != font) font.Dispose();
+            }
+        }
+
+        /// <summary>
         /// ファイルリストを表示する
         /// </summary>
         private void DispFileList()
@@ -524,6 +541,8 @@ namespace VELRINIX
 
             // The old header and rows are removed before the new ones are built. The row progress
             // bars and status labels were disposed above.
+            DisposeChildControls(pnlRowHeader.Controls);
+            DisposeChildControls(pnlHistoryDetailList.Controls);
             pnlRowHeader.Controls.Clear();
             pnlHistoryDetailList.Controls.Clear();
 
