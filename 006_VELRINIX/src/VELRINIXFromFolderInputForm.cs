@@ -475,7 +475,7 @@ namespace VELRINIX
                                       219, BaseError.GetErrorMessage(1002));
                 VELRINIXCommon.DisplayError(nRet);
             }
-            else
+            else if (null != VELRINIXGlobal.BackupSettings)
             {
                 // 指定フォルダ名を格納
                 backupFolderData.FolderPath = txtFromFolder.Text;
