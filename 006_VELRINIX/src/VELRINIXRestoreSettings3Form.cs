@@ -160,7 +160,7 @@ namespace VELRINIX
                 else
                 {
                     //復元情報を取得する
-                    result = Api.GetRestoreFileList(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, m_strFromFileId, m_strTargetDate, -1, 0, txtRestoreFolder.Text, m_datRestoreHistoryFileList);
+                    result = Api.GetRestoreFileList(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, m_strFromFileId, m_strTargetDate, -1, 0, (string)e.Argument, m_datRestoreHistoryFileList);
                     if (result == 0)
                     {
                         return;
@@ -257,7 +257,7 @@ namespace VELRINIX
             // another worker.
             if (!bwRestoreFileList.IsBusy)
             {
-                bwRestoreFileList.RunWorkerAsync();
+                bwRestoreFileList.RunWorkerAsync(txtRestoreFolder.Text);
             }
         }
 
