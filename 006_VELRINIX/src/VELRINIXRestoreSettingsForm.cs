@@ -509,6 +509,7 @@ namespace VELRINIX
                     /// フォルダの情報を更新します。
                     this.restoreFileId = this.restoreSettings4Form.GetSelectedFileId();
                     this.txtRestorePath.Text = String.Empty;
+                    this.btnNext.Enabled = false;
                     this.AsyncLoadFileDetail();
                 }
 
