@@ -1274,6 +1274,14 @@ namespace VELRINIX
 			}
 
 			// ヘッダのファイル相対パスラベルを追加。
+			for (ii = pnlRowHeader.Controls.Count - 1; ii >= 0; ii--)
+			{
+				pnlRowHeader.Controls[ii].Dispose();
+			}
+			for (jj = pnlHistoryDetailList.Controls.Count - 1; jj >= 0; jj--)
+			{
+				pnlHistoryDetailList.Controls[jj].Dispose();
+			}
 			pnlRowHeader.Controls.Clear();
 			pnlHistoryDetailList.Controls.Clear();
 
