@@ -224,6 +224,11 @@ namespace VELRINIX
             {
                 bool bStatusChanged = false;
                 
+                // The list has not been drawn yet, so there is nothing to compare against.
+                if (m_aryStatusList == null)
+                {
+                    return;
+                }
                 // The snapshot taken by DispScreen no longer matches the list size, so its indices
                 // cannot be paired with list entries. The whole screen is rebuilt instead and no
                 // per-row check is done on this tick.
@@ -503,6 +508,10 @@ namespace VELRINIX
             strDisp = null;
             // All row controls are discarded and rebuilt on every call. Detail buttons are
             // recreated with fresh Tag indices.
+            while (this.pnlHistoryList.Controls.Count > 0)
+            {
+                this.pnlHistoryList.Controls[0].Dispose();
+            }
             this.pnlHistoryList.Controls.Clear();
             Int32 iHeight = 0;
             Int32 iListCnt = 0;
