@@ -225,7 +225,7 @@ namespace VELRINIX
 		{
 			if (!this.bwCreateFolder.IsBusy)
 			{
-				this.bwCreateFolder.RunWorkerAsync();
+				this.bwCreateFolder.RunWorkerAsync(this.txtFolderName.Text);
 			}
 		}
 
@@ -434,9 +434,10 @@ namespace VELRINIX
 					throw new Exception(Convert.ToString(num2));
 				}
 				string text = string.Empty;
-				// The folder name is read from the text box on the worker thread; btnNext_Click
+				// The folder name is passed in as the worker argument; btnNext_Click
 				// trims it before the worker starts.
-				num2 = Api.CreateToFolder(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, this.txtFolderName.Text, '0', ref text, errorInfo);
+				string folderName = e.Argument as string;
+				num2 = Api.CreateToFolder(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, folderName, '0', ref text, errorInfo);
 				if (num2 != 0)
 				{
 					if (errorInfo.ResponseStatusCode != 0 && errorInfo.ResponseErrorCode != 0)
@@ -444,7 +445,7 @@ namespace VELRINIX
 						BaseLog2.WriteErrorLog(errorInfo.File, errorInfo.Function, errorInfo.Line, BaseError.GetErrorMessage(errorInfo.ErrorCode), errorInfo.LoginId, new object[]
 						{
 							"folderName",
-							this.txtFolderName.Text,
+							folderName,
 							"statusCode",
 							(long)errorInfo.ResponseStatusCode,
 							"errorCode",
@@ -456,7 +457,7 @@ namespace VELRINIX
 						BaseLog2.WriteErrorLog(errorInfo.File, errorInfo.Function, errorInfo.Line, BaseError.GetErrorMessage(errorInfo.ErrorCode), errorInfo.LoginId, new object[]
 						{
 							"folderName",
-							this.txtFolderName.Text
+							folderName
 						});
 					}
 					throw new Exception(Convert.ToString(num2));
