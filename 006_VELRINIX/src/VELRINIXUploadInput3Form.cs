@@ -12,6 +12,7 @@ namespace VELRINIX
     public partial class VELRINIXUploadInput3Form : VELRINIXExForm
     {
         FileDataList m_lstFileData;
+        readonly object m_objFileDataLock = new object();
 
         bool m_bCollapseExpand;
         string m_strSelectedFileId;
@@ -154,6 +155,7 @@ namespace VELRINIX
 
             // セッションを回復する
             nErrorCode = SessionKeeper.Recover();
+            lock (m_objFileDataLock)
             if (nErrorCode == 0)
             {
                 // The list from the previous load is disposed before a new one is created, so only
@@ -387,6 +389,7 @@ namespace VELRINIX
             if (disposing)
             {
                 // The file list may still be held from the last load and is released here.
+                lock (m_objFileDataLock)
                 if (m_lstFileData != null)
                 {
                     m_lstFileData.Dispose();
