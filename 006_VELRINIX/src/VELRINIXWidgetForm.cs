@@ -743,19 +743,24 @@ namespace VELRINIX
             {
                 // The name must match a manifest resource name exactly. The form is resized to the
                 // bitmap each time it is drawn.
-                Bitmap srcBmp = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(strImageName));
-                this.Width = srcBmp.Width;
-                this.Height = srcBmp.Height;
+                using (System.IO.Stream srcStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(strImageName))
+                using (Bitmap srcBmp = new Bitmap(srcStream))
+                {
+                    this.Width = srcBmp.Width;
+                    this.Height = srcBmp.Height;
 
-                // 色深度を32bit（ARGB各8bit）にして合成する
-                Bitmap destBmp = new Bitmap(this.Width, this.Height);
-                Graphics g = Graphics.FromImage(destBmp);
+                    // 色深度を32bit（ARGB各8bit）にして合成する
+                    // destBmp is handed on to SetLayeredWindow, which keeps it and releases it when replaced.
+                    Bitmap destBmp = new Bitmap(this.Width, this.Height);
+                    using (Graphics g = Graphics.FromImage(destBmp))
+                    {
+                        Point drawPoint = new Point(0, 0);
+                        g.DrawImage(srcBmp, drawPoint);
 
-                Point drawPoint = new Point(0, 0);
-                g.DrawImage(srcBmp, drawPoint);
-
-                // ウィンドウに表示する
-                SetLayeredWindow(destBmp);
+                        // ウィンドウに表示する
+                        SetLayeredWindow(destBmp);
+                    }
+                }
 
                 // 表示する
                 Visible = true;
