@@ -16,6 +16,7 @@ namespace VELRINIX
 
 		// ファイルリスト
 		private FileDataList m_lstFileData;
+		private readonly object m_lockFileData = new object();
 
 		// 縮小展開フラグ
 		private bool m_bCollapseExpand;
@@ -113,48 +114,50 @@ namespace VELRINIX
 							strFileId = node.Tag as string;
 						}
 						if (!bw.CancellationPending && !VELRINIXGlobal.ExitDoing) {
-							// フォルダを取得する
-							if (null != m_lstFileData) {
-								m_lstFileData.Dispose();
-								m_lstFileData = null;
-							}
-							FileDataList lstFileData = FileDataList.Create();
+							lock (m_lockFileData) {
+								// フォルダを取得する
+								if (null != m_lstFileData) {
+									m_lstFileData.Dispose();
+									m_lstFileData = null;
+								}
+								FileDataList lstFileData = FileDataList.Create();
 
-							m_lstFileData = lstFileData;
+								m_lstFileData = lstFileData;
 
-							// 失敗時は例外を出す
-							if (null == lstFileData) {
-								iResultCode = 1002;
-								BaseLog.WriteErrorLog( "VELRINIXWidgetSettings2Form.cpp", "VELRINIX::VELRINIXWidgetSettings2Form::bwFileList_DoWork", 151/* LOG LINE */, BaseError.GetErrorMessage( 1002 ) ) ;
-								throw new Exception("" + iResultCode);
-							}
-							else
-							{
-								wcAttributeNameList[0] = '1' ;
-								wcAttributeNameList[1] = '2' ;
-								wcAttributeNameList[2] = '9' ;
-								// strFileId is empty for the root level and otherwise the opened
-								// node's Tag.
-								iResultCode = Api.GetFileList(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, strFileId, null, null, -1, 0, "folder", null, null, wcAttributeNameList, m_lstFileData);
-								if (0 != iResultCode) {
+								// 失敗時は例外を出す
+								if (null == lstFileData) {
+									iResultCode = 1002;
+									BaseLog.WriteErrorLog( "VELRINIXWidgetSettings2Form.cpp", "VELRINIX::VELRINIXWidgetSettings2Form::bwFileList_DoWork", 151/* LOG LINE */, BaseError.GetErrorMessage( 1002 ) ) ;
 									throw new Exception("" + iResultCode);
 								}
-							}
-
-							// Cancellation is checked before each item, so a cancelled load can
-							// leave the node with only some of its children.
-							for (int ii = 0; ii < m_lstFileData.Count; ii++) {
-								if (bw.CancellationPending || VELRINIXGlobal.ExitDoing) {
-									e.Cancel = true;
-									return;
+								else
+								{
+									wcAttributeNameList[0] = '1' ;
+									wcAttributeNameList[1] = '2' ;
+									wcAttributeNameList[2] = '9' ;
+									// strFileId is empty for the root level and otherwise the opened
+									// node's Tag.
+									iResultCode = Api.GetFileList(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, strFileId, null, null, -1, 0, "folder", null, null, wcAttributeNameList, m_lstFileData);
+									if (0 != iResultCode) {
+										throw new Exception("" + iResultCode);
+									}
 								}
-								args = new object[5];
-								args[0] = PROGRESS_MODE_NODE_ADD;
-								args[1] = node;
-								args[2] = m_lstFileData[ii].Type;
-								args[3] = m_lstFileData[ii].FileId;
-								args[4] = m_lstFileData[ii].FileName;
-								bw.ReportProgress(0, args);
+
+								// Cancellation is checked before each item, so a cancelled load can
+								// leave the node with only some of its children.
+								for (int ii = 0; ii < m_lstFileData.Count; ii++) {
+									if (bw.CancellationPending || VELRINIXGlobal.ExitDoing) {
+										e.Cancel = true;
+										return;
+									}
+									args = new object[5];
+									args[0] = PROGRESS_MODE_NODE_ADD;
+									args[1] = node;
+									args[2] = m_lstFileData[ii].Type;
+									args[3] = m_lstFileData[ii].FileId;
+									args[4] = m_lstFileData[ii].FileName;
+									bw.ReportProgress(0, args);
+								}
 							}
 						} 
 						else
@@ -298,9 +301,11 @@ namespace VELRINIX
 		// The following is the cleanup function
 		private void ReleaseResources() {
 			// フォルダ一覧の削除
-			if (null != m_lstFileData) {
-				m_lstFileData.Dispose();
-				m_lstFileData = null;
+			lock (m_lockFileData) {
+				if (null != m_lstFileData) {
+					m_lstFileData.Dispose();
+					m_lstFileData = null;
+				}
 			}
 			m_strSelectedFileId = null;
 
