@@ -38,6 +38,8 @@ namespace VELRINIX
 			int top = 0;
 			global::System.Windows.Forms.Panel panel = null;
 			
+			while (this.pnlHistoryList.Controls.Count > 0)
+				this.pnlHistoryList.Controls[0].Dispose();
 			this.pnlHistoryList.Controls.Clear();
 			count = 0;
 			if (null != VELRINIXGlobal.BackupHistoryList)
@@ -316,6 +318,9 @@ namespace VELRINIX
 			int result = 0;
 			bool flag = false;
 			
+			// The list has not been drawn yet, so there is nothing to compare against.
+			if (null == this.m_aryStatusList)
+				return;
 			if (this.m_aryStatusList.Length != VELRINIXGlobal.BackupHistoryList.HistoryDataList.Count)
 			{
 				result = this.DispScreen();
