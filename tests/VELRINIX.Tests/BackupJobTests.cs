@@ -214,6 +214,9 @@ namespace VELRINIX.Tests
                 // Two runs: the second sends nothing, yet its history counts every file.
                 TickAtTheSetTime(() => { });
                 TickAtTheSetTime(() => { });
+                // The status timer, running from the load, can tick before the list is first drawn.
+                typeof(VELRINIXBackupStateForm).GetMethod("tmrCheckAutobackup_Tick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
                 form.ShowSelf();
                 Assert.Equal("完了", Ctl<Control>(Ctl<Control>(form, "lblStatus0"), "lblStatusName").Text);
                 Assert.Equal(strSrc, Ctl<Control>(form, "lblFromFolder0").Text);
@@ -222,6 +225,8 @@ namespace VELRINIX.Tests
                 Ctl<Button>(form, "btnDetail0").PerformClick();
                 VELRINIXBackupState2Form detail = Shown<VELRINIXBackupState2Form>();
                 Assert.False(form.Visible);
+                // Asked for again while it is shown, the management hands back the same screen.
+                Assert.Same(detail, VELRINIXGlobal.BackupManagement.DispBackup(VELRINIXGlobal.BackupHistoryList.HistoryDataList[0], form.Location, null, null));
                 Control lblPage = Ctl<Control>(detail, "lblPage");
                 Assert.True(Ui.PumpUntil(() => "1～100件目を表示（全 150件）" == lblPage.Text));
                 Assert.Equal(IOPath.Combine("many", "000.txt"), Ctl<Control>(detail, "lblFileRelativePath0").Text);

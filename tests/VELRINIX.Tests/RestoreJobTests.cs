@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Bratadex.TeltaNix;
 using Bratadex.Velrinix.Status;
@@ -103,6 +104,12 @@ namespace VELRINIX.Tests
 
                 // The status list opens on the run; it ends done with the files restored.
                 VELRINIXRestoreStateForm list = Shown<VELRINIXRestoreStateForm>();
+                // Its timer can tick before the list is first drawn.
+                using (VELRINIXRestoreStateForm undrawn = new VELRINIXRestoreStateForm())
+                {
+                    typeof(VELRINIXRestoreStateForm).GetMethod("tmrCheckRestore_Tick", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(undrawn, new object[] { null, EventArgs.Empty });
+                }
                 HistoryData history = VELRINIXGlobal.RestoreHistoryList.HistoryDataList[0];
                 Assert.True(Ui.PumpUntil(() => '1' == history.Status, 60000));
                 Assert.Equal("alpha", File.ReadAllText(IOPath.Combine(strDest, "src", "a.txt")));
