@@ -1,5 +1,5 @@
 // Stand-in for the storage service (not the service itself): an HttpListener on 127.0.0.1 that
-// serves the protocol written at the top of 006_VELRINIX/src/Transmission.cs from the data folder
+// serves the protocol written at the top of VELRINIX/Transmission.cs from the data folder
 // (accounts.txt, messages.txt, images/, store/). Start: StorageServer.exe <dataDir> <port>.
 using System;
 using System.Collections.Generic;

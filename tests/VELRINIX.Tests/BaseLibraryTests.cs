@@ -8,7 +8,7 @@ using Xunit;
 namespace VELRINIX.Tests
 {
     /// <summary>
-    /// The base library (002_Bratadex): daily logs and their rotation, preferences, code-page
+    /// The base library (Bratadex): daily logs and their rotation, preferences, code-page
     /// conversion and time parsing.
     /// </summary>
     public class BaseLibraryTests
