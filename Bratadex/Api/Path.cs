@@ -93,9 +93,7 @@ namespace Bratadex.Api
         /// </remarks>
         public static string GetProgramFilesPath()
         {
-            string strPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles);
-
-            return strPath;
+            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles);
         }
         /// <summary>
         /// ApplicationData ディレクトリ(RoamingAppData)のパスを取得するメソッドです。
@@ -106,9 +104,7 @@ namespace Bratadex.Api
         /// </remarks>
         public static string GetRoamingDirPath()
         {
-            string strPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-
-            return strPath;
+            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
         }
 
         /// <summary>
@@ -120,9 +116,7 @@ namespace Bratadex.Api
         /// </remarks>
         public static string GetLocalAppDataDirPath()
         {
-            string strPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
-
-            return strPath;
+            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
         }
 
         /// <summary>
@@ -240,13 +234,13 @@ namespace Bratadex.Api
                 if (new Regex(@"~\d+$").IsMatch(strNodePath)) strWildCard = strNodePath;
 
 
-                DirectoryInfo defaultDirectoryInfo = new DirectoryInfo(strLongPath);
+                DirectoryInfo diCurrent = new DirectoryInfo(strLongPath);
                 arrFileSystemInfo = null;
                 try
                 {
                     // Any exception ends the whole conversion and is logged with the short path;
                     // only PathTooLongException sets bPathTooLong.
-                    arrFileSystemInfo = defaultDirectoryInfo.GetFileSystemInfos(strWildCard);
+                    arrFileSystemInfo = diCurrent.GetFileSystemInfos(strWildCard);
                 }
                 catch (PathTooLongException ptex)
                 {
@@ -373,7 +367,7 @@ namespace Bratadex.Api
             if (string.IsNullOrEmpty(strRootDir)) return null;
             if (Directory.Exists(strRootDir) == false) return null;
 
-            List<string> repoter = new List<string>();
+            List<string> lstFound = new List<string>();
 
             string[] strFileEntries = Directory.GetFiles(strRootDir);
             for (int i = 0; i < strFileEntries.Length; i++)
@@ -384,7 +378,7 @@ namespace Bratadex.Api
                 // extension ".gz".
                 if (strFileExt == strExt)
                 {
-                    repoter.Add(strFile);
+                    lstFound.Add(strFile);
                 }
             }
 
@@ -396,11 +390,11 @@ namespace Bratadex.Api
                 List<string> list = FindFile(directoryEntries[i], strExt);
                 if (list != null)
                 {
-                    repoter.AddRange(list);
+                    lstFound.AddRange(list);
                 }
             }
 
-            return repoter;
+            return lstFound;
         }
 
         /// <summary>

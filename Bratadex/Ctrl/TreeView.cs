@@ -79,8 +79,7 @@ namespace Bratadex.Ctrl
             int nCount = tnTarget.Nodes.Count;
             for (int i = 0; i < nCount; i++)
             {
-                TreeNode tn = tnTarget.Nodes[i];
-                TreeNode tnFound = FindTag(tn, objTag);
+                TreeNode tnFound = FindTag(tnTarget.Nodes[i], objTag);
                 if (tnFound != null)
                 {
                     return tnFound;

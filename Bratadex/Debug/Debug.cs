@@ -103,7 +103,7 @@ namespace Bratadex.Debug
 
 		public override string ToString()
 		{
-			string s = string.Empty, d = "yyyy/MM/dd HH:mm:ss.fff";
+			string s = string.Empty, strFormat = "yyyy/MM/dd HH:mm:ss.fff";
 			Exception ex = null;
 
 			try
@@ -111,7 +111,7 @@ namespace Bratadex.Debug
                 // On any failure an empty string is returned and the error is logged, so WriteLog
                 // still writes a line for the entry.
                 s = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8}",
-                    m_dtStart.ToString(d), m_Performance.ToString(), m_nManagedThreadId, 
+                    m_dtStart.ToString(strFormat), m_Performance.ToString(), m_nManagedThreadId, 
 					m_strCallerHistory, m_strSourceFile, m_nSourceLine, m_strFunction, m_strFuncSig, m_strMessage);
 			}
 			catch (Exception e)
@@ -613,7 +613,7 @@ namespace Bratadex.Debug
 			m_AsyncTimer.Elapsed += new ElapsedEventHandler( AsyncTimer_OnElapsed );
 			// Ticks every second; System.Timers.Timer repeats by default and raises Elapsed on a
 			// thread-pool thread.
-			m_AsyncTimer.Interval = 1000.0;
+			m_AsyncTimer.Interval = Def.DEFAULT.INTERVAL;
 		}
 
 		#endregion

@@ -380,8 +380,7 @@ namespace Bratadex.Debug
             for (counter = 0; counter < nCount; counter++)
             {
                 if (counter > 0) strSeparate = ",";
-                strAdd = PREFIX;
-                strAdd = String.Format(strAdd, counter + 1);
+                strAdd = String.Format(PREFIX, counter + 1);
                 strMethods += strSeparate + strAdd;
             }
             return strMethods;
@@ -407,46 +406,46 @@ namespace Bratadex.Debug
 
             //---<変数定義>--------------------------------------------
             System.Diagnostics.StackFrame f = null;
-            System.Reflection.MethodBase ease = null;
+            System.Reflection.MethodBase method = null;
             System.String name = null;
             System.String strNameSpace = null;
             //--------------------------------------------------------
 
             //---<関数呼出し処理>------------------------------------------
-            int cb = 0;
-            int xCount = 0;
+            int nFrame = 0;
+            int nEndFrame = 0;
 
             strMethods = string.Empty;
             try
             {
                 // Frame numbers count from Compose itself: 0 is Compose, 1 its caller. JIT
                 // inlining can merge frames, so a method may be missing from the names.
-                cb = nStart;
-                xCount = nStart + nCount;
+                nFrame = nStart;
+                nEndFrame = nStart + nCount;
                 // Example: nStart 1, nCount 2 gives "Ns.Caller.Run,Ns.Outer.Main". An nCount of
                 // zero or less gives an empty string.
-                for (; cb < xCount; cb++)
+                for (; nFrame < nEndFrame; nFrame++)
                 {
-                    f = new System.Diagnostics.StackFrame(cb);
-                    ease = f.GetMethod();
+                    f = new System.Diagnostics.StackFrame(nFrame);
+                    method = f.GetMethod();
 
                     strNameSpace = string.Empty;
                     name = string.Empty;
 
                     // A frame past the top of the stack has no method, yet its comma is still
                     // written, so the output keeps nCount comma-separated fields.
-                    if (ease != null)
+                    if (method != null)
                     {
                         // ReflectedType is null for module-level methods, leaving only the method
                         // name.
-                        if (ease.ReflectedType != null)
+                        if (method.ReflectedType != null)
                         {
-                            strNameSpace = ease.ReflectedType.FullName;
+                            strNameSpace = method.ReflectedType.FullName;
                         }
-                        name = ease.Name;
+                        name = method.Name;
                     }
 
-                    if (cb > nStart) strMethods += ",";
+                    if (nFrame > nStart) strMethods += ",";
 
                     if (string.IsNullOrEmpty(strNameSpace) == false)
                     {

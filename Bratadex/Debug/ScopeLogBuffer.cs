@@ -46,7 +46,7 @@ namespace Bratadex.Debug
         {
         }
 
-        private void go()
+        private void ReleaseManaged()
         {
         }
 
@@ -145,18 +145,18 @@ namespace Bratadex.Debug
                 (
                     System.Runtime.InteropServices.UnmanagedType.U1
                 )]
-                bool A_0
+                bool bDisposing
             )
         {
-            if (A_0)
+            if (bDisposing)
             {
                 try
                 {
-                    go();
+                    ReleaseManaged();
                 }
                 finally
                 {
-                    // The finally makes the base always dispose, even if go throws.
+                    // The finally makes the base always dispose, even if ReleaseManaged throws.
                     base.Dispose(true);
                 }
             }
@@ -195,8 +195,7 @@ namespace Bratadex.Debug
         {
             if (m_LogQueueWatcher == null)
             {
-                LogQueueWatcher lqw = new LogQueueWatcher();
-                m_LogQueueWatcher = lqw;
+                m_LogQueueWatcher = new LogQueueWatcher();
             }
 
             m_LogQueueWatcher.Start();
@@ -224,8 +223,7 @@ namespace Bratadex.Debug
                 {
                     // Created on first use with the path values current at that moment; later
                     // changes to LogDirPath or LogFileBaseName do not reach it.
-                    LogManager lm = new LogManager(m_strLogDirPath, m_strLogFileBaseName, Log.TraceHeader());
-                    m_lmSpot = lm;
+                    m_lmSpot = new LogManager(m_strLogDirPath, m_strLogFileBaseName, Log.TraceHeader());
                 }
 
                 m_lmSpot.Enqueue(lg);

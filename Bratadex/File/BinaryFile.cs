@@ -64,8 +64,8 @@ namespace Bratadex.File
             {
                 char[] chrValue = new char[1];
 
-                int iIndex = sr.Read(chrValue, 0, 1);
-                if (iIndex < 1)
+                int nRead = sr.Read(chrValue, 0, 1);
+                if (nRead < 1)
                     return false;
 
                 string strHexString = string.Format("{0:X2}", (int) chrValue[0]);
@@ -101,8 +101,8 @@ namespace Bratadex.File
             {
                 byte[] bytValue2 = new byte[1];
 
-                int iIndex = fs.Read(bytValue2, 0, 1);
-                if (iIndex < 1)
+                int nRead = fs.Read(bytValue2, 0, 1);
+                if (nRead < 1)
                     return false;
 
                 string strHexString = String.Format("{0:X2}", (int) bytValue2[0]);
@@ -136,8 +136,7 @@ namespace Bratadex.File
 
             try
             {
-                char strTemp = (char) bytValue;
-                sw.Write(strTemp);
+                sw.Write((char) bytValue);
             }
             catch (Exception ex)
             {
@@ -191,8 +190,8 @@ namespace Bratadex.File
             {                
                 char[] chrValue = new char[4];
 
-                int iIndex = sr.Read(chrValue, 0, 4);
-                if (iIndex < 4)
+                int nRead = sr.Read(chrValue, 0, 4);
+                if (nRead < 4)
                     return false;
 
                 string strHexString = String.Format("{0:X2}{1:X2}{2:X2}{3:X2}", (int) chrValue[0], (int) chrValue[1], (int) chrValue[2], (int) chrValue[3]);
@@ -228,8 +227,8 @@ namespace Bratadex.File
             {
                 byte[] bytValue = new byte[4];
 
-                int iIndex = fs.Read(bytValue, 0, 4);
-                if (iIndex < 4)
+                int nRead = fs.Read(bytValue, 0, 4);
+                if (nRead < 4)
                     return false;
 
                 string strHexString = String.Format("{0:X2}{1:X2}{2:X2}{3:X2}", (int) bytValue[0], (int) bytValue[1], (int) bytValue[2], (int) bytValue[3]);
@@ -332,8 +331,8 @@ namespace Bratadex.File
             {                
                 char[] chrValue = new char[8];
 
-                int iIndex = sr.Read(chrValue, 0, 8);
-                if (iIndex < 8)
+                int nRead = sr.Read(chrValue, 0, 8);
+                if (nRead < 8)
                     return false;
 
                 string strHexString = String.Format("{0:X2}{1:X2}{2:X2}{3:X2}{4:X2}{5:X2}{6:X2}{7:X2}"
@@ -378,8 +377,8 @@ namespace Bratadex.File
             {
                 byte[] bytValue = new byte[8];
 
-                int iIndex = fs.Read(bytValue, 0, 8);
-                if (iIndex < 8)
+                int nRead = fs.Read(bytValue, 0, 8);
+                if (nRead < 8)
                     return false;
 
                 string strHexString = String.Format("{0:X2}{1:X2}{2:X2}{3:X2}{4:X2}{5:X2}{6:X2}{7:X2}"
@@ -549,7 +548,7 @@ namespace Bratadex.File
                 char[] strTemp = new char[nCount];
 
                 for (iIndex = 0; iIndex < nCount; iIndex++)
-                    strTemp[iIndex] = (char) '\0';
+                    strTemp[iIndex] = '\0';
 
                 if (string.IsNullOrEmpty(strValue) == false)
                 {

@@ -22,8 +22,7 @@ namespace Bratadex.File
 
             try
             {
-                Encoding utf8 = new UTF8Encoding(false);
-                StreamWriter sw = new StreamWriter(strFilePath, bAppend, utf8);
+                StreamWriter sw = new StreamWriter(strFilePath, bAppend, new UTF8Encoding(false));
                 sw.Write(strText);
                 sw.Close();
             }
@@ -52,8 +51,7 @@ namespace Bratadex.File
             }
             try
             {
-                Encoding utf8 = new UTF8Encoding(false);
-                StreamReader sr = new StreamReader(strFilePath, utf8);
+                StreamReader sr = new StreamReader(strFilePath, new UTF8Encoding(false));
                 strText = sr.ReadToEnd();
                 sr.Close();
             }

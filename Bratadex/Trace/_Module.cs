@@ -21,16 +21,15 @@ namespace Bratadex.Trace {
       m_dtLastWrite = DateTime.Now;
     }
     public static double GetElapsedTime() {
-      TimeSpan en = DateTime.Now - m_dtLastWrite;
-      return en.TotalMilliseconds;
+      return (DateTime.Now - m_dtLastWrite).TotalMilliseconds;
     }
     /// <summary>
     /// dLimit is in milliseconds. The check is strictly greater than, so an elapsed time exactly
     /// equal to the limit returns false.
     /// </summary>
     public static bool IsOverTime(double dLimit) {
-      TimeSpan en = DateTime.Now - m_dtLastWrite;
-      if (en.TotalMilliseconds > dLimit) {
+      TimeSpan tsElapsed = DateTime.Now - m_dtLastWrite;
+      if (tsElapsed.TotalMilliseconds > dLimit) {
         return true;
       }
       return false;
@@ -241,7 +240,7 @@ namespace Bratadex.Api {
         mem.Close();
       } catch (Exception e) {
         Debug.WriteLine(e);
-        Bratadex.Utils.BaseLog.WriteErrorLogWithException("BratadexApi.cpp", "Bratadex::Api::Object::Clone", 145, Bratadex.Utils.BaseError.GetErrorMessage(1002), e);
+        Bratadex.Utils.BaseLog.WriteErrorLogWithException("BratadexApi.cpp", "Bratadex::Api::Object::Clone", 145, Bratadex.Utils.BaseError.GetErrorMessage((int)Bratadex.Utils.BaseError.Error.ALLOC), e);
       }
       return obj2;
     }
@@ -271,8 +270,7 @@ namespace Bratadex.Api {
       // Local and Unspecified kinds are shifted to UTC here, so the result is seconds since the
       // Unix epoch in UTC. The division drops the fractional second.
       TimeSpan elapsedTime = dt.ToUniversalTime() - dtOnlyDate;
-      long lRet = (long)(elapsedTime.TotalMilliseconds / 1000);
-      return lRet;
+      return (long)(elapsedTime.TotalMilliseconds / 1000);
     }
     public static unsafe int GetTime32(System.Runtime.InteropServices.ComTypes.FILETIME* ft) {
       // This is the same conversion as GetTime, narrowed to int. Seconds past int.MaxValue, which
@@ -284,8 +282,7 @@ namespace Bratadex.Api {
       TimeSpan elapsedTime = dt.ToUniversalTime() - dtOnlyDate;
       // The cast to int wraps for times after 2038-01-19 03:14:07 UTC, because the arithmetic is
       // unchecked by default.
-      int lRet = (int)(elapsedTime.TotalMilliseconds / 1000);
-      return lRet;
+      return (int)(elapsedTime.TotalMilliseconds / 1000);
     }
     /// <summary>
     /// The current time as seconds since 1970-01-01 UTC, like C time(NULL).
@@ -350,16 +347,13 @@ namespace Bratadex.Api {
       return 0;
     }
     public static string FormattedString(DateTime dt) {
-      string dateTimeString = dt.ToString("yyyy/MM/dd HH:mm:ss.fff");
-      return dateTimeString;
+      return dt.ToString("yyyy/MM/dd HH:mm:ss.fff");
     }
     public static unsafe string ToString(int* t) {
-      string strVal = string.Format("{0}", *t);
-      return strVal;
+      return string.Format("{0}", *t);
     }
     public static unsafe string ToString(long* t) {
-      string strVal = string.Format("{0}", *t);
-      return strVal;
+      return string.Format("{0}", *t);
     }
   }
   public class String {
@@ -386,12 +380,10 @@ namespace Bratadex.Api {
       return true;
     }
     public static unsafe int RequiredBytesUTF16ToUTF8(char* lpszUtf16Source) {
-      int nRequiredBytes = MapperActiveXDLL.WideCharToMultiByte((uint)MapperActiveXDLL.CP_UTF8, 0, lpszUtf16Source, -1, null, 0, 0, 0);
-      return nRequiredBytes;
+      return MapperActiveXDLL.WideCharToMultiByte(MapperActiveXDLL.CP_UTF8, 0, lpszUtf16Source, -1, null, 0, 0, 0);
     }
     public static unsafe int RequiredCountUTF8ToUTF16(sbyte* lpszUtf8Source) {
-      int nReqiredCount = MapperActiveXDLL.MultiByteToWideChar((uint)MapperActiveXDLL.CP_UTF8, 0, lpszUtf8Source, -1, null, 0);
-      return nReqiredCount;
+      return MapperActiveXDLL.MultiByteToWideChar(MapperActiveXDLL.CP_UTF8, 0, lpszUtf8Source, -1, null, 0);
     }
     public static unsafe bool ToLPSTR(char* lpszSource, sbyte* lpszDestination, uint nDestSize) {
       if (lpszSource == null) {
@@ -485,8 +477,7 @@ namespace Bratadex.Api {
       if (cSource == 0x0000) {
         return "";
       }
-      string strRet = cSource.ToString();
-      return strRet;
+      return cSource.ToString();
     }
     public static unsafe bool MD5(char* lpszSource, char* lpszMD5, uint nMD5Size) {
       // The ANSI scratch buffer is sized from the byte count the source needs, and a failed
@@ -528,9 +519,9 @@ namespace Bratadex.Api {
       // digits, with single hyphens only between them.
       string rt_Common = "^" + strLocalPart + "[@]" + strDomain + strIPv4;
       // 特殊なフォーマットに対応したい場合はこっち使ってください。
-      string strRet_WhatYourFeelingIsNow = strAtext + "+(?:[.]|" + strAtext + ")*";
+      string strPeculiarLocalPart = strAtext + "+(?:[.]|" + strAtext + ")*";
       string strIPv6 = "";
-      string rt_PeculiarFormat = "^" + strRet_WhatYourFeelingIsNow + "[@]" + strDomain + strIPv6;
+      string rt_PeculiarFormat = "^" + strPeculiarLocalPart + "[@]" + strDomain + strIPv6;
       // フォーマットチェック
       string strRetEx = "[@][0-9\\.]+$";
       string strRt = bSupportPeculiarFormat ? $"{rt_PeculiarFormat}" : $"{rt_Common}";

@@ -56,17 +56,17 @@ namespace Bratadex.Utils
             String strFilePath = null;
             String strV1050FilePath = null;
 
-            String oldLogFile = null;
-            String nowDateLogFile = null;
+            String strTodayLogFilePath = null;
+            String strPrevDayLogFileName = null;
 
-            oldLogFile = String.Empty;
+            strTodayLogFilePath = String.Empty;
             // Only the folder of this path is used; the file name is discarded.
-            BaseLogUtil.GetFilePath(ref oldLogFile, 1);
-            String dayLogFileDir = System.IO.Path.GetDirectoryName(oldLogFile);
+            BaseLogUtil.GetFilePath(ref strTodayLogFilePath, 1);
+            String dayLogFileDir = System.IO.Path.GetDirectoryName(strTodayLogFilePath);
 
             DateTime dtPrevDay = DateTime.Now.AddDays(-1);
-            nowDateLogFile = "FBSU_" + dtPrevDay.ToString("yyyyMMdd") + ".log";
-            strFilePath = System.IO.Path.Combine(dayLogFileDir, nowDateLogFile);
+            strPrevDayLogFileName = "FBSU_" + dtPrevDay.ToString("yyyyMMdd") + ".log";
+            strFilePath = System.IO.Path.Combine(dayLogFileDir, strPrevDayLogFileName);
 
             strV1050FilePath = String.Empty;
             BaseLogUtil.GetV1050FilePath(ref strV1050FilePath, V1050DirPath, 1);

@@ -39,18 +39,17 @@ namespace Bratadex.Utils
             string strItem5,
             long nValue5)
         {
-            string strValue;
-            string strValue4_1;
-            string strValue5_1;
+            string strValue2;
+            string strValue4;
+            string strValue5;
 
             // long values are always turned into text, so a zero value is still logged as "0"
             // rather than being dropped as empty.
-            strValue = string.Format("{0}", nValue2);
-            strValue4_1 = string.Format("{0}", nValue4);
-            strValue5_1 = string.Format("{0}", nValue5);
+            strValue2 = string.Format("{0}", nValue2);
+            strValue4 = string.Format("{0}", nValue4);
+            strValue5 = string.Format("{0}", nValue5);
 
-            int iRet = WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue, strItem3, strValue3, strItem4, strValue4_1, strItem5, strValue5_1, null, null, null, null, null, null, null, null);
-            return iRet;
+            return WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue2, strItem3, strValue3, strItem4, strValue4, strItem5, strValue5, null, null, null, null, null, null, null, null);
         }
 
         public static int WriteErrorLog(string strFile,
@@ -65,14 +64,13 @@ namespace Bratadex.Utils
             string strItem3,
             long nValue3)
         {
-            string strValue;
-            string strValue4;
+            string strValue2;
+            string strValue3;
 
-            strValue = string.Format("{0}", nValue2);
-            strValue4 = string.Format("{0}", nValue3);
+            strValue2 = string.Format("{0}", nValue2);
+            strValue3 = string.Format("{0}", nValue3);
 
-            int iRet = WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue, strItem3, strValue4, null, null, null, null, null, null, null, null, null, null, null, null);
-            return iRet;
+            return WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue2, strItem3, strValue3, null, null, null, null, null, null, null, null, null, null, null, null);
         }
 
         public static int WriteErrorLog(string strFile,
@@ -87,12 +85,11 @@ namespace Bratadex.Utils
             string strItem3,
             string strValue3)
         {
-            string strValue;
+            string strValue2;
 
-            strValue = string.Format("{0}", nValue2);
+            strValue2 = string.Format("{0}", nValue2);
 
-            int iRet = WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue, strItem3, strValue3, null, null, null, null, null, null, null, null, null, null, null, null);
-            return iRet;
+            return WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue2, strItem3, strValue3, null, null, null, null, null, null, null, null, null, null, null, null);
         }
 
         public static int WriteErrorLog(string strFile,
@@ -105,11 +102,10 @@ namespace Bratadex.Utils
             string strItem2,
             long nValue2)
         {
-            string strValue;
-            strValue = string.Format("{0}", nValue2);
+            string strValue2;
+            strValue2 = string.Format("{0}", nValue2);
 
-            int iRet = WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
-            return iRet;
+            return WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue2, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
         }
 
 
@@ -129,8 +125,7 @@ namespace Bratadex.Utils
             strValue1 = string.Format("{0}", nValue1);
             strValue2 = string.Format("{0}", nValue2);
 
-            int iRet = WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue2, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
-            return iRet;
+            return WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue2, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
         }
 
 
@@ -144,8 +139,7 @@ namespace Bratadex.Utils
             string strItem2,
             string strValue2)
         {
-            int iRet = WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue2, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
-            return iRet;
+            return WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, strItem2, strValue2, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
         }
 
 
@@ -162,8 +156,7 @@ namespace Bratadex.Utils
 
             strValue1 = string.Format("{0}", nValue1);
 
-            int iRet = WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
-            return iRet;
+            return WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
         }
 
         public static int WriteErrorLog(string strFile,
@@ -174,8 +167,7 @@ namespace Bratadex.Utils
             string strItem1,
             string strValue1)
         {
-            int iRet = WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
-            return iRet;
+            return WriteLog(LogTypeError, strFile, strFunction, nLine, strMessage, strLoginId, strItem1, strValue1, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
         }
 
         /// <summary>
@@ -220,7 +212,7 @@ namespace Bratadex.Utils
 
 
 
-            int iRet = WriteLog(LogTypeError, strFile, strFunction, iLine, strMessage, strLoginId,
+            return WriteLog(LogTypeError, strFile, strFunction, iLine, strMessage, strLoginId,
                 "filePath", strFilePath, 
                 "fileSize", strFileSize, 
                 "exceptionMessage", strExceptionMessage, 
@@ -230,7 +222,6 @@ namespace Bratadex.Utils
                 null, null, 
                 null, null, 
                 null, null);
-            return iRet;
         }
 
 
@@ -299,25 +290,25 @@ namespace Bratadex.Utils
             string strLog;
             int iRet;
 
-            string strItem1_1;
-            string strItem2_1;
-            string strItem3_1;
-            string strItem4_1;
-            string strItem5_1;
-            string strItem6_1;
-            string strItem7_1;
-            string strItem8_1;
-            string strItem9_1;
+            string strEntry1;
+            string strEntry2;
+            string strEntry3;
+            string strEntry4;
+            string strEntry5;
+            string strEntry6;
+            string strEntry7;
+            string strEntry8;
+            string strEntry9;
 
-            strItem1_1 = null;
-            strItem2_1 = null;
-            strItem3_1 = null;
-            strItem4_1 = null;
-            strItem5_1 = null;
-            strItem6_1 = null;
-            strItem7_1 = null;
-            strItem8_1 = null;
-            strItem9_1 = null;
+            strEntry1 = null;
+            strEntry2 = null;
+            strEntry3 = null;
+            strEntry4 = null;
+            strEntry5 = null;
+            strEntry6 = null;
+            strEntry7 = null;
+            strEntry8 = null;
+            strEntry9 = null;
 
             //ログの文字列を作る
             //更新時刻
@@ -348,52 +339,52 @@ namespace Bratadex.Utils
 
             // Each item slot is reset to empty before the call because ComposeItemValue only
             // assigns it on success.
-            strItem1_1 = string.Empty;
-            if (ComposeItemValue(strItem1, strValue1, ref strItem1_1))
+            strEntry1 = string.Empty;
+            if (ComposeItemValue(strItem1, strValue1, ref strEntry1))
             {
-                strLog = strLog + strItem1_1;
+                strLog = strLog + strEntry1;
             }
 
-            strItem2_1 = string.Empty;
-            if (ComposeItemValue(strItem2, strValue2, ref strItem2_1))
+            strEntry2 = string.Empty;
+            if (ComposeItemValue(strItem2, strValue2, ref strEntry2))
             {
-                strLog = strLog + strItem2_1;
+                strLog = strLog + strEntry2;
             }
 
-            strItem3_1 = string.Empty;
-            if (ComposeItemValue(strItem3, strValue3, ref strItem3_1))
+            strEntry3 = string.Empty;
+            if (ComposeItemValue(strItem3, strValue3, ref strEntry3))
             {
-                strLog = strLog + strItem3_1;
+                strLog = strLog + strEntry3;
             }
-            strItem4_1 = string.Empty;
-            if (ComposeItemValue(strItem4, strValue4, ref strItem4_1))
+            strEntry4 = string.Empty;
+            if (ComposeItemValue(strItem4, strValue4, ref strEntry4))
             {
-                strLog = strLog + strItem4_1;
+                strLog = strLog + strEntry4;
             }
-            strItem5_1 = string.Empty;
-            if (ComposeItemValue(strItem5, strValue5, ref strItem5_1))
+            strEntry5 = string.Empty;
+            if (ComposeItemValue(strItem5, strValue5, ref strEntry5))
             {
-                strLog = strLog + strItem5_1;
+                strLog = strLog + strEntry5;
             }
-            strItem6_1 = string.Empty;
-            if (ComposeItemValue(strItem6, strValue6, ref strItem6_1))
+            strEntry6 = string.Empty;
+            if (ComposeItemValue(strItem6, strValue6, ref strEntry6))
             {
-                strLog = strLog + strItem6_1;
+                strLog = strLog + strEntry6;
             }
-            strItem7_1 = string.Empty;
-            if (ComposeItemValue(strItem7, strValue7, ref strItem7_1))
+            strEntry7 = string.Empty;
+            if (ComposeItemValue(strItem7, strValue7, ref strEntry7))
             {
-                strLog = strLog + strItem7_1;
+                strLog = strLog + strEntry7;
             }
-            strItem8_1 = string.Empty;
-            if (ComposeItemValue(strItem8, strValue8, ref strItem8_1))
+            strEntry8 = string.Empty;
+            if (ComposeItemValue(strItem8, strValue8, ref strEntry8))
             {
-                strLog = strLog + strItem8_1;
+                strLog = strLog + strEntry8;
             }
-            strItem9_1 = string.Empty;
-            if (ComposeItemValue(strItem9, strValue9, ref strItem9_1))
+            strEntry9 = string.Empty;
+            if (ComposeItemValue(strItem9, strValue9, ref strEntry9))
             {
-                strLog = strLog + strItem9_1;
+                strLog = strLog + strEntry9;
             }
 
             //改行を付加する

@@ -10,7 +10,7 @@ namespace Bratadex.Debug.Def
             get
             {
                 // The same fixed value on every read; there is no setter.
-                return (double)1000.0;//(1秒間隔)
+                return 1000.0;//(1秒間隔)
             }
         }
     }
