@@ -56,7 +56,7 @@ namespace Bratadex.TeltaNix
       catch (OutOfMemoryException ex)
       {
         Debug.WriteLine(ex);
-        Bratadex.Utils.BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::Create", 9431, Bratadex.Utils.BaseError.GetErrorMessage(1002), ex);
+        Bratadex.Utils.BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::Create", 9431, Bratadex.Utils.BaseError.GetErrorMessage((int)Bratadex.Utils.BaseError.Error.ALLOC), ex);
       }
       return result;
     }
@@ -141,7 +141,7 @@ namespace Bratadex.TeltaNix
     /// <summary>
     /// Teardown used by Dispose: clears the values first, then disposes the members.
     /// </summary>
-    private void eq()
+    private void ReleaseMembers()
     {
       Clear();
       DestroyMember();
@@ -346,9 +346,9 @@ namespace Bratadex.TeltaNix
         Bratadex.Utils.BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::File_OnLoadMultiBytes", 9747, Bratadex.Utils.BaseError.GetErrorMessage(1001));
         return false;
       }
-      byte num1 = 0;
-      bool flag = false;
-      if (!Bratadex.File.BinaryFile.ReadByte(fs, ref num1))
+      byte bytAutoBackupFlag = 0;
+      bool bAutoBackupFlag = false;
+      if (!Bratadex.File.BinaryFile.ReadByte(fs, ref bytAutoBackupFlag))
       {
         nRC = 1102;
         Bratadex.Utils.BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::File_OnLoadMultiBytes", 9762, Bratadex.Utils.BaseError.GetErrorMessage(1102));
@@ -356,7 +356,7 @@ namespace Bratadex.TeltaNix
       }
       raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
       // Only the ASCII digit '1' (49) means on; any other byte, including '0' (48), reads as off.
-      flag = num1 == (byte) 49 || flag;
+      bAutoBackupFlag = bytAutoBackupFlag == (byte) 49 || bAutoBackupFlag;
       
       // Reads into temporaries and assigns to the members only after every part has loaded, so a
       // failed read leaves this object unchanged.
@@ -368,8 +368,8 @@ namespace Bratadex.TeltaNix
       }
       raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 
-      int num2 = 0;
-      if (!Bratadex.File.BinaryFile.ReadInt32(fs, ref num2))
+      int nFolderCount = 0;
+      if (!Bratadex.File.BinaryFile.ReadInt32(fs, ref nFolderCount))
       {
         nRC = 1102;
         Bratadex.Utils.BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::File_OnLoadMultiBytes", 9790, Bratadex.Utils.BaseError.GetErrorMessage(1102));
@@ -382,7 +382,7 @@ namespace Bratadex.TeltaNix
       int i = 0;
       // A zero or negative count yields an empty list; a large count is bounded only by the
       // records the stream actually holds.
-      for(; i < num2; ++i)
+      for(; i < nFolderCount; ++i)
 	  {
 	    BackupFolderData backupFolder = new BackupFolderData();
 	    if (!backupFolder.File_OnLoadMultiBytes_ForAutobackupNextSchedule(strFilePath, fs, ref nRC))
@@ -395,7 +395,7 @@ namespace Bratadex.TeltaNix
 	  }
 
       // AccountId and SaveDirPath are not stored in the file and keep their current values.
-      m_bAutoBackupFlag = flag;
+      m_bAutoBackupFlag = bAutoBackupFlag;
       m_BackupTimingDateTime.op_Assign(backupTimingDate);
       m_lstBackupFolderData.Clear();
       m_lstBackupFolderData.AddRange(backupFolderDataList);
@@ -412,8 +412,8 @@ namespace Bratadex.TeltaNix
         return false;
       }
       // The flag is written as the ASCII digit '1' (49) or '0' (48) for on or off.
-      sbyte num1 = !m_bAutoBackupFlag ? (sbyte) 48 : (sbyte) 49;
-      if (!Bratadex.File.BinaryFile.WriteByte(fs, (byte) num1))
+      sbyte sbAutoBackupFlag = !m_bAutoBackupFlag ? (sbyte) 48 : (sbyte) 49;
+      if (!Bratadex.File.BinaryFile.WriteByte(fs, (byte) sbAutoBackupFlag))
       {
         nRC = 1103;
         Bratadex.Utils.BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::File_OnSaveMultiBytes", 9860, Bratadex.Utils.BaseError.GetErrorMessage(1103));
@@ -459,9 +459,9 @@ namespace Bratadex.TeltaNix
         Bratadex.Utils.BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::File_OnLoadUnicode", 9913, Bratadex.Utils.BaseError.GetErrorMessage(1001));
         return false;
       }
-      byte num1 = 0;
-      bool flag = false;
-      if (!Bratadex.File.BinaryFile.ReadByte(sr, ref num1))
+      byte bytAutoBackupFlag = 0;
+      bool bAutoBackupFlag = false;
+      if (!Bratadex.File.BinaryFile.ReadByte(sr, ref bytAutoBackupFlag))
       {
         nRC = 1102;
         Bratadex.Utils.BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::File_OnLoadUnicode", 9928, Bratadex.Utils.BaseError.GetErrorMessage(1102));
@@ -469,7 +469,7 @@ namespace Bratadex.TeltaNix
       }
       raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
       // As in the multibyte form, only byte 49 turns the flag on.
-      flag = num1 == (byte) 49 || flag;
+      bAutoBackupFlag = bytAutoBackupFlag == (byte) 49 || bAutoBackupFlag;
       
       BackupTimingDateTime backupTimingDate = new BackupTimingDateTime();
       if (!backupTimingDate.File_OnLoadUnicode(strFilePath, sr, ref nRC))
@@ -479,8 +479,8 @@ namespace Bratadex.TeltaNix
       }
       raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 
-      int num2 = 0;
-      if (!Bratadex.File.BinaryFile.ReadInt32(sr, ref num2))
+      int nFolderCount = 0;
+      if (!Bratadex.File.BinaryFile.ReadInt32(sr, ref nFolderCount))
       {
         nRC = 1102;
         Bratadex.Utils.BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::File_OnLoadUnicode", 9956, Bratadex.Utils.BaseError.GetErrorMessage(1102));
@@ -491,7 +491,7 @@ namespace Bratadex.TeltaNix
       List<BackupFolderData> backupFolderDataList = new List<BackupFolderData>();
       
       int i = 0;
-      for(; i < num2; ++i)
+      for(; i < nFolderCount; ++i)
       {
         BackupFolderData backupFolder = new BackupFolderData();
 	    if (!backupFolder.File_OnLoadUnicode_ForAutobackupNextSchedule(strFilePath, sr, ref nRC))
@@ -504,7 +504,7 @@ namespace Bratadex.TeltaNix
       }
 
       // Account ID and save directory are left untouched by a load.
-      m_bAutoBackupFlag = flag;
+      m_bAutoBackupFlag = bAutoBackupFlag;
       m_BackupTimingDateTime.op_Assign(backupTimingDate);
       m_lstBackupFolderData.Clear();
       m_lstBackupFolderData.AddRange(backupFolderDataList);
@@ -524,8 +524,8 @@ namespace Bratadex.TeltaNix
         Bratadex.Utils.BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::File_OnSaveUnicode", 10012, Bratadex.Utils.BaseError.GetErrorMessage(1001));
         return false;
       }
-      sbyte num1 = !m_bAutoBackupFlag ? (sbyte) 48 : (sbyte) 49;
-      if (!Bratadex.File.BinaryFile.WriteByte(sw, (byte) num1))
+      sbyte sbAutoBackupFlag = !m_bAutoBackupFlag ? (sbyte) 48 : (sbyte) 49;
+      if (!Bratadex.File.BinaryFile.WriteByte(sw, (byte) sbAutoBackupFlag))
       {
         nRC = 1103;
         Bratadex.Utils.BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::AutobackupNextSchedule::File_OnSaveUnicode", 10023, Bratadex.Utils.BaseError.GetErrorMessage(1103));
@@ -646,7 +646,7 @@ namespace Bratadex.TeltaNix
       {
         try
         {
-          eq();
+          ReleaseMembers();
         }
         finally
         {

@@ -26,7 +26,7 @@ namespace Bratadex.TeltaNix {
 			}
 			catch (System.OutOfMemoryException e) {
 				System.Diagnostics.Debug.WriteLine(e);
-				BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupFolderData::Create", 19025, BaseError.GetErrorMessage(1002), e);
+				BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupFolderData::Create", 19025, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC), e);
 			}
 			return r;
 		}

@@ -99,7 +99,7 @@ namespace Bratadex.TeltaNix {
 			}
 			catch (System.OutOfMemoryException e) {
 				System.Diagnostics.Debug.WriteLine(e);
-				BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::Create", 10125, BaseError.GetErrorMessage(1002), e);
+				BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::Create", 10125, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC), e);
 			}
 			return r;
 		}
@@ -377,7 +377,7 @@ namespace Bratadex.TeltaNix {
 
 			// Account ID and save directory path are not part of the file; they keep whatever the
 			// object already held.
-			bool bAutoBackupFlagTempTemp = false;
+			bool bAutoBackupFlagTemp = false;
 			byte bBackupTiming = 0x00;
 			int nBackupTimingDayOfMonth = 0;
 			BackupTimingDayOfWeek BackupTimingDayOfWeekTemp = new BackupTimingDayOfWeek();
@@ -395,11 +395,9 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadMultiBytes", 10718, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e3 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e3);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 			// Only the byte '1' gives true. '0', 0x00 or any other value reads as false.
-			bAutoBackupFlagTempTemp = (bTemp == (byte)'1') ? true : false;
+			bAutoBackupFlagTemp = (bTemp == (byte)'1') ? true : false;
 
 			// バックアップタイミング
 			if (!BinaryFile.ReadByte(fs, ref bTemp)) {
@@ -407,9 +405,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadMultiBytes", 10734, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e5 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e5);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 			// The timing byte is kept as read and is not checked here, so a file may load with a
 			// value other than '1' or '2'. ValidSettings and CheckInitializeCompleted report such
 			// a value as false.
@@ -421,9 +417,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadMultiBytes", 10747, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e9 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e9);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 
 			// バックアップタイミング(曜日)
 			if (!BackupTimingDayOfWeekTemp.File_OnLoadMultiBytes(strFilePath, fs, ref nRC)) {
@@ -431,9 +425,7 @@ namespace Bratadex.TeltaNix {
 				return false;
 			}
 
-			VelrinixDataLoadingEventArgs e7 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e7);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 
 			// バックアップタイミング(時)
 			if (!BinaryFile.ReadInt32(fs, ref nBackupTimingHour)) {
@@ -441,9 +433,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadMultiBytes", 10772, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e8 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e8);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 
 			// バックアップタイミング(分)
 			if (!BinaryFile.ReadInt32(fs, ref nBackupTimingMin)) {
@@ -451,9 +441,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadMultiBytes", 10785, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e6 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e6);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 
 			// 隠しファイルをバックアップするか
 			if (!BinaryFile.ReadByte(fs, ref bTemp)) {
@@ -461,9 +449,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadMultiBytes", 10798, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e1 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e1);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 			bBackupHiddenFiles = bTemp;
 
 			// バックアップ先フォルダ ID
@@ -473,9 +459,7 @@ namespace Bratadex.TeltaNix {
 				return false;  // 読込失敗
 			}
 
-			VelrinixDataLoadingEventArgs e4 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e4);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 
 			// バックアップ先フォルダパス
 			if (!BinaryFile.ReadString(fs, ref strToFolderPath)) {
@@ -484,9 +468,7 @@ namespace Bratadex.TeltaNix {
 				return false;  // 読込失敗
 			}
 
-			VelrinixDataLoadingEventArgs e2 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e2);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 
 			// バックアップフォルダデータ数
 			if (!BinaryFile.ReadInt32(fs, ref nCount)) {
@@ -495,9 +477,7 @@ namespace Bratadex.TeltaNix {
 				return false;  // 読込失敗
 			}
 
-			VelrinixDataLoadingEventArgs e10 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-			this.raise_DataLoading(this, e10);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 
 			// バックアップフォルダデータ
 			List<BackupFolderData> lstBackupFolderDataTemp = new List<BackupFolderData>();
@@ -508,16 +488,14 @@ namespace Bratadex.TeltaNix {
 					BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadMultiBytes", 10852, BaseError.GetErrorMessage(nRC));
 					return false;
 				}
-				VelrinixDataLoadingEventArgs e11 = new VelrinixDataLoadingEventArgs(strFilePath, fs);
-
-				this.raise_DataLoading(this, e11);
+				this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, fs));
 
 				lstBackupFolderDataTemp.Add(BackupFolderData);
 			}
 
 			// Same rule as the auto-backup flag: only '1' is true.
 			bool bBackupHiddenFilesTemp = (System.Convert.ToChar(bBackupHiddenFiles) == '1') ? true : false;
-			this.m_bAutoBackupFlag = bAutoBackupFlagTempTemp;
+			this.m_bAutoBackupFlag = bAutoBackupFlagTemp;
 			this.m_cBackupTiming = System.Convert.ToChar(bBackupTiming);
 			this.m_nBackupTimingDayOfMonth = nBackupTimingDayOfMonth;
 			this.m_BackupTimingDayOfWeek.op_Assign(BackupTimingDayOfWeekTemp);
@@ -637,7 +615,7 @@ namespace Bratadex.TeltaNix {
 				return false;
 			}
 
-			bool bAutoBackupFlagTempTemp = false;
+			bool bAutoBackupFlagTemp = false;
 			byte bBackupTiming = 0x00;
 			int nBackupTimingDayOfMonth = 0;
 			BackupTimingDayOfWeek BackupTimingDayOfWeekTemp = new BackupTimingDayOfWeek();
@@ -655,10 +633,8 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadUnicode", 11051, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e3 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e3);
-			bAutoBackupFlagTempTemp = (bTemp == (byte)'1') ? true : false;
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
+			bAutoBackupFlagTemp = (bTemp == (byte)'1') ? true : false;
 
 			// バックアップタイミング
 			if (!BinaryFile.ReadByte(sr, ref bTemp)) {
@@ -666,9 +642,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadUnicode", 11067, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e5 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e5);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 			bBackupTiming = bTemp;
 
 			// バックアップタイミング(月の日付)
@@ -677,9 +651,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadUnicode", 11080, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e9 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e9);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 
 			// バックアップタイミング(曜日)
 			if (!BackupTimingDayOfWeekTemp.File_OnLoadUnicode(strFilePath, sr, ref nRC)) {
@@ -687,9 +659,7 @@ namespace Bratadex.TeltaNix {
 				return false;
 			}
 
-			VelrinixDataLoadingEventArgs e7 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e7);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 
 			// バックアップタイミング(時)
 			if (!BinaryFile.ReadInt32(sr, ref nBackupTimingHour)) {
@@ -697,9 +667,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadUnicode", 11105, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e8 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e8);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 
 			// バックアップタイミング(分)
 			if (!BinaryFile.ReadInt32(sr, ref nBackupTimingMin)) {
@@ -707,9 +675,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadUnicode", 11118, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e6 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e6);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 
 			// 隠しファイルをバックアップするか
 			if (!BinaryFile.ReadByte(sr, ref bTemp)) {
@@ -717,9 +683,7 @@ namespace Bratadex.TeltaNix {
 				BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Dat::BackupSettings::File_OnLoadUnicode", 11131, BaseError.GetErrorMessage(1102));
 				return false;  // 読込失敗
 			}
-			VelrinixDataLoadingEventArgs e1 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e1);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 			bBackupHiddenFiles = bTemp;
 
 			// バックアップ先フォルダ ID
@@ -729,9 +693,7 @@ namespace Bratadex.TeltaNix {
 				return false;  // 読込失敗
 			}
 
-			VelrinixDataLoadingEventArgs e4 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e4);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 
 			// バックアップ先フォルダパス
 			if (!BinaryFile.ReadString(sr, ref strToFolderPath)) {
@@ -740,9 +702,7 @@ namespace Bratadex.TeltaNix {
 				return false;  // 読込失敗
 			}
 
-			VelrinixDataLoadingEventArgs e2 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e2);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 
 			// バックアップフォルダデータ数
 			if (!BinaryFile.ReadInt32(sr, ref nCount)) {
@@ -751,9 +711,7 @@ namespace Bratadex.TeltaNix {
 				return false;  // 読込失敗
 			}
 
-			VelrinixDataLoadingEventArgs e10 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-			this.raise_DataLoading(this, e10);
+			this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 
 			// バックアップフォルダデータ
 			List<BackupFolderData> lstBackupFolderDataTemp = new List<BackupFolderData>();
@@ -764,15 +722,13 @@ namespace Bratadex.TeltaNix {
 					return false;
 				}
 
-				VelrinixDataLoadingEventArgs e11 = new VelrinixDataLoadingEventArgs(strFilePath, sr);
-
-				this.raise_DataLoading(this, e11);
+				this.raise_DataLoading(this, new VelrinixDataLoadingEventArgs(strFilePath, sr));
 
 				lstBackupFolderDataTemp.Add(BackupFolderData);
 			}
 
 			bool bBackupHiddenFilesTemp = (System.Convert.ToChar(bBackupHiddenFiles) == '1') ? true : false;
-			this.m_bAutoBackupFlag = bAutoBackupFlagTempTemp;
+			this.m_bAutoBackupFlag = bAutoBackupFlagTemp;
 			this.m_cBackupTiming = System.Convert.ToChar(bBackupTiming);
 			this.m_nBackupTimingDayOfMonth = nBackupTimingDayOfMonth;
 			this.m_BackupTimingDayOfWeek.op_Assign(BackupTimingDayOfWeekTemp);

@@ -70,8 +70,7 @@ namespace Bratadex.TeltaNix
 		public static string GetMigrationDirPath()
 		{
 			string appDataDir = Path.GetAppDataDirPath();
-			string migrationDataDir = Path.MigrationDataDir;
-			return System.IO.Path.Combine(appDataDir, migrationDataDir);
+			return System.IO.Path.Combine(appDataDir, Path.MigrationDataDir);
 		}
 
 		//------------------------------------------------------------
@@ -89,8 +88,7 @@ namespace Bratadex.TeltaNix
 		//------------------------------------------------------------
 		public static string GetMigrationHistoryFileListDirPath(string strAccountId, string strBackupRestoreId)
 		{
-			string migrationAccountDataDir = GetMigrationAccountDirPath(strAccountId);
-			return System.IO.Path.Combine(migrationAccountDataDir, strBackupRestoreId);
+			return System.IO.Path.Combine(GetMigrationAccountDirPath(strAccountId), strBackupRestoreId);
 		}
 
 		//------------------------------------------------------------
@@ -101,14 +99,14 @@ namespace Bratadex.TeltaNix
 		//------------------------------------------------------------
 		public static string GetMigrationSettingsFilePath(string strAccountId)
 		{
-			string appDataDir = string.Empty;
+			string accountDir = string.Empty;
 
 			// Settings for migration are only ever placed in the UTF8 folder, whatever encoding
 			// the other data uses.
 			if (!String.IsNullOrEmpty(strAccountId))
 			{
 				string encodinDir = Path.GetDirPath(DatEncoding.UTF8);
-				appDataDir = System.IO.Path.Combine(encodinDir, strAccountId); 
+				accountDir = System.IO.Path.Combine(encodinDir, strAccountId); 
 			}
 			else
 			{
@@ -117,8 +115,7 @@ namespace Bratadex.TeltaNix
 				return string.Empty;
 			}
 
-			string fileName = MigrationSettingsFileName;
-			return System.IO.Path.Combine(appDataDir, fileName);
+			return System.IO.Path.Combine(accountDir, MigrationSettingsFileName);
 		}
 
 
@@ -153,15 +150,15 @@ namespace Bratadex.TeltaNix
 						// one exists. The choice is remade on every call, so creating or deleting
 						// the mirror folder switches where older files are read from.
 						string moduleDir = Path.GetModuleDirPath();
-						string path = System.IO.Path.GetPathRoot(moduleDir);
-						var filePath = moduleDir.Substring(path.Length);
+						string rootPath = System.IO.Path.GetPathRoot(moduleDir);
+						var relativeModuleDir = moduleDir.Substring(rootPath.Length);
 
 						// The module path has its root removed before joining, because
 						// Path.Combine returns the second path unchanged when it is rooted. For
 						// example, "C:\Program Files\App" becomes "Program Files\App" under
 						// LocalAppData\VirtualStore. If that mirrored folder exists, it is used
 						// instead of the program folder.
-						var virtualStoreDir = System.IO.Path.Combine(Path.GetVirtualStoreDirPath(), filePath);
+						var virtualStoreDir = System.IO.Path.Combine(Path.GetVirtualStoreDirPath(), relativeModuleDir);
 						if (Directory.Exists(virtualStoreDir))
 						{
 							strDirPath = virtualStoreDir;
@@ -190,9 +187,9 @@ namespace Bratadex.TeltaNix
 		public static bool GetFilePath(string strAccountId, string strBackupRestoreId, Type typClass, DatEncoding enumDatEncoding, ref string strFilePath)
 		{
 			// The sub-file path is discarded. Only BackupHistoryFileList ever sets it.
-			string sepDir = null;
-			sepDir = string.Empty;
-			return GetFilePath(strAccountId, strBackupRestoreId, typClass, enumDatEncoding, ref strFilePath, ref sepDir);
+			string subFilePath = null;
+			subFilePath = string.Empty;
+			return GetFilePath(strAccountId, strBackupRestoreId, typClass, enumDatEncoding, ref strFilePath, ref subFilePath);
 		}
 
 
@@ -411,8 +408,7 @@ namespace Bratadex.TeltaNix
 			if (String.IsNullOrEmpty(strAccountId))
 			{ return false;  }
 
-			var dirPath = Path.GetDirPath(enumDatEncoding);
-			strFolderPath = System.IO.Path.Combine(dirPath, strAccountId);
+			strFolderPath = System.IO.Path.Combine(Path.GetDirPath(enumDatEncoding), strAccountId);
 			return true;
 		}
 
@@ -449,8 +445,7 @@ namespace Bratadex.TeltaNix
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool LogExists(DatEncoding enumDatEncoding)
 		{
-			string vFilePath = GetLogFilePath(enumDatEncoding);
-			return PathApi.FileExist(vFilePath) ? true : false;
+			return PathApi.FileExist(GetLogFilePath(enumDatEncoding)) ? true : false;
 		}
 
 		//------------------------------------------------------------

@@ -34,7 +34,7 @@ namespace Bratadex.TeltaNix {
 			}
 			catch (System.OutOfMemoryException e) {
 				System.Diagnostics.Debug.WriteLine(e);
-				BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryFileList::Create", 17041, BaseError.GetErrorMessage(1002), e);
+				BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Dat::RestoreHistoryFileList::Create", 17041, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC), e);
 			}
 			return r;
 		}

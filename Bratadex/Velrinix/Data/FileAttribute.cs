@@ -42,7 +42,7 @@ namespace Bratadex.Velrinix.Data
           "FileAttribute.cpp",
           "Bratadex::Velrinix::Data::FileAttribute::Create",
           44,
-          BaseError.GetErrorMessage(1002),
+          BaseError.GetErrorMessage((int)BaseError.Error.ALLOC),
           e);
       }
 

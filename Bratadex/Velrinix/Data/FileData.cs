@@ -156,7 +156,7 @@ namespace Bratadex.Velrinix.Data
             // アンマネージ
             Clear();
             // マネージ
-            IDisposable disposable = (object)m_lstTagData as IDisposable;
+            IDisposable disposable = m_lstTagData as IDisposable;
             if (disposable != null)
             {
                 disposable.Dispose();
@@ -333,8 +333,7 @@ namespace Bratadex.Velrinix.Data
             if (false == string.IsNullOrEmpty(strDirPath) &&
                 m_strFilePath.StartsWith(strDirPath))
             {
-                int nDirPathLen = strDirPath.Length;
-                strFileRelativePath = m_strFilePath.Substring(nDirPathLen + 1);
+                strFileRelativePath = m_strFilePath.Substring(strDirPath.Length + 1);
             }
             else
             {
@@ -346,8 +345,7 @@ namespace Bratadex.Velrinix.Data
             datBackupFileData.FileName = m_strFileName;
             datBackupFileData.FileSize = m_nFileSize;
             // Folder state comes from Type, not from FolderFlag.
-            var folderFlag = ('1' == m_cType) ? true : false;
-            datBackupFileData.FolderFlag = folderFlag;
+            datBackupFileData.FolderFlag = ('1' == m_cType) ? true : false;
             datBackupFileData.LastAccess = m_t32Atime;
             datBackupFileData.LastModified = m_t32Mtime;
             datBackupFileData.HiddenFlag = m_bHiddenFlag;

@@ -26,7 +26,7 @@ namespace Bratadex.Velrinix.Data
 					"LoginData.cpp", 
 					"Bratadex::Velrinix::Data::LoginData::Create", 
 					45, 
-					BaseError.GetErrorMessage(1002), 
+					BaseError.GetErrorMessage((int)BaseError.Error.ALLOC), 
 					ex);
 			}
 			return loginData;
@@ -158,9 +158,9 @@ namespace Bratadex.Velrinix.Data
 		/// Only clears the fields, since nothing here holds an unmanaged resource. The instance can
 		/// still be used after disposal.
 		/// </summary>
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if(A_0) Clear();
+			if(disposing) Clear();
 		}
 
 		public void Dispose()

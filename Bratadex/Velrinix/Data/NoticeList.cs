@@ -28,7 +28,7 @@ namespace Bratadex.Velrinix.Data
 					"NoticeList.cpp", 
 					"Bratadex::Velrinix::Data::NoticeList::Create", 
 					45, 
-					BaseError.GetErrorMessage(1002), 
+					BaseError.GetErrorMessage((int)BaseError.Error.ALLOC), 
 					ex);
 			}
 			return noticeList;
@@ -136,10 +136,10 @@ namespace Bratadex.Velrinix.Data
 			set { m_ReadNotice = value; }
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// Clears the contents before disposing the members.
-			if(A_0)
+			if(disposing)
 			{
 				Clear();
 				DestoryMember();

@@ -25,7 +25,7 @@ namespace Bratadex.Velrinix.Data
 					"RestorePointData.cpp", 
 					"Bratadex::Velrinix::Data::RestorePointData::Create", 
 					44, 
-					BaseError.GetErrorMessage(1002), 
+					BaseError.GetErrorMessage((int)BaseError.Error.ALLOC), 
 					ex);
 			}
 			return restorePointData;
@@ -77,9 +77,9 @@ namespace Bratadex.Velrinix.Data
 			set { m_strTargetDate = value; }
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if(A_0) m_strTargetDate = string.Empty;
+			if(disposing) m_strTargetDate = string.Empty;
 		}
 
 		public void Dispose()

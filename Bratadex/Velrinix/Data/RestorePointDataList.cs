@@ -24,7 +24,7 @@ namespace Bratadex.Velrinix.Data
 			catch (OutOfMemoryException e)
 			{
 				Debug.WriteLine(e);
-				BaseLog.WriteErrorLogWithException("RestorePointDataList.cpp", "Bratadex::Velrinix::Data::RestorePointDataList::Create", 28, BaseError.GetErrorMessage(1002), e);
+				BaseLog.WriteErrorLogWithException("RestorePointDataList.cpp", "Bratadex::Velrinix::Data::RestorePointDataList::Create", 28, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC), e);
 			}
 			return pObj;
 		}

@@ -36,7 +36,7 @@ namespace Bratadex.Velrinix.Data
           "TagData.cpp",
           "Bratadex::Velrinix::Data::TagData::Create",
           45,
-          BaseError.GetErrorMessage(1002),
+          BaseError.GetErrorMessage((int)BaseError.Error.ALLOC),
           e);
       }
 

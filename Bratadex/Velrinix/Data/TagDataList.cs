@@ -30,7 +30,7 @@ namespace Bratadex.Velrinix.Data
           "TagDataList.cpp",
           "Bratadex::Velrinix::Data::TagDataList::Create",
           41,
-          BaseError.GetErrorMessage(1002),
+          BaseError.GetErrorMessage((int)BaseError.Error.ALLOC),
           e);
       }
 

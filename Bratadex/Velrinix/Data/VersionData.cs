@@ -25,7 +25,7 @@ namespace Bratadex.Velrinix.Data
 					"VersionData.cpp",
 					"Bratadex::Velrinix::Data::VersionData::Create",
 					44,
-					BaseError.GetErrorMessage(1002),
+					BaseError.GetErrorMessage((int)BaseError.Error.ALLOC),
 					ex);
 			}
 			return versionData;
@@ -267,9 +267,9 @@ namespace Bratadex.Velrinix.Data
 		/// <summary>
 		/// Only clears the fields; the instance stays usable afterwards.
 		/// </summary>
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if(A_0) Clear();
+			if(disposing) Clear();
 		}
 
 		public void Dispose()

@@ -19,7 +19,7 @@ namespace Bratadex.Velrinix.Status
 			catch(OutOfMemoryException ex)
 			{
 				System.Diagnostics.Debug.WriteLine(ex);
-				BaseLog.WriteErrorLogWithException("ErrorInfo.cpp", "Bratadex::Velrinix::Status::ErrorInfo::Create", 45, BaseError.GetErrorMessage(1002), ex);
+				BaseLog.WriteErrorLogWithException("ErrorInfo.cpp", "Bratadex::Velrinix::Status::ErrorInfo::Create", 45, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC), ex);
 			}
 
 			return obj;

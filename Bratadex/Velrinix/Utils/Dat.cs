@@ -48,7 +48,7 @@ namespace Bratadex.Velrinix.Utils
             }
             catch (OutOfMemoryException oe)
             {
-                BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::Create", 40, BaseError.GetErrorMessage(1002), oe);
+                BaseLog.WriteErrorLogWithException("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::Create", 40, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC), oe);
                 Debug.WriteLine(oe);
             }
             return pUtilsDat;
@@ -247,8 +247,8 @@ namespace Bratadex.Velrinix.Utils
 
             strDatFilePath = String.Empty;
 
-            string strDirPath = String.Empty;
-            if (!Path.GetFilePath(strDirPath, strDirPath, typeof(ConnectSettings), enumDatEncoding, ref strDatFilePath))
+            string strEmptyId = String.Empty;
+            if (!Path.GetFilePath(strEmptyId, strEmptyId, typeof(ConnectSettings), enumDatEncoding, ref strDatFilePath))
             {
                 return 9999;
             }
@@ -279,8 +279,8 @@ namespace Bratadex.Velrinix.Utils
 
             strDatFilePath = String.Empty;
 
-            string strDirPath = String.Empty;
-            if (!Path.GetFilePath(strDirPath, strDirPath, typeof(LoginSettings), enumDatEncoding, ref strDatFilePath))
+            string strEmptyId = String.Empty;
+            if (!Path.GetFilePath(strEmptyId, strEmptyId, typeof(LoginSettings), enumDatEncoding, ref strDatFilePath))
             {
                 return 9999;
             }
@@ -1275,8 +1275,8 @@ namespace Bratadex.Velrinix.Utils
                 datAutobackupNextSchedule = AutobackupNextSchedule.Create(null, null);
                 if (null == datAutobackupNextSchedule)
                 {
-                    nErrorCode = 1002;
-                    BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MakeAutobackupNextSchedule", 1589, BaseError.GetErrorMessage(1002));
+                    nErrorCode = (int)BaseError.Error.ALLOC;
+                    BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MakeAutobackupNextSchedule", 1589, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC));
                 }
                 else
                 {
@@ -1335,7 +1335,7 @@ namespace Bratadex.Velrinix.Utils
         /// </summary>
         public static int NextBackupTiming(BackupSettings datBackupSettings, ref DateTime dtNextBackupTiming)
         {
-            DateTime dtDateTime;
+            DateTime dtNow;
 
             if (null == datBackupSettings)
             {
@@ -1343,8 +1343,8 @@ namespace Bratadex.Velrinix.Utils
                 return 1001;
             }
 
-            dtDateTime = System.DateTime.Now;
-            if (!datBackupSettings.NextTiming(dtDateTime, ref dtNextBackupTiming))
+            dtNow = System.DateTime.Now;
+            if (!datBackupSettings.NextTiming(dtNow, ref dtNextBackupTiming))
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::NextBackupTiming", 1655, BaseError.GetErrorMessage(9999));
                 return 9999;
@@ -1359,7 +1359,7 @@ namespace Bratadex.Velrinix.Utils
         /// </summary>
         public static int PrevBackupTiming(BackupSettings datBackupSettings, ref DateTime dtPrevBackupTiming)
         {
-            DateTime dtDateTime;
+            DateTime dtNow;
 
             if (null == datBackupSettings)
             {
@@ -1367,8 +1367,8 @@ namespace Bratadex.Velrinix.Utils
                 return 1001;
             }
 
-            dtDateTime = System.DateTime.Now;
-            if (!datBackupSettings.PrevTiming(dtDateTime, ref dtPrevBackupTiming))
+            dtNow = System.DateTime.Now;
+            if (!datBackupSettings.PrevTiming(dtNow, ref dtPrevBackupTiming))
             {
                 BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::PrevBackupTiming", 1682, BaseError.GetErrorMessage(9999));
                 return 9999;
@@ -1419,8 +1419,8 @@ namespace Bratadex.Velrinix.Utils
             datBackupHistoryList = BackupHistoryList.Create();
             if (null == datBackupHistoryList)
             {
-                nResult = 1002;
-                BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::GetLatestBackupHistoryDetailList", 1726, BaseError.GetErrorMessage(1002));
+                nResult = (int)BaseError.Error.ALLOC;
+                BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::GetLatestBackupHistoryDetailList", 1726, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC));
                 return nResult;
             }
 
@@ -1796,8 +1796,8 @@ namespace Bratadex.Velrinix.Utils
                 datBackupHistoryFileList = BackupHistoryFileList.Create();
                 if (null == datBackupHistoryFileList)
                 {
-                    nResult = 1002;
-                    BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateBackupHistoryFileList", 2292, BaseError.GetErrorMessage(1002));
+                    nResult = (int)BaseError.Error.ALLOC;
+                    BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateBackupHistoryFileList", 2292, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC));
                     continue;
                 }
 
@@ -1869,8 +1869,8 @@ namespace Bratadex.Velrinix.Utils
                 datRestoreHistoryFileList = RestoreHistoryFileList.Create();
                 if (null == datRestoreHistoryFileList)
                 {
-                    nResult = 1002;
-                    BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateRestoreHistoryFileList", 2396, BaseError.GetErrorMessage(1002));
+                    nResult = (int)BaseError.Error.ALLOC;
+                    BaseLog.WriteErrorLog("TeltaNix.cpp", "Bratadex::Velrinix::Utils::Dat::MigrateRestoreHistoryFileList", 2396, BaseError.GetErrorMessage((int)BaseError.Error.ALLOC));
                     continue;
                 }
 
