@@ -31,7 +31,7 @@ namespace VELRINIX
         	// Every code from 1301 to 1324 counts as a communication error, and each retry loop in
         	// this class retries only on these codes. A code added outside this list is never
         	// retried.
-        	bool ret1;
+        	bool bRet;
     
             // Besides transport failures (timeouts, socket, connect), this list also holds
             // malformed or incomplete responses: missing JSON fields, bad ZIP or Gzip, and a size
@@ -62,14 +62,14 @@ namespace VELRINIX
             	case 1322: // JSONのSizeがContent-Lengthと一致しない
             	case 1323: // JSONのResponseBodyが無い
             	case 1324: // JSONのServerError.HttpStatusCodeが無い
-            		ret1 = true;
+            		bRet = true;
             		break;
             	default:
-            		ret1 = false;
+            		bRet = false;
             		break;
             }
     
-    		return ret1;
+    		return bRet;
     		
         }
     
@@ -528,14 +528,14 @@ namespace VELRINIX
             int nRC;
             int nPort;
             string tempUrl;
-            int tempPath;
-            int keyPath;
+            int nSlashPos;
+            int nHostEnd;
 
             // Only the position of "http" matters here. At 0 the URL is treated as absolute. If it
             // is not found, the URL is relative. Anywhere else, for example "x/http...", the URL
             // is rejected with 1001.
-            int ad = strUrl.IndexOf("http");
-            if (ad == -1) {
+            int nHttpPos = strUrl.IndexOf("http");
+            if (nHttpPos == -1) {
                 // A relative URL, such as "/img/a.png", goes to the service's host and port (the
                 // ServiceBaseUrl setting), and the string is used unchanged as the path.
                 Uri objBaseUrl;
@@ -546,7 +546,7 @@ namespace VELRINIX
                 strHostName = objBaseUrl.Host;
                 nPort = objBaseUrl.Port;
                 strPath = strUrl;
-            } else if (ad == 0) {
+            } else if (nHttpPos == 0) {
                 //
                 // UrlをHost,Path,Portに分解する
                 //    - ドメイン取得のため。
@@ -567,10 +567,10 @@ namespace VELRINIX
                 //
                 // 「/」取得
                 //
-                tempPath = tempUrl.IndexOf("/");
-                if (tempPath == -1) {
+                nSlashPos = tempUrl.IndexOf("/");
+                if (nSlashPos == -1) {
                     // 見つからない場合は終端文字を登録
-                    keyPath = tempUrl.Length;
+                    nHostEnd = tempUrl.Length;
 
                     //
                     // pathにセット
@@ -578,18 +578,18 @@ namespace VELRINIX
                     strPath = "/";
                 } else {
                     // 見つかった場合は
-                    keyPath = tempPath;
+                    nHostEnd = nSlashPos;
 
                     //
                     // pathにセット
                     //
-                    strPath = tempUrl.Substring(tempPath);
+                    strPath = tempUrl.Substring(nSlashPos);
                 }
 
                 //
                 // Hostにセット
                 //
-                strHostName = tempUrl.Substring(0, keyPath);
+                strHostName = tempUrl.Substring(0, nHostEnd);
                 // A port written in the URL ("http://h:8080/x") replaces the scheme's default.
                 int nColon = strHostName.LastIndexOf(':');
                 int nUrlPort;
@@ -2048,7 +2048,7 @@ namespace VELRINIX
             Transmission objTransmission = null;
             long nLoop;
             int i, retry;
-            Exception Ex = null, e0 = null;
+            Exception Ex = null, exRead = null;
             byte[] aryBuff;
             int nSize;
             FileAttribute objFileAttribute;
@@ -2197,7 +2197,7 @@ namespace VELRINIX
                                     // 繰り返し数を取得
                                     //    - オフセット位置を求めるため。
                                     //
-                                    nLoop = (long)(nFileSize / 0x200000);
+                                    nLoop = nFileSize / 0x200000;
                                     // An empty file still takes one pass, so the server receives
                                     // an upload call with offset 0 and a read size of 0. Without
                                     // this, a zero-byte file would send nothing.
@@ -2258,15 +2258,15 @@ namespace VELRINIX
                                             dataBinaryData.Data = aryBuff;
                                             dataBinaryData.Size = (uint)nSize;
                                         } catch (Exception Ex1) {
-                                            e0 = Ex1;
+                                            exRead = Ex1;
                                             if (fileStream != null) {
                                                 fileStream.Close();
                                                 fileStream = null;
                                             }
-                                            Debug.WriteLine(e0);
+                                            Debug.WriteLine(exRead);
                                             nRC = 1102; // "ファイル配置失敗"
                                             ei.SetErrorInfo(1102, "Utils\\Api.cpp", "VELRINIX::Api::UploadFile", 2557, null);
-                                            BaseLog.WriteFileErrorLogWithException("Utils\\Api.cpp", "VELRINIX::Api::UploadFile", 2560, BaseError.GetErrorMessage(1102), e0, strFilePath, nFileSize);
+                                            BaseLog.WriteFileErrorLogWithException("Utils\\Api.cpp", "VELRINIX::Api::UploadFile", 2560, BaseError.GetErrorMessage(1102), exRead, strFilePath, nFileSize);
                                             return nRC;
                                         } finally {
                                             //
@@ -2955,7 +2955,7 @@ ei);
             int i, retry;
             FileAttribute objFileAttribute;
             Transmission objTransmission;
-            Exception Ex = null, e0 = null;
+            Exception Ex = null, exRead = null;
             long nFileOffset;
             byte[] aryBuff;
             int nSize;
@@ -3148,15 +3148,15 @@ ei);
                                 dataBinaryData.Data = aryBuff;
                                 dataBinaryData.Size = (uint)nSize;
                             } catch (Exception Ex1) {
-                                e0 = Ex1;
+                                exRead = Ex1;
                                 if (fileStream != null) {
                                     fileStream.Close();
                                     fileStream = null;
                                 }
-                                Debug.WriteLine(e0);
+                                Debug.WriteLine(exRead);
                                 nRC = 1102; // "ファイル配置失敗"
                                 ei.SetErrorInfo(1102, "Utils\\Api.cpp", "VELRINIX::Api::AutobackupUploadFile", 3234, null);
-                                BaseLog.WriteFileErrorLogWithException("Utils\\Api.cpp", "VELRINIX::Api::AutobackupUploadFile", 3237, BaseError.GetErrorMessage(1102), e0, strFilePath, nFileSize);
+                                BaseLog.WriteFileErrorLogWithException("Utils\\Api.cpp", "VELRINIX::Api::AutobackupUploadFile", 3237, BaseError.GetErrorMessage(1102), exRead, strFilePath, nFileSize);
                                 return nRC;
                             } finally {
                                 //

@@ -84,9 +84,7 @@ namespace VELRINIX
         void tvDataClass_AfterSelect(object sender, TreeViewEventArgs e)
         {
             // Folder nodes such as "data class" show an empty grid here.
-            var value = (object)e.Node.Tag;
-
-            this.pgMember.SelectedObject = value;
+            this.pgMember.SelectedObject = e.Node.Tag;
 
             return;
         }
@@ -103,10 +101,10 @@ namespace VELRINIX
 
         public BratadexDataView()
         {
-            // Despite its name, this flag records that construction finished. If any step throws
+            // This flag records that construction finished. If any step throws
             // first, the finally block disposes the half-built form before the exception
             // propagates.
-            var disposing = false;
+            var initialized = false;
             try
             {
                 InitializeComponent();
@@ -119,11 +117,11 @@ namespace VELRINIX
                 this.tvDataClass.AfterSelect += tvDataClass_AfterSelect;
                 this.tvDataClass.KeyDown += tvDataClass_KeyDown;
 
-                disposing = true;
+                initialized = true;
             }
             finally
             {
-                if (!disposing)
+                if (!initialized)
                 {
                     base.Dispose(true);
                 }

@@ -23,18 +23,18 @@ namespace VELRINIX
 		/// </summary>
 		public VELRINIXAboutForm()
 		{
-			bool flag = false;
+			bool initialized = false;
 			try
 			{
 				this.InitializeComponent();
 				this.btnBack.ImageNormal = Bratadex.Drawing.Image.LoadBmp("imgButtonBack.png");
 				this.btnBack.ImageHover = Bratadex.Drawing.Image.LoadBmp("imgButtonBackOver.png");
 				this.btnBack.Image = this.btnBack.ImageNormal;
-				flag = true;
+				initialized = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!initialized)
 				{
 					base.Dispose(true);
 				}

@@ -852,10 +852,10 @@ namespace VELRINIX
             string clientAutobackupId = null;
             string startAt = null;
             int error = 0;
-            bool b = false;
+            bool bExecuting = false;
 
             clientAutobackupId = string.Empty;
-            b = false; 
+            bExecuting = false; 
 
             if (VELRINIXGlobal.ExecBackupFolderIndex < VELRINIXGlobal.BackupSettings.BackupFolderDataList.Count)
             {
@@ -865,7 +865,7 @@ namespace VELRINIX
                 Bratadex.TeltaNix.BackupFolderData folderData = VELRINIXGlobal.BackupSettings.BackupFolderDataList[VELRINIXGlobal.ExecBackupFolderIndex];
                 if (false == string.IsNullOrEmpty(folderData.ClientAutobackupId))
                 {
-                    b = '0' != VELRINIXGlobal.BackupManagement.CheckExecBackup(folderData.ClientAutobackupId);
+                    bExecuting = '0' != VELRINIXGlobal.BackupManagement.CheckExecBackup(folderData.ClientAutobackupId);
                 }
 
                 if (false == folderData.MakeClientAutobackupId(ref clientAutobackupId))
@@ -875,7 +875,7 @@ namespace VELRINIX
                     return;
                 }
 
-                if (false == b)
+                if (false == bExecuting)
                 {
                     folderData.ClientAutobackupId = clientAutobackupId;
 
@@ -910,7 +910,7 @@ namespace VELRINIX
                 historyData.FileCount = 0;
                 historyData.FileSize = 0;
 
-                if (b)
+                if (bExecuting)
                 {
                     historyData.Status = '3';
                 }
@@ -935,10 +935,9 @@ namespace VELRINIX
                     return;
                 }
 
-                if (b)
+                if (bExecuting)
                 {
-                    var eventArgs = new VELRINIXBackupState2Form.BackupCompleteEventArgs();
-                    raise_BackupCompleted(this, eventArgs);
+                    raise_BackupCompleted(this, new VELRINIXBackupState2Form.BackupCompleteEventArgs());
                 }
                 else
                 {
@@ -964,7 +963,7 @@ namespace VELRINIX
         public int AfterLogin()
         {
             bool bDispWidget = true;
-            int topFormInitialTabIndex = 0;
+            int nInitialFormType = 0;
 
             if (0 != (int)VELRINIXGlobal.Dat.MigrationFailed
                 && Bratadex.TeltaNix.Enum.DatFiles.NoMoveToOldSettingsForm != VELRINIXGlobal.Dat.MigrationFailed)
@@ -975,7 +974,7 @@ namespace VELRINIX
                 VELRINIXCommon.DisplayWarning(message);
                 if (VELRINIXGlobal.Dat.MigrationFailed.HasFlag(Bratadex.TeltaNix.Enum.DatFiles.BackupSettings))
                 {
-                    topFormInitialTabIndex = (int)EFormType.TO_FOLDER_INPUT;
+                    nInitialFormType = (int)EFormType.TO_FOLDER_INPUT;
                 }
             }
             VELRINIXGlobal.Dat.Clear();
@@ -986,9 +985,9 @@ namespace VELRINIX
             {
                 OpenForm((int)EFormType.TO_FOLDER_INPUT);
             }
-            else if (0 != topFormInitialTabIndex)
+            else if (0 != nInitialFormType)
             {
-                OpenForm(topFormInitialTabIndex);
+                OpenForm(nInitialFormType);
             }
             else
             {
@@ -1188,8 +1187,7 @@ namespace VELRINIX
                         nextBackupSchedule.Dispose();
                         return error;
                     }
-                    var startAt = backupTime.ToString("yyyyMMddHHmmss");
-                    historyData.StartAt = startAt;
+                    historyData.StartAt = backupTime.ToString("yyyyMMddHHmmss");
                     historyData.FromFolder = nextBackupSchedule.BackupFolderDataList[i].FolderPath;
                     historyData.FromFileId = null;
                     historyData.FromFolderFlag = '\u0001';
@@ -1245,12 +1243,12 @@ namespace VELRINIX
         /// <summary>
         /// バックアップ完了通知
         /// </summary>
-        protected void raise_BackupCompleted(object value0, VELRINIXBackupState2Form.BackupCompleteEventArgs value1)
+        protected void raise_BackupCompleted(object sender, VELRINIXBackupState2Form.BackupCompleteEventArgs e)
         {
             var local = BackupCompleted;
             if (null != local)
             {
-                local(value0, value1);
+                local(sender, e);
             }
         }
 

@@ -91,7 +91,7 @@ namespace VELRINIX
 			{
 				if (null != m_lstBackupState2)
 				{
-					IDisposable tDisp = (object)m_lstBackupState2 as IDisposable;
+					IDisposable tDisp = m_lstBackupState2 as IDisposable;
 					if (null != tDisp)
 					{
 						tDisp.Dispose();
@@ -372,8 +372,7 @@ namespace VELRINIX
 			int nVELRINIXBackupState2Index = -1;
 			int nLoop;
 
-			BackupState2List tVELRINIXBackupState2List = m_lstBackupState2;
-			if (null == tVELRINIXBackupState2List)
+			if (null == m_lstBackupState2)
 			{
 				nVELRINIXBackupState2Index = -1;
 			}
@@ -416,8 +415,7 @@ namespace VELRINIX
 			int nVELRINIXBackupState2Index = -1;
 			int nLoop;
 
-			BackupState2List tVELRINIXBackupState2List = m_lstBackupState2;
-			if (null == tVELRINIXBackupState2List)
+			if (null == m_lstBackupState2)
 			{
 				nVELRINIXBackupState2Index = -1;
 			}

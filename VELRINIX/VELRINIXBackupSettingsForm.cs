@@ -115,7 +115,7 @@ namespace VELRINIX
 
 		private void btnTop_Click(object sender, EventArgs e)
 		{
-			CloseSelf(false, 6);
+			CloseSelf(false, FormId.Widget);
 		}
 
 		private void btnBackupSettings_Click(object sender, EventArgs e)
@@ -124,18 +124,18 @@ namespace VELRINIX
 
 		private void btnBackupState_Click(object sender, EventArgs e)
 		{
-			CloseSelf(false, 2);
+			CloseSelf(false, FormId.BackupState);
 		}
 
 		private void btnRestoreSettings_Click(object sender, EventArgs e)
 		{
-			CloseSelf(false, 3);
+			CloseSelf(false, FormId.RestoreSetting);
 		}
 
 
 		private void btnRestoreState_Click(object sender, EventArgs e)
 		{
-			CloseSelf(false, 4);
+			CloseSelf(false, FormId.RestoreState);
 		}
 
 		private void btnBackupOnOff_Click(object sender, EventArgs e)
@@ -463,8 +463,7 @@ namespace VELRINIX
 
 		private void BackupTimingInputForm_Closed(object sender, FormClosedEventArgs e)
 		{
-			Point location = m_frmBackupTimingInput.Location;
-			Location = location;
+			Location = m_frmBackupTimingInput.Location;
 			int dispScreen;
 			// When the child asks for its parent to close, this form closes as well. Otherwise the
 			// screen is reloaded from the settings.
@@ -490,8 +489,7 @@ namespace VELRINIX
 
 		private void ToFolderInputForm_Closed(object sender, FormClosedEventArgs e)
 		{
-			Point location = m_frmToFolderInput.Location;
-			Location = location;
+			Location = m_frmToFolderInput.Location;
 			int dispScreen;
 			if (m_frmToFolderInput.ParentClose)
 			{
@@ -515,8 +513,7 @@ namespace VELRINIX
 
 		private void FromFolderInputForm_Closed(object sender, FormClosedEventArgs e)
 		{
-			Point location = m_frmFromFolderInput.Location;
-			Location = location;
+			Location = m_frmFromFolderInput.Location;
 			int dispScreen;
 			if (m_frmFromFolderInput.ParentClose)
 			{
@@ -651,10 +648,9 @@ namespace VELRINIX
 				m_frmBackupTimingInput = new VELRINIXBackupTimingInputForm();
 				m_frmBackupTimingInput.FormClosed += new FormClosedEventHandler(BackupTimingInputForm_Closed);
 
-				Point location = Location;
 				// The child opens at this form's position, and on close this form takes back the
 				// child's position, so the window appears not to move.
-				m_frmBackupTimingInput.Location2 = location;
+				m_frmBackupTimingInput.Location2 = Location;
 				m_frmBackupTimingInput.ShowSelf();
 			}
 		}
@@ -666,8 +662,7 @@ namespace VELRINIX
 				m_frmToFolderInput = new VELRINIXToFolderInputForm();
 				m_frmToFolderInput.FormClosed += new FormClosedEventHandler(ToFolderInputForm_Closed);
 
-				Point location = Location;
-				m_frmToFolderInput.Location2 = location;
+				m_frmToFolderInput.Location2 = Location;
 				m_frmToFolderInput.ShowSelf();
 			}
 		}
@@ -679,8 +674,7 @@ namespace VELRINIX
 				m_frmFromFolderInput = new VELRINIXFromFolderInputForm();
 				m_frmFromFolderInput.FormClosed += new FormClosedEventHandler(FromFolderInputForm_Closed);
 
-				Point location = Location;
-				m_frmFromFolderInput.Location2 = location;
+				m_frmFromFolderInput.Location2 = Location;
 				m_frmFromFolderInput.ShowSelf();
 			}
 		}
@@ -853,7 +847,7 @@ namespace VELRINIX
 				{
 					if ('0' != VELRINIXGlobal.BackupManagement.CheckExecBackup(VELRINIXGlobal.BackupSettings.BackupFolderDataList[nIndex2].ClientAutobackupId))
 					{
-						objStatusLabel.SetStatus(1);
+						objStatusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_RUNNING);
 					}
 					else
 					{
@@ -970,7 +964,7 @@ namespace VELRINIX
 		{
 			if (m_lstExecButton != null && m_lstExecButton.Count > nIndex)
 			{
-				m_lstStatusLabel[nIndex].SetStatus(1);
+				m_lstStatusLabel[nIndex].SetStatus(VELRINIXGlobal.ID_STATUS_RUNNING);
 
 				m_lstExecButton[nIndex].ForeColor = Color.FromArgb(221, 40, 127);
 				m_lstExecButton[nIndex].Text = "中断する";

@@ -120,58 +120,58 @@ namespace VELRINIX
 					panel.Controls.Add(statusDateEnd);
 					left = statusDateEnd.Width + left - 1;
 					
-					global::VELRINIX.VELRINIXLabel label3 = new global::VELRINIX.VELRINIXLabel();
-					label3.BackColor = color;
-					label3.AutoSize = false;
-					label3.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-					label3.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
-					label3.Location = new System.Drawing.Point(left, 0);
-					label3.Name = "lblFromFolder" + rowIndex;
-					label3.Size = new System.Drawing.Size(106, panel.Height);
-					label3.Text = VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].FromFolder;
-					label3.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-					panel.Controls.Add(label3);
-					left = label3.Width + left - 1;
+					global::VELRINIX.VELRINIXLabel lblFromFolder = new global::VELRINIX.VELRINIXLabel();
+					lblFromFolder.BackColor = color;
+					lblFromFolder.AutoSize = false;
+					lblFromFolder.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+					lblFromFolder.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
+					lblFromFolder.Location = new System.Drawing.Point(left, 0);
+					lblFromFolder.Name = "lblFromFolder" + rowIndex;
+					lblFromFolder.Size = new System.Drawing.Size(106, panel.Height);
+					lblFromFolder.Text = VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].FromFolder;
+					lblFromFolder.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+					panel.Controls.Add(lblFromFolder);
+					left = lblFromFolder.Width + left - 1;
 					
-					global::VELRINIX.VELRINIXLabel label1 = new global::VELRINIX.VELRINIXLabel();
-					label1.BackColor = color;
-					label1.AutoSize = false;
-					label1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-					label1.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
-					label1.Location = new System.Drawing.Point(left, 0);
-					label1.Name = "lblBackupFileCount" + rowIndex;
-					label1.Size = new System.Drawing.Size(80, panel.Height);
+					global::VELRINIX.VELRINIXLabel lblFileCount = new global::VELRINIX.VELRINIXLabel();
+					lblFileCount.BackColor = color;
+					lblFileCount.AutoSize = false;
+					lblFileCount.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+					lblFileCount.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
+					lblFileCount.Location = new System.Drawing.Point(left, 0);
+					lblFileCount.Name = "lblBackupFileCount" + rowIndex;
+					lblFileCount.Size = new System.Drawing.Size(80, panel.Height);
 					if ('3' != VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].Status)
 					{
-						label1.Text = VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].FileCount + "ファイル";
+						lblFileCount.Text = VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].FileCount + "ファイル";
 					}
 					else
 					{
-						label1.Text = string.Empty;
+						lblFileCount.Text = string.Empty;
 					}
-					label1.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-					panel.Controls.Add(label1);
-					left = label1.Width + left - 1;
+					lblFileCount.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+					panel.Controls.Add(lblFileCount);
+					left = lblFileCount.Width + left - 1;
 					
-					global::VELRINIX.VELRINIXLabel label2 = new global::VELRINIX.VELRINIXLabel();
-					label2.BackColor = color;
-					label2.AutoSize = false;
-					label2.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-					label2.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
-					label2.Location = new System.Drawing.Point(left, 0);
-					label2.Name = "lblBackupFileSizeText" + rowIndex;
-					label2.Size = new System.Drawing.Size(80, panel.Height);
+					global::VELRINIX.VELRINIXLabel lblFileSize = new global::VELRINIX.VELRINIXLabel();
+					lblFileSize.BackColor = color;
+					lblFileSize.AutoSize = false;
+					lblFileSize.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+					lblFileSize.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
+					lblFileSize.Location = new System.Drawing.Point(left, 0);
+					lblFileSize.Name = "lblBackupFileSizeText" + rowIndex;
+					lblFileSize.Size = new System.Drawing.Size(80, panel.Height);
 					if ('3' != VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].Status)
 					{
-						label2.Text = VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].FileSizeText;
+						lblFileSize.Text = VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].FileSizeText;
 					}
 					else
 					{
-						label2.Text = string.Empty;
+						lblFileSize.Text = string.Empty;
 					}
-					label2.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-					panel.Controls.Add(label2);
-					left = label2.Width + left - 1;
+					lblFileSize.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+					panel.Controls.Add(lblFileSize);
+					left = lblFileSize.Width + left - 1;
 					
 					global::VELRINIX.VELRINIXStatusLabel statusLabel = new global::VELRINIX.VELRINIXStatusLabel(120, panel.Height);
 					statusLabel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
@@ -179,33 +179,33 @@ namespace VELRINIX
 					statusLabel.Location = new System.Drawing.Point(left, 0);
 					if ('0' == VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].Status)
 					{
-						statusLabel.SetStatus(1);
+						statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_RUNNING);
 					}
 					else if ('1' == VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].Status)
 					{
-						statusLabel.SetStatus(4);
+						statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_DONE);
 					}
 					else if ('2' == VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].Status)
 					{
-						statusLabel.SetStatus(5, VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].ErrorStatus);
+						statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_ERROR, VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].ErrorStatus);
 					}
 					else if ('3' == VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].Status)
 					{
-						statusLabel.SetStatus(9);
+						statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_NOEXEC);
 					}
 					panel.Controls.Add(statusLabel);
 					this.m_aryStatusList[rowIndex] = VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].Status;
 					left = statusLabel.Width + left - 1;
 					
-					global::System.Windows.Forms.Label label4 =  new global::System.Windows.Forms.Label();
-					label4.AutoSize = false;
-					label4.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-					label4.Location = new System.Drawing.Point(left, 0);
-					label4.Name = "lblLink" + rowIndex;
-					label4.Size = new System.Drawing.Size(panel.Width - left, panel.Height);
-					label4.Text = string.Empty;
-					label4.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-					panel.Controls.Add(label4);
+					global::System.Windows.Forms.Label lblLink =  new global::System.Windows.Forms.Label();
+					lblLink.AutoSize = false;
+					lblLink.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+					lblLink.Location = new System.Drawing.Point(left, 0);
+					lblLink.Name = "lblLink" + rowIndex;
+					lblLink.Size = new System.Drawing.Size(panel.Width - left, panel.Height);
+					lblLink.Text = string.Empty;
+					lblLink.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+					panel.Controls.Add(lblLink);
 					
 					if ('3' != VELRINIXGlobal.BackupHistoryList.HistoryDataList[rowIndex].Status)
 					{
@@ -217,7 +217,7 @@ namespace VELRINIX
 					btnDetail .FlatAppearance.BorderSize = 0;
 					btnDetail .FlatAppearance.MouseDownBackColor = global::System.Drawing.Color.Transparent;
 					btnDetail .FlatAppearance.MouseOverBackColor = global::System.Drawing.Color.Transparent;
-					btnDetail .Image = (global::System.Drawing.Image)global::Bratadex.Drawing.Image.LoadBmp("imgButtonDetail.png");
+					btnDetail .Image = global::Bratadex.Drawing.Image.LoadBmp("imgButtonDetail.png");
 					btnDetail .Name = "btnDetail" + rowIndex;
 					btnDetail .AutoSize = true;
 					btnDetail .TabStop = false;
@@ -225,7 +225,7 @@ namespace VELRINIX
 					btnDetail .UseVisualStyleBackColor = false;
 					btnDetail .Cursor = System.Windows.Forms.Cursors.Hand;
 					btnDetail .Click += new global::System.EventHandler(this.btnDetail_Click);
-					label4.Controls.Add(btnDetail);
+					lblLink.Controls.Add(btnDetail);
 					}
 					
 					top = panel.Height + top - 1;
@@ -245,8 +245,7 @@ namespace VELRINIX
 		
 		private void OpenBackupState2Form(global::Bratadex.TeltaNix.HistoryData datHistoryData)
 		{
-			global::System.Drawing.Point loc = this.Location;
-    		this.m_frmVisible = VELRINIXGlobal.BackupManagement.DispBackup(datHistoryData, loc, new global::System.Windows.Forms.FormClosedEventHandler(this.BackupState2Form_FormClosed), new global::System.EventHandler(this.BackupState2Form_VisibleChanged));
+    		this.m_frmVisible = VELRINIXGlobal.BackupManagement.DispBackup(datHistoryData, this.Location, new global::System.Windows.Forms.FormClosedEventHandler(this.BackupState2Form_FormClosed), new global::System.EventHandler(this.BackupState2Form_VisibleChanged));
 		}
 		
 		private void VELRINIXBackupStateForm_Load(object sender, global::System.EventArgs e)
@@ -272,12 +271,12 @@ namespace VELRINIX
 		
 		private void btnTop_Click(object sender, global::System.EventArgs e)
 		{
-			this.CloseSelf(false, 6);
+			this.CloseSelf(false, FormId.Widget);
 		}
 		
 		private void btnBackupSettings_Click(object sender, global::System.EventArgs e)
 		{
-			this.CloseSelf(false, 1);
+			this.CloseSelf(false, FormId.BackupSetting);
 		}
 		
 		private void btnBackupState_Click(object sender, global::System.EventArgs e)
@@ -287,12 +286,12 @@ namespace VELRINIX
 		
 		private void btnRestoreSettings_Click(object sender, global::System.EventArgs e)
 		{
-			this.CloseSelf(false, 3);
+			this.CloseSelf(false, FormId.RestoreSetting);
 		}
 		
 		private void btnRestoreState_Click(object sender, global::System.EventArgs e)
 		{
-			this.CloseSelf(false, 4);
+			this.CloseSelf(false, FormId.RestoreState);
 		}
 		
 		private void btnListPrev_Click(object sender, global::System.EventArgs e)
@@ -316,7 +315,7 @@ namespace VELRINIX
 		{
 			int index = 0;
 			int result = 0;
-			bool flag = false;
+			bool bChanged = false;
 			
 			// The list has not been drawn yet, so there is nothing to compare against.
 			if (null == this.m_aryStatusList)
@@ -347,11 +346,11 @@ namespace VELRINIX
 							VELRINIXGlobal.BackupHistoryList.HistoryDataList[index].ErrorStatus = '9';
 						}
 					}
-					flag = true;
+					bChanged = true;
 				}
 			}
 			
-			if (!flag)
+			if (!bChanged)
 			{
 				return;
 			}
@@ -371,24 +370,23 @@ namespace VELRINIX
 				int result = 0;
 				int index = 0;
 				global::Bratadex.TeltaNix.HistoryData histData = null;
-				bool flag = false;
+				bool bUpdated = false;
 				
 				for (index = 0; index < VELRINIXGlobal.BackupHistoryList.HistoryDataList.Count; index = index + 1)
 				{
 					histData = VELRINIXGlobal.BackupHistoryList.HistoryDataList[index];
 					if ('0' == histData.Status)
 					{
-						char execState = VELRINIXGlobal.BackupManagement.CheckExecBackup(histData.ClientAutobackupId);
-						if ('0' == execState)
+						if ('0' == VELRINIXGlobal.BackupManagement.CheckExecBackup(histData.ClientAutobackupId))
 						{
 							histData.Status = '2';
 							histData.ErrorStatus = '9';
-							flag = true;
+							bUpdated = true;
 						}
 					}
 				}
 				
-				if (!flag)
+				if (!bUpdated)
 				{
 					return;
 				}
@@ -438,15 +436,14 @@ namespace VELRINIX
 		{
 			if (!this.IsDisposed)
 			{
-				global::VELRINIX.VELRINIXBackupState2Form 		bus2 		= sender as global::VELRINIX.VELRINIXBackupState2Form;
-				global::System.Drawing.Point 			loc 		= bus2.Location;
-				this.Location = loc;
+				global::VELRINIX.VELRINIXBackupState2Form 		frmBackupState2 		= sender as global::VELRINIX.VELRINIXBackupState2Form;
+				this.Location = frmBackupState2.Location;
 				
-				if (bus2.ParentClose)
+				if (frmBackupState2.ParentClose)
 				{
-					if (0 != bus2.OpenFormId)
+					if (FormId.NONE != frmBackupState2.OpenFormId)
 					{
-						this.CloseSelf(false, bus2.OpenFormId);
+						this.CloseSelf(false, frmBackupState2.OpenFormId);
 					}
 					else
 					{
@@ -463,17 +460,16 @@ namespace VELRINIX
 		{
 			if (!this.IsDisposed)
 			{
-				global::VELRINIX.VELRINIXBackupState2Form bus2 = sender as global::VELRINIX.VELRINIXBackupState2Form;
-				if (!bus2.Visible)
+				global::VELRINIX.VELRINIXBackupState2Form frmBackupState2 = sender as global::VELRINIX.VELRINIXBackupState2Form;
+				if (!frmBackupState2.Visible)
 				{
-					global::System.Drawing.Point loc = bus2.Location;
-					this.Location = loc;
+					this.Location = frmBackupState2.Location;
 					
-					if (bus2.ParentClose)
+					if (frmBackupState2.ParentClose)
 					{
-						if (0 != bus2.OpenFormId)
+						if (FormId.NONE != frmBackupState2.OpenFormId)
 						{
-							this.CloseSelf(false, bus2.OpenFormId);
+							this.CloseSelf(false, frmBackupState2.OpenFormId);
 						}
 						else
 						{

@@ -325,7 +325,7 @@ namespace VELRINIX
             if (m_bSetup)
             {
                 // 初期設定完了：メニュー画面へ
-                CloseSelf(true, 6);
+                CloseSelf(true, FormId.Widget);
             }
             else
             {
@@ -341,7 +341,7 @@ namespace VELRINIX
             if (m_bSetup)
             {
                 // セットアップウィザードのバックアップ対象指定画面へ戻る
-                CloseSelf(true, 11);
+                CloseSelf(true, FormId.FromFolderInput);
             }
             else
             {

@@ -36,7 +36,7 @@ namespace VELRINIX
 		/// </summary>
 		public VELRINIXConnectionSettingsForm()
 		{
-			bool flag = false;
+			bool initialized = false;
 			try
 			{
 				this.InitializeComponent();
@@ -54,11 +54,11 @@ namespace VELRINIX
 					this.txtPort.Text = Convert.ToString(VELRINIXGlobal.ConnectSettings.ProxyPort);
 				}
 				this.chkUseProxy_CheckedChanged(null, EventArgs.Empty);
-				flag = true;
+				initialized = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!initialized)
 				{
 					base.Dispose(true);
 				}
@@ -200,7 +200,7 @@ namespace VELRINIX
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			int nPort = 0;
-			int num;
+			int nErrCode;
 			// プロキシを使わない場合、アドレスとポートは保存済みの値のまま
 			if (this.chkUseProxy.Checked)
 			{
@@ -218,10 +218,10 @@ namespace VELRINIX
 				VELRINIXGlobal.ConnectSettings.ProxyPort = nPort;
 			}
 			VELRINIXGlobal.ConnectSettings.UseProxy = this.chkUseProxy.Checked;
-			num = Dat.SaveConnectSettings(DatEncoding.UTF8, VELRINIXGlobal.ConnectSettings);
-			if (num != 0)
+			nErrCode = Dat.SaveConnectSettings(DatEncoding.UTF8, VELRINIXGlobal.ConnectSettings);
+			if (nErrCode != 0)
 			{
-				VELRINIXCommon.DisplayError(num);
+				VELRINIXCommon.DisplayError(nErrCode);
 				return;
 			}
 			this.CloseScreen();

@@ -164,8 +164,7 @@ namespace VELRINIX
 
                     // The label is recentred because AutoSize changes its width with the new text,
                     // and it sits 10 px below the spinner.
-                    Point Position = new Point((m_pnlProcessingScreen.Width - m_lblProcessingScreen.Width) / 2, m_picLoading.Height + m_picLoading.Top +10);
-                    m_lblProcessingScreen.Location = Position;
+                    m_lblProcessingScreen.Location = new Point((m_pnlProcessingScreen.Width - m_lblProcessingScreen.Width) / 2, m_picLoading.Height + m_picLoading.Top +10);
                 }
             }
         }
@@ -230,7 +229,7 @@ namespace VELRINIX
             }
             else
             {
-                m_nOpenFormId = 0;
+                m_nOpenFormId = FormId.NONE;
             }
 
             // 親CLOSE時CloseSelfフラグを設定
@@ -493,7 +492,7 @@ namespace VELRINIX
                 m_nLoadErrorFlg = VELRINIXGlobal.ID_ERROR_NONE;
                 ParentClose = false;
                 m_bFormMoved = false;
-                m_nOpenFormId = 0;
+                m_nOpenFormId = FormId.NONE;
                 m_ptLocation = new Point(0, 0);
                 m_frmVisible = null;
                 m_bHideControlBox = false;
