@@ -517,7 +517,7 @@ namespace VELRINIX
             }
             else
             {
-                CloseSelf( true, 12 );
+                CloseSelf( true, FormId.BackupTimingInput );
             }
         }
 
@@ -534,7 +534,7 @@ namespace VELRINIX
             }
             else
             {
-                CloseSelf( true, 10 );
+                CloseSelf( true, FormId.ToFolderInput );
             }
         }
     }

@@ -36,7 +36,7 @@ namespace VELRINIX
 		/// </summary>
 		public VELRINIXLoginForm()
 		{
-			bool flag = false;
+			bool bSucceeded = false;
 			try
 			{
 				this.InitializeComponent();
@@ -49,11 +49,11 @@ namespace VELRINIX
 					this.txtLoginId.Text = VELRINIXGlobal.LoginSettings.UserName;
 					this.txtPassword.Text = VELRINIXGlobal.LoginSettings.Password;
 				}
-				flag = true;
+				bSucceeded = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!bSucceeded)
 				{
 					base.Dispose(true);
 				}
@@ -221,10 +221,10 @@ namespace VELRINIX
 				return;
 			}
 			string[] arrInput = (string[])e.Argument;
-			int num = Api.Login(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, arrInput[0], arrInput[1], VELRINIXGlobal.LoginData);
-			if (num != 0)
+			int nRet = Api.Login(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, arrInput[0], arrInput[1], VELRINIXGlobal.LoginData);
+			if (nRet != 0)
 			{
-				throw new Exception(Convert.ToString(num));
+				throw new Exception(Convert.ToString(nRet));
 			}
 			e.Result = arrInput;
 		}
@@ -237,14 +237,14 @@ namespace VELRINIX
 				return;
 			}
 			this.HideProcessingScreen();
-			int num = 0;
+			int nRet = 0;
 			if (e.Error != null)
 			{
 				string message = e.Error.Message;
-				if (!int.TryParse(message, out num))
+				if (!int.TryParse(message, out nRet))
 				{
 					BaseLog.WriteErrorLog("VELRINIXLoginForm.cpp", "VELRINIX::VELRINIXLoginForm::bwLogin_RunWorkerCompleted", 236, message);
-					num = 9999;
+					nRet = 9999;
 				}
 			}
 			else
@@ -253,19 +253,19 @@ namespace VELRINIX
 				string[] arrInput = (string[])e.Result;
 				VELRINIXGlobal.LoginSettings.UserName = arrInput[0];
 				VELRINIXGlobal.LoginSettings.Password = arrInput[1];
-				num = Dat.SaveLoginSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginSettings);
-				if (num == 0)
+				nRet = Dat.SaveLoginSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginSettings);
+				if (nRet == 0)
 				{
-					num = VELRINIXGlobal.LoadAccountData();
+					nRet = VELRINIXGlobal.LoadAccountData();
 				}
-				if (num == 0)
+				if (nRet == 0)
 				{
 					base.CloseSelf(true, FormId.LoginCompleted);
 					return;
 				}
 			}
 			// 8002/8003/8008 等はここで表示し、画面はそのまま
-			VELRINIXCommon.DisplayError(num);
+			VELRINIXCommon.DisplayError(nRet);
 		}
 	}
 }

@@ -240,8 +240,7 @@ namespace VELRINIX
                 this.Controls.Add(picBgPlanDetail);
 
                 //MSGADD: [フォーム] コンポーネントサイズ取得
-                int iBoxPlanDetailHeight = picBgPlanDetail.Height;
-                iY = iBoxPlanDetailHeight + iY + 8;
+                iY = picBgPlanDetail.Height + iY + 8;
 
                 string strCapacity = string.Format("{0} / {1} ({2:0.0}%\t利用中)", m_dataNoticeData.UsedCapacity, m_dataNoticeData.Capacity, m_dataNoticeData.UsedRate);
                 var lblCapacity = new System.Windows.Forms.Label();
@@ -474,8 +473,7 @@ namespace VELRINIX
                 this.Controls.Add(picImage);
 
                 //MSGADD: [フォーム] ボックスのサイズ取得
-                int iBoxImageHeight = picImage.Height;
-                iY = iBoxImageHeight + iY + 8;
+                iY = picImage.Height + iY + 8;
             }
 
             System.Windows.Forms.PictureBox picBgTxt = new System.Windows.Forms.PictureBox();

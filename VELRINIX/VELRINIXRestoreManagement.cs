@@ -267,8 +267,8 @@ namespace VELRINIX
 			}
 			else
 			{
-				int autoIOperationMode = (m_lstRestoreState2[nVELRINIXRestoreState2Index] as VELRINIXRestoreState2Form).GetOperationMode();
-				switch (autoIOperationMode)
+				int nOperationMode = (m_lstRestoreState2[nVELRINIXRestoreState2Index] as VELRINIXRestoreState2Form).GetOperationMode();
+				switch (nOperationMode)
 				{
 				case '2':
 					return '2';

@@ -121,7 +121,7 @@ namespace VELRINIX
         private void btnTop_Click(object sender, EventArgs e)
         {
             //画面終了
-            CloseSelf(true, 6);
+            CloseSelf(true, FormId.Widget);
         }
         /// <summary>
         /// [バックアップ設定]クリック
@@ -131,7 +131,7 @@ namespace VELRINIX
         private void btnBackupSettings_Click(object sender, EventArgs e)
         {
             //画面終了
-            CloseSelf(true, 1);
+            CloseSelf(true, FormId.BackupSetting);
         }
         /// <summary>
         /// [バックアップ状況]クリック
@@ -141,7 +141,7 @@ namespace VELRINIX
         private void btnBackupState_Click(object sender, EventArgs e)
         {
             //画面終了
-            CloseSelf(true, 2);
+            CloseSelf(true, FormId.BackupState);
         }
         /// <summary>
         /// [復元設定]クリック
@@ -159,7 +159,7 @@ namespace VELRINIX
         private void btnRestoreState_Click(object sender, EventArgs e)
         {
             //画面終了
-            CloseSelf(true, 4);
+            CloseSelf(true, FormId.RestoreState);
         }
         /// <summary>
         /// [次へ]クリック

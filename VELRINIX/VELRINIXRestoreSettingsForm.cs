@@ -76,7 +76,7 @@ namespace VELRINIX
         {
             // The second argument seems to pick the screen the caller opens next: 6, 1, 2 and 4
             // are used by the navigation buttons.
-            this.CloseSelf(false, 6);
+            this.CloseSelf(false, FormId.Widget);
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace VELRINIX
         /// <param name="e">イベント引数。</param>
         private void btnBackupSettings_Click(object sender, EventArgs e)
         {
-            this.CloseSelf(false, 1);
+            this.CloseSelf(false, FormId.BackupSetting);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace VELRINIX
         /// <param name="e">イベント引数。</param>
         private void btnBackupState_Click(object sender, EventArgs e)
         {
-            this.CloseSelf(false, 2);
+            this.CloseSelf(false, FormId.BackupState);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace VELRINIX
         /// <param name="e">イベント引数。</param>
         private void btnRestoreState_Click(object sender, EventArgs e)
         {
-            this.CloseSelf(false, 4);
+            this.CloseSelf(false, FormId.RestoreState);
         }
 
         /// <summary>
@@ -466,10 +466,9 @@ namespace VELRINIX
         private void RestoreSettings4Form_FormClosed(object sender, FormClosedEventArgs e)
         {
             // ファイルまたはフォルダ選択画面の位置情報を保存しておきます。
-            Point location = this.restoreSettings4Form.Location;
             // The child's position is copied back so this form reappears where the user left the
             // child window.
-            this.Location = location;
+            this.Location = this.restoreSettings4Form.Location;
 
             // 対象を指定する画面から親画面に対して指示がありましたか？
             if (this.restoreSettings4Form.ParentClose)
@@ -527,8 +526,7 @@ namespace VELRINIX
         private void RestoreSettings2Form_FormClosed(object sender, FormClosedEventArgs e)
         {
             // 復元設定画面の位置情報を保存しておきます。
-            Point location = this.restoreSettings2Form.Location;
-            this.Location = location;
+            this.Location = this.restoreSettings2Form.Location;
 
             // 復元設定画面から親画面に対して指示がありましたか？
             if (this.restoreSettings2Form.ParentClose)
@@ -570,8 +568,7 @@ namespace VELRINIX
             {
                 this.restoreSettings4Form = new VELRINIXRestoreSettings4Form();
                 this.restoreSettings4Form.FormClosed += new FormClosedEventHandler(RestoreSettings4Form_FormClosed);
-                Point location = this.Location;
-                this.restoreSettings4Form.Location2 = location;
+                this.restoreSettings4Form.Location2 = this.Location;
                 this.restoreSettings4Form.ShowSelf();
             }
         }
@@ -589,8 +586,7 @@ namespace VELRINIX
                 );
 
                 this.restoreSettings2Form.FormClosed += new FormClosedEventHandler(RestoreSettings2Form_FormClosed);
-                Point location = this.Location;
-                this.restoreSettings2Form.Location2 = location;
+                this.restoreSettings2Form.Location2 = this.Location;
                 this.restoreSettings2Form.ShowSelf();
             }
         }

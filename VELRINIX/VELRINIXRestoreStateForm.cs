@@ -552,7 +552,7 @@ namespace VELRINIX
                 // Rows are 21 px narrower than the list panel, and each row is 35 px high.
                 pnlRow.Size = new Size(this.pnlHistoryList.Width -21, 35 );
                 pnlRow.TabIndex = 0;
-				(this.pnlHistoryList as Control).Controls.Add(pnlRow as Control);
+				this.pnlHistoryList.Controls.Add(pnlRow);
 
                 Label lblStartAt = null;
                 strDisp = String.Empty;
@@ -629,29 +629,29 @@ namespace VELRINIX
                 pnlRow.Controls.Add(lblToFolder);
                 iWkX = lblToFolder.Width + iWkX - 1;
 
-                VELRINIXStatusLabel lblFigure = new VELRINIXStatusLabel(100, pnlRow.Height);
+                VELRINIXStatusLabel lblStatus = new VELRINIXStatusLabel(100, pnlRow.Height);
                 
-                lblFigure.BorderStyle = BorderStyle.FixedSingle;
-                lblFigure.Name = "lblStatus" + i.ToString();
-                lblFigure.Location = new Point(iWkX, 0);
+                lblStatus.BorderStyle = BorderStyle.FixedSingle;
+                lblStatus.Name = "lblStatus" + i.ToString();
+                lblStatus.Location = new Point(iWkX, 0);
                 // A status other than '0', '1' or '2' leaves the status label unset.
                 if (VELRINIXGlobal.RestoreHistoryList.HistoryDataList[i].Status == '0') 
 				{
-                lblFigure.SetStatus((Int32)SYORI_JOUKYOU.TAIKI);		//実行中
+                lblStatus.SetStatus((Int32)SYORI_JOUKYOU.TAIKI);		//実行中
                 }
                 else if (VELRINIXGlobal.RestoreHistoryList.HistoryDataList[i].Status == '1')
                 {
-                    lblFigure.SetStatus((Int32)SYORI_JOUKYOU.CHUUDAN);		//完了
+                    lblStatus.SetStatus((Int32)SYORI_JOUKYOU.CHUUDAN);		//完了
                 }
                 else if (VELRINIXGlobal.RestoreHistoryList.HistoryDataList[i].Status == '2')
                 {
-                    lblFigure.SetStatus((Int32)SYORI_JOUKYOU.ERROR, (Int32)VELRINIXGlobal.RestoreHistoryList.HistoryDataList[i].ErrorStatus);
+                    lblStatus.SetStatus((Int32)SYORI_JOUKYOU.ERROR, (Int32)VELRINIXGlobal.RestoreHistoryList.HistoryDataList[i].ErrorStatus);
                 }
-                pnlRow.Controls.Add(lblFigure);
+                pnlRow.Controls.Add(lblStatus);
                 // This records the status as drawn. The timer compares against this snapshot to
                 // decide which rows to poll.
                 m_aryStatusList[i] = VELRINIXGlobal.RestoreHistoryList.HistoryDataList[i].Status;
-                iWkX = lblFigure.Width + iWkX - 1;
+                iWkX = lblStatus.Width + iWkX - 1;
 
                 Label lblLink = new Label();
                 lblLink.AutoSize = false;

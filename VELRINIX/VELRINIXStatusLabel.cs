@@ -55,7 +55,7 @@ namespace VELRINIX
 				// The label fills the rest of the width. Example: iWidth 200 gives 200 - 20 - 6 =
 				// 174 px. Its height of 22 px fits about two lines at 11 px, enough for the detail
 				// suffix.
-				m_lblLabel.Size = new Size((int)(iWidth - m_picImage.Width - 6), 22);
+				m_lblLabel.Size = new Size(iWidth - m_picImage.Width - 6, 22);
 				m_lblLabel.TextAlign = ContentAlignment.TopLeft;
 				this.Controls.Add(m_lblLabel);
 				m_lblLabel.Location = new Point(m_picImage.Width + 6, 6);

@@ -44,7 +44,7 @@ namespace VELRINIX
 		{
 			// If any step fails, the partly built form is disposed before the exception
 			// propagates.
-			bool flag = false;
+			bool bSucceeded = false;
 			try
 			{
 				this.InitializeComponent();
@@ -53,11 +53,11 @@ namespace VELRINIX
 				this.btnNext.ImageHover = Bratadex.Drawing.Image.LoadBmp("imgButtonNextOver.png");
 				this.btnSkip.ImageNormal = Bratadex.Drawing.Image.LoadBmp("imgButtonSkip.png");
 				this.btnSkip.ImageHover = Bratadex.Drawing.Image.LoadBmp("imgButtonSkipOver.png");
-				flag = true;
+				bSucceeded = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!bSucceeded)
 				{
 					base.Dispose(true);
 				}
@@ -269,11 +269,11 @@ namespace VELRINIX
 		private void btnNext_Click(object sender, EventArgs e)
 		{
 			this.txtFolderName.Text = this.txtFolderName.Text.Trim();
-			int num;
+			int nRet;
 			// No folder change is accepted while a backup is running.
 			if (VELRINIXGlobal.BackupManagement != null && VELRINIXGlobal.BackupManagement.CheckBackupExec())
 			{
-				num = 8005;
+				nRet = 8005;
 			}
 			else
 			{
@@ -284,15 +284,15 @@ namespace VELRINIX
 				// Names longer than 255 characters are rejected before any request is sent.
 				if (255 < this.txtFolderName.Text.Length)
 				{
-					num = 8013;
+					nRet = 8013;
 				}
 				else if (Regex.IsMatch(this.txtFolderName.Text, "^[.]"))
 				{
-					num = 8012;
+					nRet = 8012;
 				}
 				else if (Regex.IsMatch(this.txtFolderName.Text, "[\\\\/:,;*?\"<>|]"))
 				{
-					num = 8011;
+					nRet = 8011;
 				}
 				else
 				{
@@ -300,12 +300,12 @@ namespace VELRINIX
 					return;
 				}
 			}
-			VELRINIXCommon.DisplayError(num);
+			VELRINIXCommon.DisplayError(nRet);
 		}
 
 		private void btnSkip_Click(object sender, EventArgs e)
 		{
-			int num;
+			int nRet;
 			DateTime now = DateTime.Now;
 			// Skipping sets schedule type '1' using today's day of month and the current hour and
 			// minute, and clears the target folder.
@@ -315,19 +315,19 @@ namespace VELRINIX
 			VELRINIXGlobal.BackupSettings.BackupTimingMin = now.Minute;
 			VELRINIXGlobal.BackupSettings.ToFolderId = string.Empty;
 			VELRINIXGlobal.BackupSettings.ToFolderPath = string.Empty;
-			num = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+			nRet = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
 			// The next automatic run is scheduled only after the settings are saved; either
 			// failure shows its code and keeps the form open.
-			if (num == 0)
+			if (nRet == 0)
 			{
-				num = Dat.MakeAutobackupNextSchedule(VELRINIXGlobal.BackupSettings);
-				if (num == 0)
+				nRet = Dat.MakeAutobackupNextSchedule(VELRINIXGlobal.BackupSettings);
+				if (nRet == 0)
 				{
-					base.CloseSelf(false, 6);
+					base.CloseSelf(false, FormId.Widget);
 					return;
 				}
 			}
-			VELRINIXCommon.DisplayError(num);
+			VELRINIXCommon.DisplayError(nRet);
 		}
 
 		private void bwFileDetail_DoWork(object sender, DoWorkEventArgs e)
@@ -337,12 +337,12 @@ namespace VELRINIX
 				e.Cancel = true;
 				return;
 			}
-			int num = SessionKeeper.Recover();
-			if (num != 0)
+			int nRet = SessionKeeper.Recover();
+			if (nRet != 0)
 			{
 				// Failures travel to RunWorkerCompleted as an exception whose message is the
 				// numeric error code, which the handler parses back with int.TryParse.
-				throw new Exception(Convert.ToString(num));
+				throw new Exception(Convert.ToString(nRet));
 			}
 			// Any detail left from an earlier load is disposed before a fresh one is made.
 			FileData fdOld = this.m_fdToFolder;
@@ -354,42 +354,41 @@ namespace VELRINIX
 			this.m_fdToFolder = FileData.Create();
 			if (this.m_fdToFolder == null)
 			{
-				num = 1002;
+				nRet = 1002;
 				BaseLog.WriteErrorLog("VELRINIXToFolderInputForm.cpp", "VELRINIX::VELRINIXToFolderInputForm::bwFileDetail_DoWork", 207, BaseError.GetErrorMessage(1002));
 			}
 			else
 			{
 				if (VELRINIXGlobal.BackupSettings != null && !string.IsNullOrEmpty(VELRINIXGlobal.BackupSettings.ToFolderId))
 				{
-					FileData fdToFolder = this.m_fdToFolder;
-					num = Api.GetFileDetail(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, VELRINIXGlobal.BackupSettings.ToFolderId, fdToFolder);
+					nRet = Api.GetFileDetail(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, VELRINIXGlobal.BackupSettings.ToFolderId, this.m_fdToFolder);
 				}
 			}
-			if (num != 0)
+			if (nRet != 0)
 			{
-				throw new Exception(Convert.ToString(num));
+				throw new Exception(Convert.ToString(nRet));
 			}
 		}
 
 		private void bwFileDetail_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			int num = 0;
+			int nRet = 0;
 			if (e.Error != null)
 			{
 				string message = e.Error.Message;
-				if (!int.TryParse(message, out num))
+				if (!int.TryParse(message, out nRet))
 				{
 					BaseLog.WriteErrorLog("VELRINIXToFolderInputForm.cpp", "VELRINIX::VELRINIXToFolderInputForm::bwFileDetail_RunWorkerCompleted", 245, message);
-					num = 9999;
-					VELRINIXCommon.DisplayError(num);
+					nRet = 9999;
+					VELRINIXCommon.DisplayError(nRet);
 				}
-				else if (num == 1802)
+				else if (nRet == 1802)
 				{
 					SessionKeeper.InitializeUserState();
 				}
 				else
 				{
-					VELRINIXCommon.DisplayError(num);
+					VELRINIXCommon.DisplayError(nRet);
 				}
 			}
 			else
@@ -401,7 +400,7 @@ namespace VELRINIX
 					// no detail was fetched.
 					this.txtFolderName.Text = this.m_fdToFolder.FileName;
 				}
-				num = 0;
+				nRet = 0;
 			}
 			// Runs after the error paths as well, so the field falls back to the machine name
 			// whenever nothing was loaded.
@@ -421,24 +420,24 @@ namespace VELRINIX
 				throw new Exception(Convert.ToString(num));
 			}
 			BackgroundWorker backgroundWorker = sender as BackgroundWorker;
-			int num2;
+			int nRet;
 			if (backgroundWorker.CancellationPending || VELRINIXGlobal.ExitDoing)
 			{
 				e.Cancel = true;
 			}
 			else
 			{
-				num2 = SessionKeeper.Recover();
-				if (num2 != 0)
+				nRet = SessionKeeper.Recover();
+				if (nRet != 0)
 				{
-					throw new Exception(Convert.ToString(num2));
+					throw new Exception(Convert.ToString(nRet));
 				}
-				string text = string.Empty;
+				string strToFolderId = string.Empty;
 				// The folder name is passed in as the worker argument; btnNext_Click
 				// trims it before the worker starts.
 				string folderName = e.Argument as string;
-				num2 = Api.CreateToFolder(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, folderName, '0', ref text, errorInfo);
-				if (num2 != 0)
+				nRet = Api.CreateToFolder(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, folderName, '0', ref strToFolderId, errorInfo);
+				if (nRet != 0)
 				{
 					if (errorInfo.ResponseStatusCode != 0 && errorInfo.ResponseErrorCode != 0)
 					{
@@ -460,17 +459,17 @@ namespace VELRINIX
 							folderName
 						});
 					}
-					throw new Exception(Convert.ToString(num2));
+					throw new Exception(Convert.ToString(nRet));
 				}
 				else
 				{
 					// The remote folder id is stored only after creation succeeds, and then saved
 					// at once so the settings match the remote side.
-					VELRINIXGlobal.BackupSettings.ToFolderId = text;
-					num2 = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
-					if (num2 != 0)
+					VELRINIXGlobal.BackupSettings.ToFolderId = strToFolderId;
+					nRet = Dat.SaveBackupSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.BackupSettings);
+					if (nRet != 0)
 					{
-						throw new Exception(Convert.ToString(num2));
+						throw new Exception(Convert.ToString(nRet));
 					}
 				}
 			}
@@ -480,21 +479,21 @@ namespace VELRINIX
 
 		private void bwCreateFolder_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			int num = 0;
+			int nRet = 0;
 			if (e.Error != null)
 			{
 				string message = e.Error.Message;
-				if (!int.TryParse(message, out num))
+				if (!int.TryParse(message, out nRet))
 				{
 					BaseLog.WriteErrorLog("VELRINIXToFolderInputForm.cpp", "VELRINIX::VELRINIXToFolderInputForm::bwCreateFolder_RunWorkerCompleted", 377, message);
-					num = 9999;
+					nRet = 9999;
 				}
-				else if (num == 1802)
+				else if (nRet == 1802)
 				{
 					SessionKeeper.InitializeUserState();
 					return;
 				}
-				VELRINIXCommon.DisplayError(num);
+				VELRINIXCommon.DisplayError(nRet);
 				return;
 			}
 			if (!e.Cancelled)
@@ -506,7 +505,7 @@ namespace VELRINIX
 					base.CloseSelf(false);
 					return;
 				}
-				base.CloseSelf(true, 11);
+				base.CloseSelf(true, FormId.FromFolderInput);
 			}
 		}
 	}

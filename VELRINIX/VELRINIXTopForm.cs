@@ -83,7 +83,7 @@ namespace VELRINIX
                     // as the logout's SessionMgmtError) was requested, so the widget opens again.
                     if(VELRINIXGlobal.WidgetSettings.WidgetVisible == true && 0 == m_nOpenFormId)
                     {
-                        m_nOpenFormId = (int)FormId.WidgetOpen;
+                        m_nOpenFormId = FormId.WidgetOpen;
                     }
                 }
             }
@@ -272,7 +272,7 @@ namespace VELRINIX
                 }
 
                 // 自フォームクローズ
-                CloseSelf(false, (int)FormId.SessionMgmtError);
+                CloseSelf(false, FormId.SessionMgmtError);
             }
             finally
             {
@@ -527,7 +527,7 @@ namespace VELRINIX
                 if (m_frmWidgetSettings.ParentClose)
                 {
                     // 自フォーム終了処理（アプリケーション終了）
-                    CloseSelf(true, (int)m_frmWidgetSettings.OpenFormId);
+                    CloseSelf(true, m_frmWidgetSettings.OpenFormId);
                 }
                 else
                 {
@@ -599,7 +599,7 @@ namespace VELRINIX
                     // after a change that needs the user to sign in again.
                     if (FormId.NONE != m_frmAbout.OpenFormId)
                     {
-                        CloseSelf(false, (int)m_frmAbout.OpenFormId);
+                        CloseSelf(false, m_frmAbout.OpenFormId);
                     }
                     else
                     {
@@ -640,7 +640,7 @@ namespace VELRINIX
                 {
                     if (FormId.NONE != m_frmConnectionSettings.OpenFormId)
                     {
-                        CloseSelf(false, (int)m_frmConnectionSettings.OpenFormId);
+                        CloseSelf(false, m_frmConnectionSettings.OpenFormId);
                     }
                     else
                     {

@@ -290,7 +290,7 @@ namespace VELRINIX
 
 		public VELRINIXUploadInput2Form()
 		{
-			bool bException = false;
+			bool bSucceeded = false;
 			try
 			{
 				InitializeComponent();
@@ -305,13 +305,13 @@ namespace VELRINIX
 				btnCancel.ImageNormal = Bratadex.Drawing.Image.LoadBmp( "imgButtonCancel.png" );
 				btnCancel.ImageHover = Bratadex.Drawing.Image.LoadBmp( "imgButtonCancelOver.png" );
 
-				bException = true;
+				bSucceeded = true;
 			}
 			finally
 			{
-				// bException becomes true only once every step succeeds; if image loading throws,
+				// bSucceeded becomes true only once every step succeeds; if image loading throws,
 				// the form is disposed before the exception leaves the constructor.
-				if (bException == false)
+				if (bSucceeded == false)
 				{
 					base.Dispose( true );
 				}

@@ -336,8 +336,8 @@ namespace VELRINIX
             // ツリービューアイテムのアイコン識別子をセット
             if (cType == '1')
             {
-                ndFile.ImageIndex = 0;
-                ndFile.SelectedImageIndex = 0;
+                ndFile.ImageIndex = (int)ImageListIndex.ImageListIndexIconFolder;
+                ndFile.SelectedImageIndex = (int)ImageListIndex.ImageListIndexIconFolder;
                 // The placeholder child gives a folder node an expand glyph before its contents
                 // are known. Expanding it raises BeforeExpand, which loads the real children, and
                 // the clear step then removes this placeholder.
@@ -345,8 +345,8 @@ namespace VELRINIX
             }
             else
             {
-                ndFile.ImageIndex = 1;
-                ndFile.SelectedImageIndex = 1;
+                ndFile.ImageIndex = (int)ImageListIndex.ImageListIndexIconFile;
+                ndFile.SelectedImageIndex = (int)ImageListIndex.ImageListIndexIconFile;
             }
         }
 

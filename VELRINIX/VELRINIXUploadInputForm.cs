@@ -436,15 +436,13 @@ public class VELRINIXUploadInputForm : VELRINIXExForm
 				{
 					if (null != VELRINIXGlobal.WidgetSettings && !string.IsNullOrEmpty(VELRINIXGlobal.WidgetSettings.ToFolderId))
 					{
-						Bratadex.Velrinix.Data.FileData dataToFolderFileData = m_dataToFolderFileData;
 						nRes = Api.GetFileDetail(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId,
-							VELRINIXGlobal.WidgetSettings.ToFolderId, dataToFolderFileData);
+							VELRINIXGlobal.WidgetSettings.ToFolderId, m_dataToFolderFileData);
 					}
 					else
 					{
-						Bratadex.Velrinix.Data.FileData dataToFolderFileData = m_dataToFolderFileData;
 						nRes = Api.GetMyFolder(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData,
-							VELRINIXGlobal.LoginSessionId, dataToFolderFileData);
+							VELRINIXGlobal.LoginSessionId, m_dataToFolderFileData);
 					}
 				}
 				else

@@ -284,7 +284,7 @@ namespace VELRINIX
             }
 
             // 画面を閉じるが、アプリケーションは終了しない
-            CloseSelf(true, 6);
+            CloseSelf(true, FormId.Widget);
         }
 
         private void tsmConnectSettings_Click(object sender, EventArgs e)
@@ -310,7 +310,7 @@ namespace VELRINIX
             }
 
             // 画面を閉じるが、アプリケーションは終了しない
-            CloseSelf(true, 8);
+            CloseSelf(true, FormId.ConnectSettings);
         }
 
         private void tsmWeb_Click(object sender, EventArgs e)
@@ -428,14 +428,14 @@ namespace VELRINIX
         {
             Int32 nErrorCode = 0;
 
-            String strFbErrorCode = null;
+            String strFileId = null;
             Boolean bErrorFlag = false;
             ErrorInfo cErrorInfo;
 
             BackgroundWorker bwWork = sender as BackgroundWorker;
 
             bErrorFlag = false;
-            strFbErrorCode = String.Empty;
+            strFileId = String.Empty;
 
             // アイコンを転送中にする (UIスレッドで)
             BeginInvoke(new MethodInvoker(ChangeIconUpload));
@@ -510,7 +510,7 @@ namespace VELRINIX
                     return;
                 }
                 nErrorCode = Api.Upload(VELRINIXGlobal.ConnectSettings, VELRINIXGlobal.ClientData, VELRINIXGlobal.LoginSessionId, 
-                    VELRINIXGlobal.WidgetSettings.ToFolderId, m_aryPath[nIndex], cTagList, ref strFbErrorCode, ref bErrorFlag, cErrorInfo, bwWork);
+                    VELRINIXGlobal.WidgetSettings.ToFolderId, m_aryPath[nIndex], cTagList, ref strFileId, ref bErrorFlag, cErrorInfo, bwWork);
                 // 1803 from Api.Upload is treated as a cancellation, the same as a pending cancel,
                 // so no error is shown.
                 if (nErrorCode == 1803)
@@ -754,8 +754,7 @@ namespace VELRINIX
                     Bitmap destBmp = new Bitmap(this.Width, this.Height);
                     using (Graphics g = Graphics.FromImage(destBmp))
                     {
-                        Point drawPoint = new Point(0, 0);
-                        g.DrawImage(srcBmp, drawPoint);
+                        g.DrawImage(srcBmp, new Point(0, 0));
 
                         // ウィンドウに表示する
                         SetLayeredWindow(destBmp);
@@ -985,7 +984,7 @@ namespace VELRINIX
 
         public VELRINIXWidgetForm()
         {
-            Boolean bResume = false;
+            Boolean bSucceeded = false;
 
             try
             {
@@ -1001,13 +1000,13 @@ namespace VELRINIX
                 m_bFormMoved = true;
                 m_bHideControlBox = true;
 
-                bResume = true;
+                bSucceeded = true;
             }
             finally
             {
                 // If InitializeComponent throws, the partly built components are disposed here
                 // before the exception leaves the constructor.
-                if (!bResume)
+                if (!bSucceeded)
                 {
                     base.Dispose(true);
                 }

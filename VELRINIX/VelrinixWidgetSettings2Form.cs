@@ -254,14 +254,14 @@ namespace VELRINIX
 			// Type '1' gets image 0 and an expand placeholder. Every other type gets image 1 and
 			// no children.
 			if (cType == '1') {
-				childNode.ImageIndex = 0;
-				childNode.SelectedImageIndex = 0;
+				childNode.ImageIndex = (int)ImageListIndex.ImageListIndexIconFolder;
+				childNode.SelectedImageIndex = (int)ImageListIndex.ImageListIndexIconFolder;
 				// This dummy child makes the TreeView draw an expand mark. Opening the node raises
 				// BeforeExpand, which reloads the node and clears the dummy away.
 				childNode.Nodes.Add("...");  // ノードを開けるかどうかを示すマーク表示のため
 			} else {
-				childNode.ImageIndex = 1;
-				childNode.SelectedImageIndex = 1;
+				childNode.ImageIndex = (int)ImageListIndex.ImageListIndexIconFile;
+				childNode.SelectedImageIndex = (int)ImageListIndex.ImageListIndexIconFile;
 			}
 		}
 
