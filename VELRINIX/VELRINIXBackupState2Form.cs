@@ -45,12 +45,12 @@ namespace VELRINIX
         /// <summary>
         /// 画面切替モード：リストア状態
         /// </summary>
-        private const int ConstChangeOperationModeProcessingMenu = 4;
+        private const int ConstRestoreStateOperationModeChange = 4;
 
         /// <summary>
         /// 画面切替モード：メインメニュー
         /// </summary>
-        private const int ConstChangeOperationModeNewState = 6;
+        private const int ConstMainMenuOperationModeChange = 6;
 
         // -------------------------------------------------------------------
         // 変数
@@ -372,10 +372,10 @@ namespace VELRINIX
 
             string strDateTime;
             string strBackupFileSizeText;
-            string strHtmlStatusText;
+            string strStatusText;
             string strFileCountText;
 
-            strHtmlStatusText = null;
+            strStatusText = null;
             strBackupFileSizeText = null;
 
             //------------------------------------
@@ -434,14 +434,14 @@ namespace VELRINIX
                 // 処理中以外の場合
 
                 // ステータスの文字列を取得する
-                strHtmlStatusText = string.Empty;
-                if (!datHistoryData.GetStatusAndErrorStatusText(ref strHtmlStatusText))
+                strStatusText = string.Empty;
+                if (!datHistoryData.GetStatusAndErrorStatusText(ref strStatusText))
                 {
                     // Code 1001 means the status text could not be built.
                     nRet = 1001;
                     goto ERROR_LABEL;   // 失敗
                 }
-                DispStatus(strHtmlStatusText);
+                DispStatus(strStatusText);
             }
             else
             {
@@ -483,7 +483,7 @@ namespace VELRINIX
         {
             string strLabel;
             VELRINIXLabel htmlLabel;
-            VELRINIXLabel mtmlLabel;
+            VELRINIXLabel lblBackupRelativePath;
             VELRINIXStatusLabel statusLabel;
             Panel pnlRow;
 
@@ -512,9 +512,9 @@ namespace VELRINIX
                 {
                     if (null != m_lstSituation[i])
                     {
-                        if (null != (IDisposable)m_lstSituation[i])
+                        if (null != m_lstSituation[i])
                         {
-                            ((IDisposable)m_lstSituation[i]).Dispose();
+                            m_lstSituation[i].Dispose();
                         }
 
                         m_lstSituation[i] = null;
@@ -529,9 +529,9 @@ namespace VELRINIX
                 {
                     if (null != m_lstStatusLabel[i])
                     {
-                        if (null != (IDisposable)m_lstStatusLabel[i])
+                        if (null != m_lstStatusLabel[i])
                         {
-                            ((IDisposable)m_lstStatusLabel[i]).Dispose();
+                            m_lstStatusLabel[i].Dispose();
                         }
 
                         m_lstStatusLabel[i] = null;
@@ -703,28 +703,28 @@ namespace VELRINIX
                 nLeft = htmlLabel.Width - 1;
 
                 // バックアップ先（相対パス）
-                mtmlLabel = new VELRINIXLabel();
-                mtmlLabel.BackColor = rowBackColor;
-                mtmlLabel.AutoSize = false;
-                mtmlLabel.BorderStyle = BorderStyle.FixedSingle;
-                mtmlLabel.Font = new Drawing.Font("MS UI Gothic", 12, Drawing.FontStyle.Regular, Drawing.GraphicsUnit.Pixel, 0x80);
-                mtmlLabel.Location = new Drawing.Point(nLeft, 0);
-                mtmlLabel.Name = "lblBackupRelativePath" + nCount;
-                mtmlLabel.Size = new Drawing.Size(200, pnlRow.Height);
+                lblBackupRelativePath = new VELRINIXLabel();
+                lblBackupRelativePath.BackColor = rowBackColor;
+                lblBackupRelativePath.AutoSize = false;
+                lblBackupRelativePath.BorderStyle = BorderStyle.FixedSingle;
+                lblBackupRelativePath.Font = new Drawing.Font("MS UI Gothic", 12, Drawing.FontStyle.Regular, Drawing.GraphicsUnit.Pixel, 0x80);
+                lblBackupRelativePath.Location = new Drawing.Point(nLeft, 0);
+                lblBackupRelativePath.Name = "lblBackupRelativePath" + nCount;
+                lblBackupRelativePath.Size = new Drawing.Size(200, pnlRow.Height);
                 // In list mode the stored destination path is used. Otherwise the destination is
                 // the source path with backslashes turned into slashes.
                 if (ConstBackupStateOperationModeList == m_cOperationMode)
                 {
-                    mtmlLabel.Text = backupFileData.ToRelativePath;
+                    lblBackupRelativePath.Text = backupFileData.ToRelativePath;
                 }
                 else
                 {
-                    mtmlLabel.Text = htmlLabel.Text.Replace(@"\", "/");
+                    lblBackupRelativePath.Text = htmlLabel.Text.Replace(@"\", "/");
                 }
 
-                pnlRow.Controls.Add(mtmlLabel);
+                pnlRow.Controls.Add(lblBackupRelativePath);
 
-                nLeft = mtmlLabel.Width + nLeft - 1;
+                nLeft = lblBackupRelativePath.Width + nLeft - 1;
 
                 if (ConstBackupStateOperationModeList != m_cOperationMode)
                 {
@@ -786,7 +786,7 @@ namespace VELRINIX
 
                     if ('1' == backupFileData.Status)        // 正常終了
                     {
-                        statusLabel.SetStatus(4);
+                        statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_DONE);
                     }
                     else if ('2' == backupFileData.Status)         // 中断終了
                     {
@@ -794,35 +794,35 @@ namespace VELRINIX
                         // status from the run's history record.
                         if (false == backupFileData.ErrorStatusFlag)
                         {
-                            statusLabel.SetStatus(5, m_HistoryData.ErrorStatus);
+                            statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_ERROR, m_HistoryData.ErrorStatus);
                         }
                         else
                         {
-                            statusLabel.SetStatus(5, backupFileData.ErrorStatus);
+                            statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_ERROR, backupFileData.ErrorStatus);
                         }
                     }
                     else if ('3' == backupFileData.Status)
                     {
-                        statusLabel.SetStatus(9);
+                        statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_NOEXEC);
                     }
                     else if ('4' == backupFileData.Status)    // スキップ
                     {
-                        statusLabel.SetStatus(8);
+                        statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_NODIFF);
                     }
                     else if ('5' == backupFileData.Status)
                     {
                         if (false == backupFileData.ErrorStatusFlag)
                         {
-                            statusLabel.SetStatus(9);
+                            statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_NOEXEC);
                         }
                         else
                         {
-                            statusLabel.SetStatus(9, backupFileData.ErrorStatus);
+                            statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_NOEXEC, backupFileData.ErrorStatus);
                         }
                     }
                     else
                     {
-                        statusLabel.SetStatus(9);
+                        statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_NOEXEC);
                     }
                 }
                 else
@@ -840,7 +840,7 @@ namespace VELRINIX
                     }
                     else
                     {
-                        statusLabel.SetStatus(6);
+                        statusLabel.SetStatus(VELRINIXGlobal.ID_STATUS_WAIT);
                     }
                 }
 
@@ -1068,7 +1068,7 @@ namespace VELRINIX
             long nBackupFileSize;
 
             int nFileCount;
-            string strFolderName = null;     // フォルダ名
+            string strBasePath = null;     // 親フォルダのパス
 
             //------------------------------------
             // バックアップ元フォルダから対象のフォルダ配下のファイル、フォルダを取得する
@@ -1098,9 +1098,9 @@ namespace VELRINIX
             m_nFileSize = nBackupFileSize;
 
             // バックアップ対象とするフォルダ名の取得を行う
-            strFolderName = string.Empty;
+            strBasePath = string.Empty;
             strLastName = string.Empty;
-            nRet = Common.GetNameFromPath(m_HistoryData.FromFolder, "\\", ref strFolderName,
+            nRet = Common.GetNameFromPath(m_HistoryData.FromFolder, "\\", ref strBasePath,
                                             ref strLastName);
             if (0 != nRet)
             {
@@ -1142,7 +1142,7 @@ namespace VELRINIX
                     goto ERROR_LABEL;   // 失敗
                 }
 
-                fileData.SetBackupFileData(ref backupFileData, strFolderName);
+                fileData.SetBackupFileData(ref backupFileData, strBasePath);
 
                 // パスの長さをチェックする
                 if (260 <= backupFileData.FilePath.Length)
@@ -1370,11 +1370,11 @@ namespace VELRINIX
         {
             if (ConstBackupStateOperationModeList != m_cOperationMode)
             {
-                HideSelf(true, ConstChangeOperationModeNewState);
+                HideSelf(true, ConstMainMenuOperationModeChange);
             }
             else
             {
-                CloseSelf(true, ConstChangeOperationModeNewState);
+                CloseSelf(true, ConstMainMenuOperationModeChange);
             }
         }
 
@@ -1426,11 +1426,11 @@ namespace VELRINIX
         {
             if (ConstBackupStateOperationModeList != m_cOperationMode)
             {
-                HideSelf(true, ConstChangeOperationModeProcessingMenu);
+                HideSelf(true, ConstRestoreStateOperationModeChange);
             }
             else
             {
-                CloseSelf(true, ConstChangeOperationModeProcessingMenu);
+                CloseSelf(true, ConstRestoreStateOperationModeChange);
             }
         }
         /// <summary>
@@ -1609,14 +1609,14 @@ namespace VELRINIX
                 //
                 worker.ReportProgress(0, new object[] { -1 });
             }
-            catch (Exception e3)
+            catch (Exception ex)
             {
                 // Errors leave this worker as exceptions whose message is the numeric code.
                 // RunWorkerCompleted parses it back.
-                nRet = Convert.ToInt32(e3.Message);
+                nRet = Convert.ToInt32(ex.Message);
 
                 // ログに記録する
-                BaseLog.WriteErrorLogWithException("VELRINIXBackupState2Form.cpp", "VELRINIX::VELRINIXBackupState2Form::bwAutobackupHistoryDetail_DoWork", 255, BaseError.GetErrorMessage(nRet), e3);
+                BaseLog.WriteErrorLogWithException("VELRINIXBackupState2Form.cpp", "VELRINIX::VELRINIXBackupState2Form::bwAutobackupHistoryDetail_DoWork", 255, BaseError.GetErrorMessage(nRet), ex);
 
                 goto ERROR_LABEL;
             }
@@ -1636,9 +1636,9 @@ namespace VELRINIX
             if (null != m_BackupHistoryFileList)
             {
                 m_BackupHistoryFileList.Clear();
-                if (null != (IDisposable)m_BackupHistoryFileList)
+                if (null != m_BackupHistoryFileList)
                 {
-                    ((IDisposable)m_BackupHistoryFileList).Dispose();
+                    m_BackupHistoryFileList.Dispose();
                 }
                 m_BackupHistoryFileList = null;
             }
@@ -1667,7 +1667,7 @@ namespace VELRINIX
             m_nFileCount = nLength;
             // The page count rounds up and is at least 1. For example, 250 entries gives 2 + 1 = 3
             // pages, and 0 entries gives 1 page.
-            nPageCount = (int)(nLength / 100);
+            nPageCount = nLength / 100;
             m_nPageCount = nPageCount;
             if (0 != nLength % 100)
             {
@@ -1684,7 +1684,7 @@ namespace VELRINIX
             // error status 0.
             while (nCount < m_nFileCount)
             {
-                m_lstStatusValue.Add(9);
+                m_lstStatusValue.Add(VELRINIXGlobal.ID_STATUS_NOEXEC);
                 m_lstErrorStatusValue.Add(0);
 
                 ++nCount;
@@ -1835,11 +1835,11 @@ namespace VELRINIX
                     {
                         // The saved status and error status are indexed by absolute file index.
                         // DispFileList reads them back when a page is rebuilt.
-                        m_lstStatusValue[progressData.FileIndex] = (int)progressData.StatusLabelStatus;
+                        m_lstStatusValue[progressData.FileIndex] = progressData.StatusLabelStatus;
                     }
                     if (m_lstErrorStatusValue != null)
                     {
-                        m_lstErrorStatusValue[progressData.FileIndex] = (int)progressData.StatusLabelErrorStatus;
+                        m_lstErrorStatusValue[progressData.FileIndex] = progressData.StatusLabelErrorStatus;
                     }
                 }
                     break;
@@ -1962,10 +1962,10 @@ namespace VELRINIX
             {
                 // Worker errors carry the numeric code as the exception message. A message that is
                 // not a number ends as code 9999 without any history update.
-                VELRINIXBackupStateException fe = e.Error as VELRINIXBackupStateException;
+                VELRINIXBackupStateException ex = e.Error as VELRINIXBackupStateException;
                 // エラーコード
                 strError = e.Error.Message;
-                List<int> lstErrors = fe.OccurredErrors;
+                List<int> lstErrors = ex.OccurredErrors;
                 if (!Int32.TryParse(strError, out nErrorCode))
                 {
                     nRet = 9999;
@@ -2309,8 +2309,7 @@ namespace VELRINIX
             {
                 bForceExit = true;
             }
-            BackupCompleteEventArgs bce = new BackupCompleteEventArgs(bForceExit);
-            raise_BackupCompleted(this, bce);
+            raise_BackupCompleted(this, new BackupCompleteEventArgs(bForceExit));
             // After a run the form acts as a list screen, so closing it really closes instead of
             // hiding.
             m_cOperationMode = ConstBackupStateOperationModeList;
@@ -2338,13 +2337,13 @@ namespace VELRINIX
 
            m_strClientAutobackupId = String.Empty;
 
-           if( null != (IDisposable)m_BackupHistoryFileList )
+           if( null != m_BackupHistoryFileList )
            {
                m_BackupHistoryFileList.Clear();
 
-               if( null != (IDisposable)m_BackupHistoryFileList )
+               if( null != m_BackupHistoryFileList )
                {
-                   ((IDisposable)m_BackupHistoryFileList).Dispose();
+                   m_BackupHistoryFileList.Dispose();
                }
                m_BackupHistoryFileList = null;
            }

@@ -64,7 +64,7 @@ namespace VELRINIX
 		// 1回のダウンロードサイズ（2MB）
 		private const long BACKUP_FILE_READ_DATA_MAX = 2097152L;
 		// データファイルの文字コード
-		private const DatEncoding DEFAULT_TEXT_ENCODING = (DatEncoding)1;
+		private const DatEncoding DEFAULT_TEXT_ENCODING = DatEncoding.UTF8;
 
 		// エラーコード
 		private const int BASE_E_SUCCESS = 0;
@@ -143,7 +143,7 @@ namespace VELRINIX
 		private void VELRINIXRestoreState2Form_FormClosing(object sender, FormClosingEventArgs e) {
 			// 復元終了前は閉じずに非表示にする
 			if ('4' != m_cOperationMode) {
-				HideSelf(true, 0);
+				HideSelf(true, FormId.NONE);
 				e.Cancel = true;
 			}
 		}
@@ -176,9 +176,9 @@ namespace VELRINIX
 		{
 			if ('4' != m_cOperationMode)
 			{
-				HideSelf(true, 6);
+				HideSelf(true, FormId.Widget);
 			} else {
-				CloseSelf(true, 6);
+				CloseSelf(true, FormId.Widget);
 			}
 		}
 
@@ -191,9 +191,9 @@ namespace VELRINIX
 		{
 			if ('4' != m_cOperationMode)
 			{
-				HideSelf(true, 1);
+				HideSelf(true, FormId.BackupSetting);
 			} else {
-				CloseSelf(true, 1);
+				CloseSelf(true, FormId.BackupSetting);
 			}
 		}
 
@@ -206,9 +206,9 @@ namespace VELRINIX
 		{
 			if ('4' != m_cOperationMode)
 			{
-				HideSelf(true, 2);
+				HideSelf(true, FormId.BackupState);
 			} else {
-				CloseSelf(true, 2);
+				CloseSelf(true, FormId.BackupState);
 			}
 		}
 
@@ -221,9 +221,9 @@ namespace VELRINIX
 		{
 			if ('4' != m_cOperationMode)
 			{
-				HideSelf(true, 3);
+				HideSelf(true, FormId.RestoreSetting);
 			} else {
-				CloseSelf(true, 3);
+				CloseSelf(true, FormId.RestoreSetting);
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace VELRINIX
 		/// <param name="e">イベントの引数</param>
 		private void btnBack_Click(object sender, EventArgs e) {
 			if ('4' != m_cOperationMode) {
-				HideSelf(false, 0);
+				HideSelf(false, FormId.NONE);
 			} else {
 				CloseSelf(false);
 			}
@@ -265,7 +265,7 @@ namespace VELRINIX
 				// nullを代入してからでないと、メモリリークになってしまう
 				if (null != m_datRestoreHistoryFileList)
 				{
-					((IDisposable)m_datRestoreHistoryFileList).Dispose();
+					m_datRestoreHistoryFileList.Dispose();
 					m_datRestoreHistoryFileList = null;
 				}
 				// 復元履歴ファイルリストを作成
@@ -439,14 +439,14 @@ namespace VELRINIX
 			int nIndex;
 			BackupFileData datBackupFileData;
 			string[] lstChild;
-			string temppath;
+			string strTargetPath;
 			int count;
 			BinaryData bin = null;
 			System.IO.FileStream fs = null;
 			string strNowDateFile = null;
 			string strNowDate = null;
-			Exception e1 = null;
-			Exception e2 = null;
+			Exception exWrite = null;
+			Exception exOpen = null;
 
 			try
 			{
@@ -584,7 +584,7 @@ namespace VELRINIX
 						datBackupFileData.Status = RESTORE_HISTORY_FILESTATUS_RESTORING;
 						datBackupFileData.Target = true;
 
-						temppath = m_datHistoryData.ToFolder;
+						strTargetPath = m_datHistoryData.ToFolder;
 						// FileRelativePath uses ':' between path levels. Each level is checked
 						// before any folder is made, so a bad name creates nothing at the target.
 						lstChild = datBackupFileData.FileRelativePath.Split(':');
@@ -604,10 +604,10 @@ namespace VELRINIX
 						// is made below as either a folder or a file, depending on FolderFlag.
 						for(count=0; count < lstChild.Length; count++)
 						{
-							temppath += "\\" + lstChild[count];
+							strTargetPath += "\\" + lstChild[count];
 							// フォルダ作成
-							if((lstChild.Length-1) > count && Path.FileExist(temppath) == false
-							  && Path.MkDir(temppath) == false){
+							if((lstChild.Length-1) > count && Path.FileExist(strTargetPath) == false
+							  && Path.MkDir(strTargetPath) == false){
 								ret = USER_E_CREATE_FOLDER;
 								BaseLog.WriteErrorLog("VELRINIXRestoreState2Form.cpp",
 													"VELRINIX::VELRINIXRestoreState2Form::bwRestore_DoWork",
@@ -619,8 +619,8 @@ namespace VELRINIX
 
 						if(datBackupFileData.FolderFlag == true)
 						{
-							if (Path.FileExist(temppath) == false
-							 && Path.MkDir(temppath) == false)
+							if (Path.FileExist(strTargetPath) == false
+							 && Path.MkDir(strTargetPath) == false)
 							{
 								ret = USER_E_CREATE_FOLDER;
 								BaseLog.WriteErrorLog("VELRINIXRestoreState2Form.cpp",
@@ -662,7 +662,7 @@ namespace VELRINIX
 
 							// ファイルサイズから分割ダウンロードの回数を求める（2MBずつ）
 							long i64FileSize;
-							long i64MaxDataSize;
+							long i64PieceCount;
 							long i64Index;
 							long i64Offset;
 							int nPercent;
@@ -673,18 +673,18 @@ namespace VELRINIX
 							// example, 5,242,880 bytes is 2 whole pieces plus a 1,048,576-byte
 							// remainder, so 3 downloads. A zero-byte file still gets one download,
 							// so an empty temporary file is created and renamed into place.
-							i64MaxDataSize = (i64FileSize / BACKUP_FILE_READ_DATA_MAX);
-							if ((0 == i64MaxDataSize) && (0 == i64FileSize))
+							i64PieceCount = (i64FileSize / BACKUP_FILE_READ_DATA_MAX);
+							if ((0 == i64PieceCount) && (0 == i64FileSize))
 							{
-								i64MaxDataSize = 1;
+								i64PieceCount = 1;
 							} else {
 								if (i64FileSize % BACKUP_FILE_READ_DATA_MAX != 0)
 								{
-									i64MaxDataSize += 1;
+									i64PieceCount += 1;
 								}
 							}
 
-							for (i64Index = 0; i64Index < i64MaxDataSize; i64Index++)
+							for (i64Index = 0; i64Index < i64PieceCount; i64Index++)
 							{
 								// 処理中止
 								if (worker.CancellationPending || VELRINIXGlobal.ExitDoing)
@@ -729,13 +729,13 @@ namespace VELRINIX
 								}
 								catch(Exception e3)
 								{
-									e2 = e3;
-									Debug.WriteLine(e2);
+									exOpen = e3;
+									Debug.WriteLine(exOpen);
 									ret = USER_E_OPEN_RESTORE_TMPFILE;
 									BaseLog.WriteFileErrorLogWithException("VELRINIXRestoreState2Form.cpp",
 										"VELRINIX::VELRINIXRestoreState2Form::bwRestore_DoWork",
 										590,
-										BaseError.GetErrorMessage(USER_E_OPEN_RESTORE_TMPFILE), e2, tmpPath);
+										BaseError.GetErrorMessage(USER_E_OPEN_RESTORE_TMPFILE), exOpen, tmpPath);
 									return ret;
 								}
 								try{
@@ -743,15 +743,15 @@ namespace VELRINIX
 								}
 								catch(Exception e3)
 								{
-									e1 = e3;
+									exWrite = e3;
 									fs.Close();
 									fs = null;
-									Debug.WriteLine(e1);
+									Debug.WriteLine(exWrite);
 									ret = USER_E_WRITE_RESTORE_TMPFILE;
 									BaseLog.WriteFileErrorLogWithException("VELRINIXRestoreState2Form.cpp",
 										"VELRINIX::VELRINIXRestoreState2Form::bwRestore_DoWork",
 										603,
-										BaseError.GetErrorMessage(USER_E_WRITE_RESTORE_TMPFILE), e1, tmpPath);
+										BaseError.GetErrorMessage(USER_E_WRITE_RESTORE_TMPFILE), exWrite, tmpPath);
 									return ret;
 								}
 								fs.Close();
@@ -762,12 +762,12 @@ namespace VELRINIX
 
 								if (null != bin)
 								{
-									((IDisposable)bin).Dispose();
+									bin.Dispose();
 									bin = null;
 								}
 
 								// 進捗率（ダウンロード中は最大99）
-								nPercent = (int)(((i64Index + 1) * 100) / i64MaxDataSize);
+								nPercent = (int)(((i64Index + 1) * 100) / i64PieceCount);
 								if (99 < nPercent)
 								{
 									nPercent = 99;
@@ -778,9 +778,9 @@ namespace VELRINIX
 							}
 
 							// 対象ファイルが存在する場合は削除する
-							if (Path.FileExist(temppath))
+							if (Path.FileExist(strTargetPath))
 							{
-								if(Path.Unlink(temppath) == false)
+								if(Path.Unlink(strTargetPath) == false)
 								{
 									ret = USER_E_DELETE_TARGETFILE;
 									BaseLog.WriteErrorLog("VELRINIXRestoreState2Form.cpp",
@@ -791,7 +791,7 @@ namespace VELRINIX
 								}
 							}
 							// 一時ファイルを対象ファイルにリネーム
-							if(Path.Rename(tmpPath, temppath) == false)
+							if(Path.Rename(tmpPath, strTargetPath) == false)
 							{
 								ret = USER_E_CREATE_TARGETFILE;
 								BaseLog2.WriteErrorLog("VELRINIXRestoreState2Form.cpp",
@@ -799,13 +799,13 @@ namespace VELRINIX
 													638,
 													BaseError.GetErrorMessage(USER_E_CREATE_TARGETFILE),
 													null,
-													"tmpPath", tmpPath, "filepath", temppath);
+													"tmpPath", tmpPath, "filepath", strTargetPath);
 								return ret;
 							}
 						}
 
 						// ファイル属性・日時をバックアップ時の値に戻す
-						ret = Bratadex.Velrinix.Utils.Common.SetFileAttribute(temppath,
+						ret = Bratadex.Velrinix.Utils.Common.SetFileAttribute(strTargetPath,
 													datBackupFileData.LastAccess,
 													datBackupFileData.LastModified,
 													datBackupFileData.HiddenFlag,
@@ -848,7 +848,7 @@ namespace VELRINIX
 			{
 				if(bin != null)
 				{
-					((IDisposable)bin).Dispose();
+					bin.Dispose();
 				}
 			}
 		}
@@ -1540,7 +1540,7 @@ namespace VELRINIX
 					} else if (RESTORE_HISTORY_FILESTATUS_RESTORING == m_datRestoreHistoryFileList.BackupFileDataList[nRow].Status) {
 						// In finished mode, a file still marked restoring is shown as failed,
 						// together with the run's error status.
-						m_lstStatusLabel[nRow - nStartIndex].SetStatus(DISPLAY_STATUS_FAILED, (int)m_datHistoryData.ErrorStatus);
+						m_lstStatusLabel[nRow - nStartIndex].SetStatus(DISPLAY_STATUS_FAILED, m_datHistoryData.ErrorStatus);
 					} else {
 						m_lstStatusLabel[nRow - nStartIndex].SetStatus(DISPLAY_STATUS_NONE);
 					}
@@ -1605,9 +1605,9 @@ namespace VELRINIX
 		private void DispStatus(int nFileCount, int nCompletedFileCount, double dElapsedTime, long nFileSize, long nCompletedFileSize)
 		{
 			// 残り時間
-			string strRestored;
+			string strRestOfTime;
 			// 経過時間
-			string strText;
+			string strElapsedTime;
             Int64 i64ElapsedTime;
             Int64 i64Remain;
             Int64 i64Speed;
@@ -1617,7 +1617,7 @@ namespace VELRINIX
 
 
 			// 初期化
-			strText = "";
+			strElapsedTime = "";
 			// 経過時間
 			i64ElapsedTime = (Int64)dElapsedTime;
 			i64Remain = i64ElapsedTime;
@@ -1629,8 +1629,8 @@ namespace VELRINIX
 				hour = (int)(mod / 60 / 60);
 				if (0 < hour)
 				{
-					strText += hour.ToString() + "時間";
-					mod = (Int64)(mod - (hour * 3600));
+					strElapsedTime += hour.ToString() + "時間";
+					mod = mod - (hour * 3600);
 				}
 			}
 			if (60 <= i64ElapsedTime)
@@ -1638,27 +1638,27 @@ namespace VELRINIX
 				min = (int)(mod / 60);
 				if (0 < min)
 				{
-					strText += min.ToString() + "分";
-					mod = (Int64)(mod - (min * 60));
+					strElapsedTime += min.ToString() + "分";
+					mod = mod - (min * 60);
 				}
 			}
-			strText += mod + "秒";
+			strElapsedTime += mod + "秒";
 
 			// 残り時間
-			strRestored = "";
+			strRestOfTime = "";
 			// Once every file is counted as done, the remaining time shows "-". Before any bytes
 			// arrive, it shows "計算中...".
 			if (nFileCount <= nCompletedFileCount)
 			{
-				strRestored += "-";
+				strRestOfTime += "-";
 			} else {
 				if (0 < nCompletedFileSize && 0 < i64ElapsedTime)
 				{
 					// 平均速度
-					i64Speed = (Int64)(nCompletedFileSize / i64ElapsedTime);
+					i64Speed = nCompletedFileSize / i64ElapsedTime;
 					if (0 < i64Speed)
 					{
-						i64Remain = (Int64)(nFileSize / i64Speed);
+						i64Remain = nFileSize / i64Speed;
 					} else {
 						i64Remain = (Int64)0;
 					}
@@ -1667,15 +1667,15 @@ namespace VELRINIX
 					{
 						i64Remain = 60;
 					}
-					strRestored += "約";
+					strRestOfTime += "約";
 					mod = i64Remain;
 					if (3600 <= i64Remain)
 					{
 						hour = (int)(mod / 60 / 60);
 						if (0 < hour)
 						{
-							strRestored += hour.ToString() + "時間";
-							mod = (Int64)(mod - (hour * 3600));
+							strRestOfTime += hour.ToString() + "時間";
+							mod = mod - (hour * 3600);
 						}
 					}
 					if (60 <= i64Remain)
@@ -1683,23 +1683,23 @@ namespace VELRINIX
 						min = (int)(mod / 60);
 						if (0 < min)
 						{
-							strRestored += min.ToString() + "分";
-							mod = (Int64)(mod - (min * 60));
+							strRestOfTime += min.ToString() + "分";
+							mod = mod - (min * 60);
 						}
 					}
-					strRestored += mod + "秒...";
+					strRestOfTime += mod + "秒...";
 				} else {
-					strRestored += "計算中...";
+					strRestOfTime += "計算中...";
 				}
 			}
 
-			if (0 < strRestored.Length)
+			if (0 < strRestOfTime.Length)
 			{
 				lblStatus.Text = "現在" + nFileCount + "ファイル中" + nCompletedFileCount + "ファイルが完了しています。　　　　　"
-								 + "経過時間：" + strText + " ／ " + "残り時間：" + strRestored;
+								 + "経過時間：" + strElapsedTime + " ／ " + "残り時間：" + strRestOfTime;
 			} else {
 				lblStatus.Text = "現在" + nFileCount + "ファイル中" + nCompletedFileCount + "ファイルが完了しています。　　　　　"
-								 + "経過時間：" + strText;
+								 + "経過時間：" + strElapsedTime;
 			}
 			pnlHistoryDetailList.Focus();
 		}
@@ -1795,8 +1795,7 @@ namespace VELRINIX
 			{
 				VELRINIXCommon.DisplayError(ret);
 			} else {
-				int nBackupFileDataCount = datRestoreHistoryFileList.BackupFileDataCountOnLoad;
-				m_datHistoryData.FileCount = nBackupFileDataCount;
+				m_datHistoryData.FileCount = datRestoreHistoryFileList.BackupFileDataCountOnLoad;
 
 				// ページ数
 				m_nPage = 1;
@@ -2520,7 +2519,7 @@ namespace VELRINIX
 					m_datHistoryData = null;
 					if (null != m_datRestoreHistoryFileList)
 					{
-						((IDisposable)m_datRestoreHistoryFileList).Dispose();
+						m_datRestoreHistoryFileList.Dispose();
 						m_datRestoreHistoryFileList = null;
 					}
 					m_lstSituation = null;

@@ -34,7 +34,7 @@ namespace VELRINIX.Xml.CheckLogin
             {
                 Bratadex.Utils.BaseLog.WriteErrorLogWithException(
                     "Utils/XmlData.h",
-                    "VELRINIX::Xml::CheckLogin::Root::Load", 40, Bratadex.Utils.BaseError.GetErrorMessage(1316), objException);
+                    "VELRINIX::Xml::CheckLogin::Root::Load", 40, Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse), objException);
 
                 System.Diagnostics.Debug.WriteLine(objException);
                 return null;

@@ -38,7 +38,7 @@ namespace VELRINIX.Xml.Error
             {
                 Bratadex.Utils.BaseLog.WriteErrorLogWithException(
                     "Utils/XmlData.h",
-                    "VELRINIX::Xml::Error::Root::Load", 44, Bratadex.Utils.BaseError.GetErrorMessage(1316), objException);
+                    "VELRINIX::Xml::Error::Root::Load", 44, Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse), objException);
 
                 System.Diagnostics.Debug.WriteLine(objException);
                 return null;

@@ -43,7 +43,7 @@ namespace VELRINIX.Xml.FileList
                 // the causes apart.
                 Bratadex.Utils.BaseLog.WriteErrorLogWithException(
                     "c:\\users\\developer\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
-                    "VELRINIX::Xml::FileList::Root::Load", 1340, Bratadex.Utils.BaseError.GetErrorMessage(1316), objException);
+                    "VELRINIX::Xml::FileList::Root::Load", 1340, Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse), objException);
 
                 System.Diagnostics.Debug.WriteLine(objException);
                 return null;

@@ -36,7 +36,7 @@ namespace VELRINIX.Xml.Folder
                 // The exception is logged, written to debug output and swallowed.
                 Bratadex.Utils.BaseLog.WriteErrorLogWithException(
                     "c:\\users\\developer\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
-                    "VELRINIX::Xml::Folder::Root::Load", 2009, Bratadex.Utils.BaseError.GetErrorMessage(1316), objException);
+                    "VELRINIX::Xml::Folder::Root::Load", 2009, Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse), objException);
 
                 System.Diagnostics.Debug.WriteLine(objException);
                 return null;

@@ -27,18 +27,18 @@ namespace VELRINIX.Xml.Login
         /// <returns>ロード内容</returns>
         public static Root Load(string strXml)
         {
-            Root m = null;
+            Root objResult = null;
 
             // Any failure, including a null strXml (StringReader rejects it) or malformed XML, is
             // logged and yields null. Callers must check for null before using the result.
             try
             {
                 // XML解析開始
-                StringReader r = new StringReader(strXml);
+                StringReader objStream = new StringReader(strXml);
                 // The parameterless constructor runs first and calls Clear, so any element missing
                 // from the reply stays an empty string, not null. The root element must be
                 // "response", or deserialization throws and is handled below.
-                m = new XmlSerializer(typeof(Root)).Deserialize(r) as Root;
+                objResult = new XmlSerializer(typeof(Root)).Deserialize(objStream) as Root;
 
             }
             catch (Exception e)
@@ -53,7 +53,7 @@ namespace VELRINIX.Xml.Login
                 return null;
             }
 
-            return m;
+            return objResult;
         }
 
         /// <summary>

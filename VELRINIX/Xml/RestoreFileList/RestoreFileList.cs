@@ -311,7 +311,7 @@ namespace VELRINIX.Xml.RestoreFileList
                 // Logged, written to debug output and swallowed.
                 Bratadex.Utils.BaseLog.WriteErrorLogWithException(
                     "c:\\users\\developer\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
-                    "VELRINIX::Xml::RestoreFileList::Root::Load", 1914, Bratadex.Utils.BaseError.GetErrorMessage(1316), objException);
+                    "VELRINIX::Xml::RestoreFileList::Root::Load", 1914, Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse), objException);
 
                 System.Diagnostics.Debug.WriteLine(objException);
                 return null;

@@ -176,7 +176,7 @@ namespace VELRINIX.Xml.RestorePointList
                 // Logged, written to debug output and swallowed. No exception reaches the caller.
                 Bratadex.Utils.BaseLog.WriteErrorLogWithException(
                     "c:\\users\\developer\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
-                    "VELRINIX::Xml::RestorePointList::Root::Load", 1691, Bratadex.Utils.BaseError.GetErrorMessage(1316), objException);
+                    "VELRINIX::Xml::RestorePointList::Root::Load", 1691, Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse), objException);
 
                 System.Diagnostics.Debug.WriteLine(objException);
                 return null;

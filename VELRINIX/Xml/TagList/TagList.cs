@@ -188,7 +188,7 @@ namespace VELRINIX.Xml.TagList
                 // The exception is logged and written to debug output, then swallowed.
                 Bratadex.Utils.BaseLog.WriteErrorLogWithException(
                     "c:\\users\\developer\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
-                    "VELRINIX::Xml::TagList::Root::Load", 1524, Bratadex.Utils.BaseError.GetErrorMessage(1316), objException);
+                    "VELRINIX::Xml::TagList::Root::Load", 1524, Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse), objException);
 
                 System.Diagnostics.Debug.WriteLine(objException);
                 return null;

@@ -55,7 +55,7 @@ namespace VELRINIX.Xml.Usage
                     "c:\\users\\devuser\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
                     "VELRINIX::Xml::Usage::Root::Load",
                     157,
-                    Bratadex.Utils.BaseError.GetErrorMessage(1316),
+                    Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse),
                     oError
                 );
 
@@ -503,7 +503,7 @@ namespace VELRINIX.Xml.Message
                     "c:\\users\\devuser\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
                     "VELRINIX::Xml::Message::Root::Load",
                     464,
-                    Bratadex.Utils.BaseError.GetErrorMessage(1316),
+                    Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse),
                     oError
                 );
 
@@ -626,7 +626,7 @@ namespace VELRINIX.Xml.Version
                     "c:\\users\\devuser\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
                     "VELRINIX::Xml::Version::Root::Load",
                     538,
-                    Bratadex.Utils.BaseError.GetErrorMessage(1316),
+                    Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse),
                     oError
                 );
 
@@ -1091,7 +1091,7 @@ namespace VELRINIX.Xml.FileDetail
                     "c:\\users\\devuser\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
                     "VELRINIX::Xml::FileDetail::Root::Load",
                     861,
-                    Bratadex.Utils.BaseError.GetErrorMessage(1316),
+                    Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse),
                     oError
                 );
 
@@ -1216,7 +1216,7 @@ namespace VELRINIX.Xml.SetUploadFolder
                     "c:\\users\\devuser\\repos\\wfbs.pctool.win\\src\\velrinix\\syvario\\Utils/XmlData.h",
                     "VELRINIX::Xml::SetUploadFolder::Root::Load",
                     935,
-                    Bratadex.Utils.BaseError.GetErrorMessage(1316),
+                    Bratadex.Utils.BaseError.GetErrorMessage(Bratadex.Utils.BaseError.ErrorCode.Flets_XmlParse),
                     oError
                 );
 
