@@ -173,7 +173,7 @@ namespace VELRINIX.Xml.AutobackupEnd
     }
 
     /// <summary>
-    /// XmDL出力用ルートクラス
+    /// XML出力用ルートクラス
     /// </summary>
     [XmlRoot("response")]
     public class Root : IDisposable

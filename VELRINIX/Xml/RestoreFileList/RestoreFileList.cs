@@ -268,7 +268,7 @@ namespace VELRINIX.Xml.RestoreFileList
     }
 
     /// <summary>
-    /// XmDL出力用ルートクラス
+    /// XML出力用ルートクラス
     /// </summary>
     [XmlRoot("response")]
     public class Root : IDisposable

@@ -146,7 +146,7 @@ namespace VELRINIX.Xml.RestorePointList
     }
 
     /// <summary>
-    /// XmDL出力用ルートクラス
+    /// XML出力用ルートクラス
     /// </summary>
     [XmlRoot("response")]
     public class Root : IDisposable

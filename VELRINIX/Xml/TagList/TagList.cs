@@ -158,7 +158,7 @@ namespace VELRINIX.Xml.TagList
     }
 
     /// <summary>
-    /// XmDL出力用ルートクラス
+    /// XML出力用ルートクラス
     /// </summary>
     [XmlRoot("response")]
     public class Root : IDisposable

@@ -6,7 +6,7 @@ using System.IO;
 namespace VELRINIX.Xml.Upload
 {
     /// <summary>
-    /// XmDL出力用ルートクラス
+    /// XML出力用ルートクラス
     /// </summary>
     [XmlRoot("response")]
     public class Root : IDisposable
