@@ -83,6 +83,9 @@ namespace VELRINIX.Tests
                 Assert.True(Ui.PumpUntil(() => null == VELRINIXGlobal.NoticeForm));
                 LogIn();
                 Assert.True(VELRINIXGlobal.NoticeList.CheckRead(strId));
+                // A copy of the list has its own read list: disposing the copy leaves the source's.
+                new Bratadex.Velrinix.Data.NoticeList(VELRINIXGlobal.NoticeList).Dispose();
+                Assert.True(VELRINIXGlobal.NoticeList.CheckRead(strId));
                 FetchAndFindNothing();
                 Assert.Empty(ui.Messages);
             }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using Bratadex.Utils;
 using Bratadex.TeltaNix;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace Bratadex.Velrinix.Data
@@ -51,14 +52,15 @@ namespace Bratadex.Velrinix.Data
 		}
 
 		/// <summary>
-		/// The list is emptied and refilled, so it ends up holding the same element references as
-		/// the source.
+		/// The lists are emptied and refilled, so they end up holding the same element references
+		/// as the source's.
 		/// </summary>
 		public NoticeList op_Assign(NoticeList data)
 		{
 			m_lstNoticeData.Clear();
 			m_lstNoticeData.AddRange(data.m_lstNoticeData);
-			m_ReadNotice = data.m_ReadNotice;
+			m_ReadNotice.Clear();
+			m_ReadNotice.ReadNoticeDataList.AddRange(data.m_ReadNotice.ReadNoticeDataList);
 			return this;
 		}
 
@@ -78,7 +80,7 @@ namespace Bratadex.Velrinix.Data
 					return false;
 				}
 			}
-			return m_ReadNotice == data.m_ReadNotice;
+			return m_ReadNotice.ReadNoticeDataList.SequenceEqual(data.m_ReadNotice.ReadNoticeDataList);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
