@@ -56,7 +56,8 @@ namespace VELRINIX
 			// 閉じる時キャンセル
 			cBackgroundworker = bwTag;
 			// Cancellation only sets CancellationPending; DoWork checks it just once, before
-			// starting, so a running fetch still finishes.
+			// starting, so a running fetch still finishes, and its completion finds the form
+			// disposed.
 			if (null != cBackgroundworker && cBackgroundworker.IsBusy)
 			{
 				bwTag.CancelAsync();
@@ -171,9 +172,15 @@ namespace VELRINIX
 				}
 
 			}
-			else if (e.Cancelled)
+			else if (e.Cancelled || IsDisposed)
 			{
-				// 非同期にキャンセル
+				// 非同期にキャンセル; a dialog closed during the fetch is disposed already, and its
+				// Dispose left the list to be released here.
+				if (IsDisposed && null != m_lstRecentUsedTagData)
+				{
+					m_lstRecentUsedTagData.Dispose();
+					m_lstRecentUsedTagData = null;
+				}
 				CloseSelf( false );
 				return;
 			}
@@ -265,8 +272,8 @@ namespace VELRINIX
 			}
 
 			// Box i matches tag i of m_lstRecentUsedTagData; the list must not change between
-			// DispTagList and this call.
-			for (i = 0; i < m_lstRecentUsedTagData.Count; i++)
+			// DispTagList and this call. Before DispTagList has drawn the boxes, nothing is ticked.
+			for (i = 0; null != m_lstRecentUsedTagData && i < m_lstRecentUsedTagData.Count && null != m_aryTagCheckBox[i]; i++)
 			{
 				if (m_aryTagCheckBox[i].Checked)
 				{
@@ -331,8 +338,9 @@ namespace VELRINIX
 			{
 				try
 				{
-					// ハンドル解放
-					if (null != m_lstRecentUsedTagData)
+					// ハンドル解放; while the tag fetch runs, its worker still fills the list and
+					// reads the array, and the fetch's completion releases the list.
+					if (null != m_lstRecentUsedTagData && !bwTag.IsBusy)
 					{
 						m_lstRecentUsedTagData.Dispose();
 						m_lstRecentUsedTagData = null;
@@ -347,7 +355,7 @@ namespace VELRINIX
 					}
 
 					// 配列削除処理
-					if (null != m_aryTagCheckBox)
+					if (null != m_aryTagCheckBox && !bwTag.IsBusy)
 					{
 						for (int i = 0; i < m_aryTagCheckBox.Length; i++)
 						{

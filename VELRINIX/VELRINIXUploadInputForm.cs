@@ -610,12 +610,11 @@ public class VELRINIXUploadInputForm : VELRINIXExForm
 				VELRINIXGlobal.WidgetSettings.ToFolderId = m_frmUploadInput3.GetSelectedFileId();
 
 				// The new destination is saved before the path is reloaded; if saving fails, the
-				// method returns and the sub-dialog is neither disposed nor cleared.
+				// error is shown and the path of the destination in use is still reloaded.
 				nRes = Bratadex.Velrinix.Utils.Dat.SaveWidgetSettings(DatEncoding.UTF8, VELRINIXGlobal.LoginData.AccountId, VELRINIXGlobal.WidgetSettings);
 				if (0 != nRes)
 				{
 					VELRINIXCommon.DisplayError(nRes);
-					return;
 				}
 
 				// Clearing the path shows that the background load is in progress;

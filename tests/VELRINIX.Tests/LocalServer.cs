@@ -31,6 +31,14 @@ namespace VELRINIX.Tests
             Transmission.BaseUrl = "http://127.0.0.1:" + Port + "/";
         }
 
+        /// <summary>Holds every request (the server's lock) on this thread until Monitor.Exit on the object returned.</summary>
+        public object Hold()
+        {
+            object objLock = typeof(StorageServer).GetField("m_objLock", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(m_objServer);
+            System.Threading.Monitor.Enter(objLock);
+            return objLock;
+        }
+
         public void Dispose()
         {
             m_objServer.Dispose();

@@ -189,5 +189,51 @@ namespace VELRINIX.Tests
                 Assert.Empty(ui.Messages);
             }
         }
+
+        [Fact]
+        public void PickersOpenAgainAfterAFailedSaveOrAClickDuringTheTagFetch()
+        {
+            string strSettings = string.Empty;
+            Assert.True(Bratadex.TeltaNix.Path.GetFilePath(VELRINIXGlobal.LoginData.AccountId, string.Empty, typeof(WidgetSettings), DatEncoding.UTF8, ref strSettings));
+            using (Ui ui = new Ui())
+            using (VELRINIXUploadInputForm dialog = new VELRINIXUploadInputForm())
+            {
+                dialog.Show();
+                Idle(dialog);
+
+                // The picked destination can't be saved (a folder stands where the settings file goes): the error shows, and the picker opens again.
+                File.Delete(strSettings);
+                Directory.CreateDirectory(strSettings);
+                Click(dialog, "btnSelectFolder");
+                VELRINIXUploadInput3Form picker = Shown<VELRINIXUploadInput3Form>();
+                Idle(picker, "bwFileList");
+                TreeView tv = Ctl<TreeView>(picker, "tvFileList");
+                tv.SelectedNode = tv.Nodes.Cast<TreeNode>().Single(n => "My Folder" == n.Text);
+                Click(picker, "btnNext");
+                Assert.True(Ui.PumpUntil(() => picker.IsDisposed && dialog.Visible));
+                Assert.NotEmpty(ui.Messages);
+                Directory.Delete(strSettings);
+                Click(dialog, "btnSelectFolder");
+                Assert.NotSame(picker, Shown<VELRINIXUploadInput3Form>());
+                Click(Shown<VELRINIXUploadInput3Form>(), "btnPrev");
+                Assert.True(Ui.PumpUntil(() => dialog.Visible));
+                ui.Messages.Clear();
+
+                // While the server holds the tag fetch: "add" adds nothing, and a second picker closed then is released once its fetch ends, with no error.
+                object objHold = m_srv.Hold();
+                Click(dialog, "btnSelectTag");
+                Click(Shown<VELRINIXUploadInput2Form>(), "btnAddTag");
+                Assert.Equal(string.Empty, Ctl<TextBox>(dialog, "txtTag").Text);
+                Click(dialog, "btnSelectTag");
+                VELRINIXUploadInput2Form tagPicker = Shown<VELRINIXUploadInput2Form>();
+                Click(tagPicker, "btnCancel");
+                System.Threading.Monitor.Exit(objHold);
+                Idle(tagPicker, "bwTag");
+                Ui.PumpUntil(() => false, 500);
+                Assert.Null(typeof(VELRINIXUploadInput2Form).GetField("m_lstRecentUsedTagData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tagPicker));
+                Assert.True(dialog.Visible);
+                Assert.Empty(ui.Messages);
+            }
+        }
     }
 }
